@@ -3,7 +3,10 @@ using System.Configuration;
 using System.Diagnostics.CodeAnalysis;
 using System.Web;
 using System.Data;
-using System.Data.SqlClient;
+using SqlConnection = MySqlConnector.MySqlConnection;
+using SqlCommand = MySqlConnector.MySqlCommand;
+using SqlParameter = MySqlConnector.MySqlParameter;
+using SqlDataAdapter = MySqlConnector.MySqlDataAdapter;
 using System.Xml;
 
 using SelraLin;
@@ -85,9 +88,7 @@ namespace PELRENIX
             }
             catch (DataException dexc)
             {
-                // Logging reads HttpContext.Current.Request, so outside a request this line throws
-                // a NullReferenceException before the rethrow.
-                LogWSException.LogToFile(dexc, System.Web.HttpContext.Current.Request);
+                LogWSException.LogToFile(dexc, System.Web.HttpContext.Current?.Request);
                 // Rethrowing the caught variable resets the stack trace to this method; the logged
                 // entry holds the one from where the error arose.
                 throw dexc;
@@ -96,7 +97,7 @@ namespace PELRENIX
             }
             catch (Exception exc)
             {
-                LogWSException.LogToFile(exc, System.Web.HttpContext.Current.Request);
+                LogWSException.LogToFile(exc, System.Web.HttpContext.Current?.Request);
                 throw exc;
 
             }
@@ -148,13 +149,13 @@ namespace PELRENIX
             }
             catch (System.Xml.XPath.XPathException xpath_exc)
             {
-                LogWSException.LogToFile(xpath_exc, System.Web.HttpContext.Current.Request);
+                LogWSException.LogToFile(xpath_exc, System.Web.HttpContext.Current?.Request);
                 throw;
 
             }
             catch (Exception exc)
             {
-                LogWSException.LogToFile(exc, System.Web.HttpContext.Current.Request);
+                LogWSException.LogToFile(exc, System.Web.HttpContext.Current?.Request);
                 throw;
 
             }
@@ -235,14 +236,14 @@ namespace PELRENIX
             }
             catch (DataException dexc)
             {
-                LogWSException.LogToFile(dexc, System.Web.HttpContext.Current.Request);
+                LogWSException.LogToFile(dexc, System.Web.HttpContext.Current?.Request);
                 throw dexc;
 
 
             }
             catch (Exception exc)
             {
-                LogWSException.LogToFile(exc, System.Web.HttpContext.Current.Request);
+                LogWSException.LogToFile(exc, System.Web.HttpContext.Current?.Request);
                 throw exc;
 
             }
@@ -278,32 +279,30 @@ namespace PELRENIX
             objCmd.CommandType = CommandType.StoredProcedure;
 
             SqlParameter fileNameParam = new SqlParameter();
-            fileNameParam.SqlDbType = SqlDbType.VarChar;
+            fileNameParam.DbType = DbType.AnsiString;
             fileNameParam.ParameterName = "@FileName";
             fileNameParam.Direction = ParameterDirection.Input;
             fileNameParam.Value = fileName;
 
             SqlParameter fileContentsParam = new SqlParameter();
-            fileContentsParam.SqlDbType = SqlDbType.Image;
+            fileContentsParam.DbType = DbType.Binary;
             fileContentsParam.ParameterName = "@FileContents";
             fileContentsParam.Direction = ParameterDirection.Input;
             fileContentsParam.Value = fileContents;
 
             SqlParameter mimeTypeParam = new SqlParameter();
-            mimeTypeParam.SqlDbType = SqlDbType.VarChar;
+            mimeTypeParam.DbType = DbType.AnsiString;
             mimeTypeParam.ParameterName = "@MimeType";
             mimeTypeParam.Direction = ParameterDirection.Input;
             mimeTypeParam.Value = mimeType;
 
-            // An empty string is not null, so it is still sent, and an Int parameter cannot
-            // convert it.
-            if (folderID != null)
+            // Always sent, as DBNull when there is no folder, since the procedure declares it.
             {
                SqlParameter folderIDParam = new SqlParameter();
-               folderIDParam.SqlDbType = SqlDbType.Int;
+               folderIDParam.DbType = DbType.Int32;
                folderIDParam.ParameterName = "@FolderID";
                folderIDParam.Direction = ParameterDirection.Input;
-               folderIDParam.Value = folderID;
+               folderIDParam.Value = (object)folderID ?? DBNull.Value;
                // This is added before the others, so it comes first in the parameter collection;
                // stored procedure parameters are matched by name, so the order does not matter to
                // the call.
@@ -311,19 +310,19 @@ namespace PELRENIX
             }
 
             SqlParameter personIDParam = new SqlParameter();
-            personIDParam.SqlDbType = SqlDbType.Int;
+            personIDParam.DbType = DbType.Int32;
             personIDParam.ParameterName = "@PersonID";
             personIDParam.Direction = ParameterDirection.Input;
             personIDParam.Value = personID;
 
             SqlParameter userIDParam = new SqlParameter();
-            userIDParam.SqlDbType = SqlDbType.Int;
+            userIDParam.DbType = DbType.Int32;
             userIDParam.ParameterName = "@UserID";
             userIDParam.Direction = ParameterDirection.Input;
             userIDParam.Value = userID;
 
             SqlParameter RetValueParam = new SqlParameter();
-            RetValueParam.SqlDbType = SqlDbType.Int;
+            RetValueParam.DbType = DbType.Int32;
             RetValueParam.ParameterName = "@RetValue";
             RetValueParam.Direction = ParameterDirection.Output;
             RetValueParam.Value = 0;
@@ -331,7 +330,7 @@ namespace PELRENIX
             SqlParameter RetMsgParam = new SqlParameter();
             // No size is set for this VarChar output, so the returned message may come back
             // truncated or rejected by the provider.
-            RetMsgParam.SqlDbType = SqlDbType.VarChar;
+            RetMsgParam.DbType = DbType.AnsiString;
             RetMsgParam.ParameterName = "@RetMessage";
             RetMsgParam.Direction = ParameterDirection.Output;
             RetMsgParam.Value = string.Empty;
@@ -368,14 +367,14 @@ namespace PELRENIX
          }
          catch (DataException dexc)
          {
-            LogWSException.LogToFile(dexc, System.Web.HttpContext.Current.Request);
+            LogWSException.LogToFile(dexc, System.Web.HttpContext.Current?.Request);
             throw dexc;
 
 
          }
          catch (Exception exc)
          {
-            LogWSException.LogToFile(exc, System.Web.HttpContext.Current.Request);
+            LogWSException.LogToFile(exc, System.Web.HttpContext.Current?.Request);
             throw exc;
 
          }
