@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 
 using System.Collections.Generic;
 using SelraLin;
+using Parameter = SelraLin.Parameter;
 
 namespace TorveLia
 {

@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using SelraLin;
+using Parameter = SelraLin.Parameter;
 
 namespace TorveLia
 {

@@ -4,7 +4,7 @@ using SelraLin;
 
 namespace TorveLia
 {
-    public class PersonFiles : SelraLin.DetailListSource
+    public class PersonFiles : TorveLia.DetailListSource
     {
         protected override string MySourceName
         { get { return "PersonFiles"; } }

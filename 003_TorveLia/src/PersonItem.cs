@@ -11,7 +11,7 @@ namespace TorveLia
     /// <summary>
     /// Editor that changes one reference column of a person, chosen by Column, to NewID.
     /// </summary>
-    public class PersonItem : SelraLin.ItemEditor
+    public class PersonItem : TorveLia.ItemEditor
     {
 
         private string _ColumnID;

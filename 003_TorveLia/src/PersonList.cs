@@ -9,7 +9,7 @@ namespace TorveLia
     /// <summary>
     /// 'EligibleTransferPersons' datasource
     /// </summary>
-    public class EligibleTransferPersons : SelraLin.FilteredListSource
+    public class EligibleTransferPersons : TorveLia.FilteredListSource
     {
         protected override string MySourceName { get { return "EligibleTransferPersons"; } }
         protected override string MyKeyColumn { get { return "PersonID"; } }
@@ -63,7 +63,7 @@ namespace TorveLia
 	/// <summary>
 	/// 'PersonDetails' datasource for one person
 	/// </summary>
-    public class OnePersonDetails : SelraLin.DetailListSource
+    public class OnePersonDetails : TorveLia.DetailListSource
 	{
 		protected override string MySourceName { get { return "PersonDetails"; } }
         protected override string MyKeyColumn { get { return "PersonID"; } }
@@ -391,7 +391,7 @@ namespace TorveLia
 	}
 
 
-	public class PersonConflicts : SelraLin.ListSource
+	public class PersonConflicts : TorveLia.ListSource
 	{
         private int _PersonId = 0;
 

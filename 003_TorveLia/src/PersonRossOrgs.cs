@@ -12,7 +12,7 @@ namespace TorveLia
     /// Editor for a person's home dispatch and provider unit; also decides whether the outside
     /// ordering record must be flagged for update.
     /// </summary>
-    public class PersonRossOrgs : SelraLin.ItemEditor
+    public class PersonRossOrgs : TorveLia.ItemEditor
     {
         protected PersonsRossData _PersonsObj = null;
         protected bool _FromRoss = false;

@@ -1339,7 +1339,7 @@ namespace TorveLia
                 wfPersonOrg page = (wfPersonOrg)HttpContext.Current.Handler;
                 if (page.CanEdit(URL))
                 {
-                    LORNEVO.PersonFile file = new LORNEVO.PersonFile();
+                    TorveLia.PersonFile file = new TorveLia.PersonFile();
                     file.ItemID = fileId;
                     file.FileName = newFileName;
                     if (!String.IsNullOrWhiteSpace(folderId) && folderId != "#")
@@ -1369,7 +1369,7 @@ namespace TorveLia
                 wfPersonOrg page = (wfPersonOrg)HttpContext.Current.Handler;
                 if (page.CanDelete(URL))
                 {
-                    LORNEVO.PersonFile file = new LORNEVO.PersonFile();
+                    TorveLia.PersonFile file = new TorveLia.PersonFile();
                     file.ItemID = fileId;
                     file.Delete(fileId);
                     return file.ReturnCode.ToString();

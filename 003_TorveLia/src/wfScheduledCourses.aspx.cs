@@ -12,6 +12,7 @@ using TorveLia.Classes;
 using System.Collections.Generic;
 using System.Data.Sql;
 using SelraLin;
+using Parameter = SelraLin.Parameter;
 using LORNEVO;
 using System.Text;
 
