@@ -1,0 +1,13 @@
+-- Shared conversions: parameters arrive as text, as SqlClient converted them.
+DELIMITER //
+CREATE FUNCTION fnInt(p VARCHAR(4000)) RETURNS INT DETERMINISTIC
+  RETURN CASE WHEN TRIM(IFNULL(p, '')) REGEXP '^-?[0-9]+$' THEN CAST(TRIM(p) AS SIGNED) ELSE NULL END//
+CREATE FUNCTION fnBool(p VARCHAR(4000)) RETURNS TINYINT(1) DETERMINISTIC
+  RETURN CASE WHEN p IS NULL OR TRIM(p) = '' THEN NULL
+              WHEN LOWER(TRIM(p)) IN ('true', '1', 'yes', 'on') THEN 1 ELSE 0 END//
+CREATE FUNCTION fnDate(p VARCHAR(4000)) RETURNS DATETIME DETERMINISTIC
+  RETURN CASE WHEN p IS NULL OR TRIM(p) = '' THEN NULL
+              WHEN TRIM(p) REGEXP '^[0-9]{4}-' THEN CAST(REPLACE(LEFT(TRIM(p), 19), 'T', ' ') AS DATETIME)
+              ELSE COALESCE(STR_TO_DATE(TRIM(p), '%c/%e/%Y %r'), STR_TO_DATE(TRIM(p), '%c/%e/%Y %H:%i:%s'),
+                            STR_TO_DATE(TRIM(p), '%c/%e/%Y')) END//
+DELIMITER ;
