@@ -1,15 +1,15 @@
 using Hangfire;
 using Hangfire.SqlServer;
-using SelraLin.Utility;
 using System;
 using System.Configuration;
-using System.Data.SqlClient;
+using SqlConnection = MySqlConnector.MySqlConnection;
+using SqlCommand = MySqlConnector.MySqlCommand;
+using SqlDataReader = MySqlConnector.MySqlDataReader;
 using System.Linq.Expressions;
 using System.Web.Hosting;
 using SystemTask = System.Threading.Tasks;
 
 using TorveLia._1Utility;
-using SelraLin.Helper;
 using PELRENIX;
 
 namespace TorveLia
@@ -74,21 +74,13 @@ namespace TorveLia
 
         private BackgroundJobServer GetHangfireServer()
         {
-            // Storage must be configured before the BackgroundJobServer is created, which reads
+            // Jobs are kept in memory here. Storage must be configured before the BackgroundJobServer is created, which reads
             // the global configuration.
             GlobalConfiguration.Configuration
                 .SetDataCompatibilityLevel(CompatibilityLevel.Version_170)
                 .UseSimpleAssemblyNameTypeSerializer()
                 .UseRecommendedSerializerSettings()
-                .UseSqlServerStorage(ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString, new SqlServerStorageOptions
-                {
-                    CommandBatchMaxTimeout = TimeSpan.FromMinutes(5),
-                    SlidingInvisibilityTimeout = TimeSpan.FromMinutes(5),
-                    QueuePollInterval = TimeSpan.Zero,
-                    UseRecommendedIsolationLevel = true,
-                    UsePageLocksOnDequeue = true,
-                    DisableGlobalLocks = true
-                });
+                .UseInMemoryStorage();
 
             return new BackgroundJobServer();
         }

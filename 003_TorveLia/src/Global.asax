@@ -1,0 +1,1 @@
+<%@ Application Inherits="TorveLia.Global" Language="C#" %>
