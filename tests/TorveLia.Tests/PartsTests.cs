@@ -10,6 +10,7 @@ using LORNEVO;
 using MySqlConnector;
 using PELRENIX;
 using SelraLin;
+using Parameter = SelraLin.Parameter;
 using Xunit;
 
 namespace TorveLia.Tests

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+
+namespace TorveLia.Tests
+{
+    /// <summary>
+    /// A browser for the running site: keeps cookies, follows redirects and posts a page back with
+    /// its hidden fields, the way a WebForms page posts itself.
+    /// </summary>
+    public class Web
+    {
+        public const string Root = "http://127.0.0.1:8080/";
+        readonly HttpClient client;
+        public string Html { get; private set; }
+        public Uri Url { get; private set; }
+
+        public Web()
+        {
+            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(2) };
+        }
+
+        public static Web LoggedIn(string user = "manager", string password = "Manager#2026")
+        {
+            var web = new Web();
+            web.Get("Login.aspx");
+            web.Post(new Dictionary<string, string> { { "ctlLogin$UserName", user }, { "ctlLogin$Password", password }, { "ctlLogin$Login", "Log in" } });
+            return web;
+        }
+
+        public Web Get(string path)
+        {
+            return Read(client.GetAsync(new Uri(new Uri(Root), path)).Result);
+        }
+
+        /// <summary>
+        /// Posts the current page's form with its hidden fields, its other inputs and the given values;
+        /// eventTarget names the control that raised the postback.
+        /// </summary>
+        public Web Post(Dictionary<string, string> values, string eventTarget = "")
+        {
+            var form = Fields();
+            form["__EVENTTARGET"] = eventTarget;
+            foreach (var v in values) form[v.Key] = v.Value;
+            var action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value;
+            var target = new Uri(Url, WebUtility.HtmlDecode(action));
+            return Read(client.PostAsync(target, new FormUrlEncodedContent(form)).Result);
+        }
+
+        /// <summary>
+        /// The named inputs of the page: hidden and text fields, checked boxes and selected options.
+        /// </summary>
+        public Dictionary<string, string> Fields()
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input[^>]*>"))
+            {
+                string tag = m.Value, name = Attr(tag, "name"), type = (Attr(tag, "type") ?? "text").ToLower();
+                if (name == null || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+                if ((type == "checkbox" || type == "radio") && !tag.Contains("checked")) continue;
+                form[name] = WebUtility.HtmlDecode(Attr(tag, "value") ?? (type == "checkbox" ? "on" : ""));
+            }
+            foreach (Match m in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                var sel = Regex.Match(m.Groups[2].Value, "<option[^>]*selected[^>]*value=\"([^\"]*)\"|<option[^>]*value=\"([^\"]*)\"[^>]*selected");
+                var first = Regex.Match(m.Groups[2].Value, "<option[^>]*value=\"([^\"]*)\"");
+                var val = sel.Success ? sel.Groups[1].Value + sel.Groups[2].Value : first.Success ? first.Groups[1].Value : null;
+                if (val != null) form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(val);
+            }
+            foreach (Match m in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+                form[WebUtility.HtmlDecode(m.Groups[1].Value)] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            return form;
+        }
+
+        static string Attr(string tag, string name)
+        {
+            var m = Regex.Match(tag, "\\s" + name + "=\"([^\"]*)\"");
+            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        Web Read(HttpResponseMessage response)
+        {
+            Url = response.RequestMessage.RequestUri;
+            Html = response.Content.ReadAsStringAsync().Result;
+            return this;
+        }
+    }
+}
