@@ -24,8 +24,8 @@ namespace TorveLia.IRWIN.Mapping
                 .ForMember(d => d.DispatchLevel, o => o.MapFrom(s => s["DispatchLevel"]))
                 .ForMember(d => d.CapabilityExpirationDate, o => o.MapFrom(s => s["QualExpEpochTime"] != DBNull.Value ? s["QualExpEpochTime"] : null))
                 .ForMember(d => d.IncidentTypeEndorsement, o => o.MapFrom(s => s["IncidentTypeEndorsement"]))
-                .ForMember(d => d.IsActive, o => o.UseValue(1))
-                .ForMember(d => d.IsValid, o => o.UseValue(1))
+                .ForMember(d => d.IsActive, o => o.MapFrom(_ => 1))
+                .ForMember(d => d.IsValid, o => o.MapFrom(_ => 1))
                 ;
 
         }

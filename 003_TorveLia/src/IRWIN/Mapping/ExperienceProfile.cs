@@ -1,9 +1,7 @@
 using System;
 using AutoMapper;
-using TorveLia.Models;
 using System.Data;
 using TorveLia.IRWIN.Models;
-using TorveLia.IRWIN.ViewModels;
 using TorveLia.IRWIN.Utility;
 
 namespace TorveLia.IRWIN.Mapping
@@ -26,7 +24,7 @@ namespace TorveLia.IRWIN.Mapping
       .ForMember(d => d.IrwinEID, o => o.MapFrom(s => (s["IRWINEID"] != DBNull.Value ? Formatter.FormatGuid(new System.Guid(s["IRWINEID"].ToString())) : null)))
       .ForMember(d => d.IrwinID, o => o.MapFrom(s => (s["IRWINID"] != DBNull.Value ? Formatter.FormatGuid(new System.Guid(s["IRWINID"].ToString())) : null)))
       .ForMember(d => d.IrwinCID, o => o.MapFrom(s => (s["IRWINCID"] != DBNull.Value ? Formatter.FormatGuid(new System.Guid(s["IRWINCID"].ToString())) : null)))
-      .ForMember(d => d.IsValid, o => o.UseValue(1))
+      .ForMember(d => d.IsValid, o => o.MapFrom(_ => 1))
       .ForMember(d => d.GlobalID, o => o.MapFrom(s => (s["IRWINID"] != DBNull.Value ? Formatter.FormatGuid(new System.Guid(s["IRWINID"].ToString())) : (s["IRWINEID"] != DBNull.Value ? Formatter.FormatGuid(new System.Guid(s["IRWINEID"].ToString())) : null))));
     }
   }

@@ -46,11 +46,11 @@ namespace TorveLia.IRWIN.Mapping
             map.ForMember(d => d.GlobalID, o => o.MapFrom(s => s["IRWINGlobalID"] != DBNull.Value ? Formatter.FormatGuid(new Guid(s["IRWINGlobalID"].ToString())) : Formatter.FormatGuid(new Guid())));
             // Every mapped resource is sent as overhead, valid, untracked and not quarantined,
             // whatever the row holds.
-            map.ForMember(d => d.ResourceKind, o => o.UseValue("Overhead"));
-            map.ForMember(d => d.IsValid, o => o.UseValue(1));
-            map.ForMember(d => d.IsValid, o => o.UseValue(1));
-            map.ForMember(d => d.IsLocationTrackingEnabled, o => o.UseValue(0));
-            map.ForMember(d => d.IsQuarantined, o => o.UseValue(0));
+            map.ForMember(d => d.ResourceKind, o => o.MapFrom(_ => "Overhead"));
+            map.ForMember(d => d.IsValid, o => o.MapFrom(_ => 1));
+            map.ForMember(d => d.IsValid, o => o.MapFrom(_ => 1));
+            map.ForMember(d => d.IsLocationTrackingEnabled, o => o.MapFrom(_ => 0));
+            map.ForMember(d => d.IsQuarantined, o => o.MapFrom(_ => 0));
         }
     }
 }

@@ -1,9 +1,7 @@
-using TorveLia.IRWIN.Exceptions;
 using TorveLia.IRWIN.Mapping;
 using TorveLia.IRWIN.Models;
 using TorveLia.IRWIN.Utility;
 using TorveLia._1Utility;
-using IRWINCore.Utilities;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -133,7 +131,7 @@ namespace TorveLia.IRWIN.Services
                             // Delete all qualification at IRWIN
                             DeleteAllQualificationByPerson(personId);
 
-                            List<ValidateResourceFeature> featuresValidate = ValidateResourceFeature.CreateFeatures(resource, 0);
+                            List<ValidateResourceFeature> featuresValidate = ValidateResourceFeature.CreateFeatures(resource, 0, null);
                             restService.ValidatePerson(featuresValidate, Convert.ToInt32(personId), "Delete");
                             // A null global id is stored together with the Delete action.
                             irwinRepository.UpdateIRWINPersonUpdateDate(personId, null, IRWINAction.Delete, 0);
@@ -355,7 +353,7 @@ namespace TorveLia.IRWIN.Services
             // The local update date is written only when the remote call returned a response.
             if (isUpdated != null)
             {
-                irwinRepository.UpdateIRWINQualificationUpdateDate(qualificationId, IRWINAction.Update);
+                irwinRepository.UpdateIRWINQualificationUpdateDate(qualificationId, IRWINAction.Update, isUpdated.updateResults?.FirstOrDefault()?.GlobalID);
             }
 
             return isUpdated;
@@ -366,7 +364,7 @@ namespace TorveLia.IRWIN.Services
             IRWINUpdateResponse isUpdated = restService.DeletePersonQualification(resourceCapability, qualificationId);
             if (isUpdated != null)
             {
-                irwinRepository.UpdateIRWINQualificationUpdateDate(qualificationId, IRWINAction.Delete);
+                irwinRepository.UpdateIRWINQualificationUpdateDate(qualificationId, IRWINAction.Delete, isUpdated.updateResults?.FirstOrDefault()?.GlobalID);
             }
 
             return isUpdated;
@@ -1112,7 +1110,7 @@ namespace TorveLia.IRWIN.Services
             List<IRWINExperience> experiences = new List<IRWINExperience>();
 
             //lets get all the experiences to get all the incident id
-            IRWINExperiences experienceRecords = restService.GetLatestExperiencesForPerson(capabilityGuids);
+            IRWINExperiences experienceRecords = restService.GetLatestExperiencesForPerson(capabilityGuids, null);
 
             if (experienceRecords.features != null && experienceRecords.features.Length > 0)
             {
@@ -1147,7 +1145,7 @@ namespace TorveLia.IRWIN.Services
                     List<IRWINExperience> experiences = new List<IRWINExperience>();
 
                     //lets get all the experiences to get all the incident id
-                    IRWINExperiences experienceRecords = restService.GetLatestExperiencesForPerson(capabilityGuids);
+                    IRWINExperiences experienceRecords = restService.GetLatestExperiencesForPerson(capabilityGuids, null);
 
                     if (experienceRecords.features != null && experienceRecords.features.Length > 0)
                     {

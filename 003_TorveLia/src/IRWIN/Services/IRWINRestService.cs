@@ -893,7 +893,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch (IRWINResponseException ex)
             {
-                repository.InsertPendingRequest(currentUserId, "Add", "Qualifications", logId: ex.LogId, qualId: qualId);
+                repository.InsertPendingRequest(currentUserId, "Add", "Qualifications", logId: ex.LogId, qualificationId: qualId);
                 IRWINAddResponse response = new IRWINAddResponse();
                 response.addResults = new List<IRWINAddResult>();
                 IRWINAddResult result = new IRWINAddResult();
@@ -921,7 +921,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch (IRWINResponseException ex)
             {
-                repository.InsertPendingRequest(currentUserId, "Update", "Qualifications", logId: ex.LogId, qualId: qualId);
+                repository.InsertPendingRequest(currentUserId, "Update", "Qualifications", logId: ex.LogId, qualificationId: qualId);
                 IRWINUpdateResponse response = new IRWINUpdateResponse();
                 response.updateResults = new List<IRWINUpdateResult>();
                 IRWINUpdateResult result = new IRWINUpdateResult();
@@ -950,7 +950,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch (IRWINResponseException ex)
             {
-                repository.InsertPendingRequest(currentUserId, "Delete", "Qualifications", logId: ex.LogId, qualId: qualId);
+                repository.InsertPendingRequest(currentUserId, "Delete", "Qualifications", logId: ex.LogId, qualificationId: qualId);
                 IRWINUpdateResponse response = new IRWINUpdateResponse();
                 response.updateResults = new List<IRWINUpdateResult>();
                 IRWINUpdateResult result = new IRWINUpdateResult();
@@ -1525,7 +1525,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch (IRWINResponseException ex)
             {
-                repository.InsertPendingRequest(currentUserId, "Add", "Qualifications", logId: ex.LogId, qualId: qualId);
+                repository.InsertPendingRequest(currentUserId, "Add", "Qualifications", logId: ex.LogId, qualificationId: qualId);
             }
             return null;
         }
@@ -1547,7 +1547,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch (IRWINResponseException ex)
             {
-                repository.InsertPendingRequest(currentUserId, "Update", "Qualifications", logId: ex.LogId, qualId: qualId);
+                repository.InsertPendingRequest(currentUserId, "Update", "Qualifications", logId: ex.LogId, qualificationId: qualId);
             }
             return null;
         }
@@ -1567,7 +1567,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch (IRWINResponseException ex)
             {
-                repository.InsertPendingRequest(currentUserId, "Delete", "Qualifications", logId: ex.LogId, qualId: qualId);
+                repository.InsertPendingRequest(currentUserId, "Delete", "Qualifications", logId: ex.LogId, qualificationId: qualId);
             }
             return null;
         }

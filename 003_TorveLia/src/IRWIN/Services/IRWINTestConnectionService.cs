@@ -1,5 +1,4 @@
 using TorveLia.IRWIN.Models;
-using TorveLia.IRWIN.ServiceInterface;
 using System;
 using System.Configuration;
 using System.Net.Http;

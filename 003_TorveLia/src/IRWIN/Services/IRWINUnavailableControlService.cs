@@ -111,7 +111,7 @@ namespace TorveLia.IRWIN.Services {
 		/// nothing.
 		/// </summary>
 		public void DeleteAllQualificationByPerson(int personId) {
-			var dataSet = irwinRepository.GetIRWINCapabilities(personId);
+			var dataSet = irwinRepository.GetIRWINCapabilities(personId, null);
 			foreach (DataRow row in dataSet.Tables[0].Rows) {
 				IRWINUpdateResourceCapability resourceCapability = mappingService.MapTableToIRWINFormat<IRWINUpdateResourceCapability>(row);
 				DeletePersonQualification(resourceCapability, Convert.ToInt32(row["QualificationID"]));
@@ -164,7 +164,7 @@ namespace TorveLia.IRWIN.Services {
 
 				DataSet ds = null;
 
-				ds = irwinRepository.GetIRWINCapabilities(personId);
+				ds = irwinRepository.GetIRWINCapabilities(personId, null);
 
 				if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0) {
 
