@@ -14,7 +14,6 @@ using System.Web.Configuration;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Security.Principal;
-using TorveLia.com.nwccg.ross.ws;
 using Newtonsoft.Json;
 
 namespace TorveLia

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using System.Web.Caching;
 using LORNEVO;
 using SelraLin;
-using TorveLia.LAF;
 
 namespace TorveLia
 {

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.Caching;
 using AjaxControlToolkit;
 
-using Models;
 
 namespace TorveLia
 {

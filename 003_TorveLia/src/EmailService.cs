@@ -5,7 +5,6 @@ using System.Text;
 using System.Net;
 using System.Net.Mail;
 
-using TorveLia.LAF;
 using LORNEVO;
 using System.Text.RegularExpressions;
 using System.IO;

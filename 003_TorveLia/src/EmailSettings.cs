@@ -1,7 +1,6 @@
 using System;
 using System.Net.NetworkInformation;
 
-using TorveLia.LAF;
 using LORNEVO;
 using SelraLin;
 

@@ -3,7 +3,7 @@ using System.Data;
 namespace TorveLia
 {
     /// <summary>
-    /// The fitness records of the persons of the chosen orgs, keyed by FitnessID, with a FullNameTag column added when fetched.
+    /// Fitness records of the persons of the chosen orgs, keyed by FitnessID, with FullNameTag added.
     /// </summary>
     public class Fitnesses : FilteredListSource
     {

@@ -4,7 +4,6 @@ using System.Web;
 using System.Data;
 using SelraLin;
 using LORNEVO;
-using LORNEVO.Interfaces;
 using System.Linq;
 using TorveLia.IRWIN.Models;
 

@@ -3,7 +3,7 @@ using System.Data;
 namespace TorveLia
 {
     /// <summary>
-    /// The persons of the chosen orgs, keyed by PersonID, with a FullNameTag column added when fetched.
+    /// The persons of the chosen orgs, keyed by PersonID, with FullNameTag added.
     /// </summary>
     public class IqsPersons : FilteredListSource
     {

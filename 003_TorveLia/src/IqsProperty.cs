@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using SelraLin;
 using System.Data;
-using SelraLin.Utility;
 
 namespace TorveLia
 {

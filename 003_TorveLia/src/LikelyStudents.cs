@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using PersonData = TorveLia.Data.PersonDS;
 
 
 namespace TorveLia {

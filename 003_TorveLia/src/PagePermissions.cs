@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using LORNEVO;
-using TorveLia.LAF;
 using System.Security.Policy;
 
 namespace TorveLia

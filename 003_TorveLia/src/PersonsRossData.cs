@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using LORNEVO;
 using SelraLin;
-using TorveLia.LAF;
 
 namespace TorveLia
 {

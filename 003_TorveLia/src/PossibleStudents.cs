@@ -1,6 +1,5 @@
 using System.Data;
 using System.Collections.Generic;
-using PersonData = TorveLia.Data.PersonDS;
 
 
 namespace TorveLia {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Net;
 using LORNEVO;
-using Utilities;
 using SelraLin;
 
 namespace TorveLia

@@ -1,5 +1,4 @@
 using System.Security.Cryptography.X509Certificates;
-using Utilities;
 using LORNEVO;
 using System.Net.Sockets;
 using SelraLin;

@@ -1,6 +1,4 @@
 using System.Data;
-using cwDatasetUpdateHelper;
-using PersonData = TorveLia.Data.PersonDS;
 
 namespace TorveLia {
     /// <summary>

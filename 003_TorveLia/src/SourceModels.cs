@@ -1,6 +1,5 @@
 using SelraLin;
 using LORNEVO;
-using IQSDTO;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,3 @@
-using PelreNix;
 using AjaxControlToolkit;
 using System;
 using System.Collections.Generic;

@@ -6,10 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using IQS.Impact.TaskBooks;
 using TorveLia.CommonObj;
 using TorveLia.IRWIN.Services;
-using TorveLia.Properties;
 
 namespace TorveLia
 {

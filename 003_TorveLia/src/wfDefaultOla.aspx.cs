@@ -1,9 +1,6 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using IQS.UI;
-using IQS.DL;
-using IQS.BL;
 
 
 namespace TorveLia

@@ -4,9 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing;
 
-using IQS.UI;
-using IQS.BL;
-using IQS.DL;
 using AjaxControlToolkit;
 
 namespace TorveLia

@@ -1,4 +1,3 @@
-using TorveLia.Utilities;
 using System;
 using System.Data;
 using System.Web;

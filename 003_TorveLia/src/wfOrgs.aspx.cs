@@ -1,4 +1,3 @@
-using TorveLia.Utilities;
 using System;
 using System.Linq.Expressions;
 using System.ComponentModel;

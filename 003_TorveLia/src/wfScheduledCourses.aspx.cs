@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using TorveLia.Classes;
 using System.Collections.Generic;
 using System.Data.Sql;
 using SelraLin;

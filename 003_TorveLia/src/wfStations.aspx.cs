@@ -1,4 +1,3 @@
-using TorveLia.Utilities;
 using System;
 using System.Web;
 using System.Web.SessionState;

@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using IQS.UI;
-using IQS.BL;
-using IQS.DL;
 using AjaxControlToolkit;
 
 
