@@ -1,4 +1,4 @@
--- Shared conversions: parameters arrive as text, as SqlClient converted them.
+-- Shared conversions: parameters arrive as text, as SqlClient converted them; fnXml reads one XML element.
 DELIMITER //
 CREATE FUNCTION fnInt(p VARCHAR(4000)) RETURNS INT DETERMINISTIC
   RETURN CASE WHEN TRIM(IFNULL(p, '')) REGEXP '^-?[0-9]+$' THEN CAST(TRIM(p) AS SIGNED) ELSE NULL END//
@@ -10,4 +10,8 @@ CREATE FUNCTION fnDate(p VARCHAR(4000)) RETURNS DATETIME DETERMINISTIC
               WHEN TRIM(p) REGEXP '^[0-9]{4}-' THEN CAST(REPLACE(LEFT(TRIM(p), 19), 'T', ' ') AS DATETIME)
               ELSE COALESCE(STR_TO_DATE(TRIM(p), '%c/%e/%Y %r'), STR_TO_DATE(TRIM(p), '%c/%e/%Y %H:%i:%s'),
                             STR_TO_DATE(TRIM(p), '%c/%e/%Y')) END//
+CREATE FUNCTION fnXml(pXml LONGTEXT, pPath VARCHAR(200)) RETURNS TEXT DETERMINISTIC
+  RETURN CASE WHEN pXml IS NULL OR ExtractValue(pXml, CONCAT('count(', pPath, ')')) = 0 THEN NULL
+              ELSE REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(ExtractValue(pXml, pPath),
+                   '&lt;', '<'), '&gt;', '>'), '&quot;', '"'), '&apos;', ''''), '&amp;', '&') END//
 DELIMITER ;
