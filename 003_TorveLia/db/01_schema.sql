@@ -279,3 +279,15 @@ CREATE TABLE HFLog (
   StackTrace          TEXT NULL,
   KEY IX_HFLog_Start (StartDateTime)
 );
+
+CREATE TABLE PersonFiles (
+  PersonFileID  INT AUTO_INCREMENT PRIMARY KEY,
+  PersonID      INT NOT NULL,
+  FolderID      INT NULL,
+  FileName      VARCHAR(255) NOT NULL,
+  MimeType      VARCHAR(100) NULL,
+  FileContents  LONGBLOB NOT NULL,
+  CreatedBy     INT NULL,
+  CreatedDate   DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  CONSTRAINT FK_PersonFiles_Person FOREIGN KEY (PersonID) REFERENCES Persons (PersonID) ON DELETE CASCADE
+);

@@ -30,9 +30,9 @@
         OnSorting="GridView1_Sorting" OnPageIndexChanging="GridView1_PageIndexChanging">
         <PagerSettings Visible="false" />
         <Columns>
-            <asp:TemplateField HeaderText="F"><ItemTemplate><asp:Label ID="lblAlertF" runat="server" Text='<%# Eval("FitnessAlert") %>' Visible="false" /><asp:Image ID="imgAlertF" runat="server" /></ItemTemplate></asp:TemplateField>
-            <asp:TemplateField HeaderText="RT"><ItemTemplate><asp:Label ID="lblAlertRT" runat="server" Text='<%# Eval("RTAlert") %>' Visible="false" /><asp:Image ID="imgAlertRT" runat="server" /></ItemTemplate></asp:TemplateField>
-            <asp:TemplateField HeaderText="Q"><ItemTemplate><asp:Label ID="lblAlertQ" runat="server" Text='<%# Eval("QualAlert") %>' Visible="false" /><asp:Image ID="imgAlertQ" runat="server" /></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="F"><ItemTemplate><asp:Label ID="lblAlertF" runat="server" Text='<%# Eval("AlertF") %>' Visible="false" /><asp:Image ID="imgAlertF" runat="server" /></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="RT"><ItemTemplate><asp:Label ID="lblAlertRT" runat="server" Text='<%# Eval("AlertRT") %>' Visible="false" /><asp:Image ID="imgAlertRT" runat="server" /></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField HeaderText="Q"><ItemTemplate><asp:Label ID="lblAlertQ" runat="server" Text='<%# Eval("AlertQ") %>' Visible="false" /><asp:Image ID="imgAlertQ" runat="server" /></ItemTemplate></asp:TemplateField>
             <asp:TemplateField HeaderText="Name" SortExpression="FullName"><ItemTemplate><asp:Label ID="lblPersonID" runat="server" Text='<%# Eval("PersonID") %>' Visible="false" /><asp:LinkButton ID="lnkName" runat="server" Text='<%# Eval("FullName") %>' /></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="TeamCrew" HeaderText="Team/Crew" SortExpression="TeamCrew" />
             <asp:BoundField DataField="OrgPath" HeaderText="Org Path" SortExpression="OrgPath" />

@@ -42,6 +42,20 @@ namespace TorveLia.Tests
         [Fact]
         public void MultiHeaderGridView_RendersItsExtraHeaderRow()
         {
+            // Data binding switches System.Web's configuration on, which hides the test's
+            // connection string, so the grid is rendered in a domain of its own.
+            var domain = AppDomain.CreateDomain("grid", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.DoCallBack(RenderGrid);
+            string html = (string)domain.GetData("html");
+            AppDomain.Unload(domain);
+
+            Assert.Contains("colspan=\"2\"", html);
+            Assert.True(html.IndexOf("Qualified") < html.IndexOf(">Name<"), html);
+            Assert.Contains("Smith", html);
+        }
+
+        static void RenderGrid()
+        {
             var grid = new MultiHeaderGridView { AutoGenerateColumns = false, SetHeaderText1 = true, HeaderText1 = "Qualified", StartCol1 = 1, ColumnCount1 = 2, DisplayCertificationsLinks = true };
             foreach (var f in new[] { "Name", "Job", "Date" })
                 grid.Columns.Add(new BoundField { DataField = f, HeaderText = f });
@@ -52,11 +66,7 @@ namespace TorveLia.Tests
             grid.DataBind();
             var sw = new StringWriter();
             grid.RenderControl(new HtmlTextWriter(sw));
-            string html = sw.ToString();
-
-            Assert.Contains("colspan=\"2\"", html);
-            Assert.True(html.IndexOf("Qualified") < html.IndexOf(">Name<"), html);
-            Assert.Contains("Smith", html);
+            AppDomain.CurrentDomain.SetData("html", sw.ToString());
         }
 
         [Fact]
