@@ -14,13 +14,10 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using System.Xml.Serialization;
 using LORNEVO;
-using LORNEVO.ReportDataSetTableAdapters;
-using LORNEVO.IQSDataSetTableAdapters;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Web;
 using System.Data.SqlClient;
-using CrystalDecisions.ReportSource;
 
 namespace TorveLia
 {
@@ -566,7 +563,7 @@ namespace TorveLia
             // 20-byte array. Whatever serves wfDownloadFile.aspx must decode these bytes as
             // UTF-16, or the download will show interleaved zero bytes.
             byte[] bytes = new byte[contents.Length * sizeof(char)];
-            Buffer.BlockCopy(contents.ToCharArray(), 0, bytes, 0, bytes.Length);
+            System.Buffer.BlockCopy(contents.ToCharArray(), 0, bytes, 0, bytes.Length);
 
             // The file travels to the download page through Session, so it is held in session
             // memory until it is overwritten or the session ends.

@@ -10,8 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Text.RegularExpressions;
 
-using IQS.BusinessLibrary;
-
 namespace TorveLia
 {
     public partial class wfReportsMain : BasePage

@@ -6,59 +6,15 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using IQS.BLL;
-using IQS.Utility;
-using IQS.BLL.Model;
 using System.Collections.Generic;
 using CrystalDecisions.Shared;
 using CrystalDecisions.Web;
-using CrystalDecisions.Web.Parameter;
 using System.Net.Security;
 
 namespace TorveLia
 {
     public partial class wfReportsMain : BasePage
     {
-
-        /// <summary>
-        /// Backing field for ReportParam. It starts null, so until a value is assigned the getter
-        /// reads the table stored in Session["ReportParam"].
-        /// </summary>
-        private Hashtable _pvtReportParam;
-        /// <summary>
-        /// Report parameter table. The getter falls back to Session["ReportParam"] only while the
-        /// backing field is null. Assigning null here brings back the session value; it does not
-        /// clear the session entry.
-        /// </summary>
-        public Hashtable ReportParam
-        {
-            set { _pvtReportParam = value; }
-            get { if (_pvtReportParam == null) return (Hashtable)Session["ReportParam"]; return _pvtReportParam; }
-        }
-
-        /// <summary>
-        /// The field starts as "", not null, so the Session["ViewID"] fallback applies only after
-        /// null is explicitly assigned. A new page instance is created for every request, so this
-        /// value does not carry over between postbacks.
-        /// </summary>
-        private string _pvtViewID = ""; public string ViewID
-        {
-            set { _pvtViewID = value; }
-            // An empty string does not trigger the session fallback; only null does.
-            get { if (_pvtViewID == null) return (string)Session["ViewID"];  return _pvtViewID; }
-        }
-
-        /// <summary>
-        /// Same pattern as ViewID. The field starts as "", so Session["RC"] is read only after null
-        /// is assigned, and the value resets to "" on every request.
-        /// </summary>
-        private string _pvtReportCode = "";  public string ReportCode
-        {
-            set { _pvtReportCode = value; }
-            // Page_Load calls Equals on this value. A null coming back from an absent
-            // Session["RC"] would throw there, so keep the "" default unless the callers change.
-            get { if (_pvtReportCode == null) return (string)Session["RC"];  return _pvtReportCode; }
-        }
 
         /// <summary>
         /// Shared value and separator for building the report parameters.
