@@ -73,14 +73,17 @@ INSERT INTO Users (UserID, UserName, Password, FirstName, LastName, EmailAddress
   (3, 'expired', 'vMFom5NR80Dmur6pAGbn/gCmT9NPI/7tQgMjXuHPBOI=', 'Paula', 'Expiry', NULL,
    NULL, 2, NULL, 0, 0, NOW() - INTERVAL 1 DAY, 0),
   (4, 'locked', '15gsfS7KFaT9cxkVPHTv6UorsNTAX6441A32EcaijOs=', 'Lars', 'Lockwood', NULL,
-   NULL, 2, NULL, 1, 0, NOW() + INTERVAL 1 YEAR, 0);
+   NULL, 2, NULL, 1, 0, NOW() + INTERVAL 1 YEAR, 0),
+  (5, 'changer', 'Xt1MY+2OgMu9RUS+7r1Kw6jCI8X1ljzXwExGTlyGOVQ=', 'Chris', 'Changer', NULL,
+   NULL, 2, NULL, 0, 0, NOW() + INTERVAL 1 YEAR, 0);
 
 INSERT INTO UserOlas (UserID, IsDefault, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID) VALUES
   (1, 1, 1, 1, 1, 1, 1, 1),
   (2, 1, 8, 1, 1, 1, 1, 1),
   (2, 0, 9, 12, 3, 4, 5, 6),
   (3, 1, 8, 1, 1, 1, 1, 1),
-  (4, 1, 8, 1, 1, 1, 1, 1);
+  (4, 1, 8, 1, 1, 1, 1, 1),
+  (5, 1, 8, 1, 1, 1, 1, 1);
 
 INSERT INTO Pages (PageURL, PageName) VALUES
   ('/Default.aspx', 'My Persons'),

@@ -261,6 +261,7 @@ namespace TorveLia
         public static void SetSessionId(HttpContext httpContext, string newSessionId)
         {
             SessionIDManager manager = new SessionIDManager();
+            manager.Initialize();
             bool isAdded, isRedirected;
             manager.SaveSessionID(httpContext, newSessionId, out isRedirected, out isAdded);
         }
