@@ -14,6 +14,7 @@ INSERT INTO CodeReference (CodeGroup, CodeAbbrev, CodeValue, Sequence) VALUES
   ('EmploymentStatus', 'VOL', 'Volunteer', 5),
   ('ExperienceEvaluation', 'S', 'Satisfactory', 1), ('ExperienceEvaluation', 'N', 'Needs Improvement', 2),
   ('ExperienceEvaluation', 'TN', 'Trainee', 3),
+  ('FitnessLevel', 'A', 'Arduous', 1), ('FitnessLevel', 'M', 'Moderate', 2), ('FitnessLevel', 'L', 'Light', 3), ('FitnessLevel', 'N', 'None', 4),
   ('ExperienceType', 'JOB', 'Job', 1), ('ExperienceType', 'TRN', 'Trainee', 2), ('ExperienceType', 'OJT', 'On the Job Training', 3),
   ('FuelType', 'GR', 'Grass', 1), ('FuelType', 'TL', 'Timber Litter', 2), ('FuelType', 'SH', 'Shrub', 3),
   ('FunctionalArea', 'OPS', 'Operations', 1), ('FunctionalArea', 'PLN', 'Planning', 2), ('FunctionalArea', 'LOG', 'Logistics', 3),

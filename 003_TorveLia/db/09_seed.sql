@@ -31,10 +31,6 @@ INSERT INTO IqsProperties (PropertyName, PropertyValue) VALUES
   ('System Registered', '');
 
 INSERT INTO CodeReference (CodeGroup, CodeAbbrev, CodeValue, Sequence) VALUES
-  ('FitnessLevel', 'A', 'Arduous', 1),
-  ('FitnessLevel', 'M', 'Moderate', 2),
-  ('FitnessLevel', 'L', 'Light', 3),
-  ('FitnessLevel', 'N', 'None', 4),
   ('TeamCrew', 'E-341', 'Engine 341', 1),
   ('TeamCrew', 'HC-7', 'Hotshot Crew 7', 2);
 
