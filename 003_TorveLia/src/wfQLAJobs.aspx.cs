@@ -238,6 +238,7 @@ namespace TorveLia
             }            
             qlag.SelectedJobs = selectedJobs;
             qlag.Update();
+            if (qlag.ReturnCode == -1) { CreateNotificationAlert(qlag.ErrorMessage); return; }
             // A new group has ID "0", and after Update its ReturnCode is taken as the new group ID
             // so it can be reselected.
             if (qlag.GroupID == "0")
