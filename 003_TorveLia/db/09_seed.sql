@@ -15,7 +15,7 @@ INSERT INTO IqsProperties (PropertyName, PropertyValue) VALUES
   ('AnnualRTExpWarningMM', '1'),
   ('FitnessOverride', 'N'),
   ('IqsCatalogUrl', 'http://127.0.0.1:8080/'),
-  ('IqsCatalogPath', 'catalog/IqsCatalog.xml'),
+  ('IqsCatalogPath', 'catalog/IqsCatalog.txt'),
   ('HelpUrl', 'http://127.0.0.1:8080/Help.html'),
   ('ROSS Expiration', '2030-12-31'),
   ('Email Configured', 'False'),
