@@ -1,0 +1,82 @@
+<%@ Page Language="C#" MasterPageFile="~/web.Master" Inherits="TorveLia.wfTrainingLocations" Title="Training Locations" %>
+<asp:Content ContentPlaceHolderID="cph" runat="server">
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
+    <div class="filters">
+        <asp:TextBox ID="txtSearch" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="Search" OnClick="txtSearch_Go" CausesValidation="false" />
+        <% if (CanEdit()) { %><asp:LinkButton ID="lnkAdd" runat="server" OnClick="Insert_Click" CausesValidation="false"><asp:Image ID="imgNew" runat="server" ImageUrl="~/Images/New.gif" AlternateText="" /> Add training location</asp:LinkButton><% } %>
+    </div>
+    <asp:ObjectDataSource ID="srcAgencies" runat="server" TypeName="TorveLia.Agencies" SelectMethod="GetDataView" />
+    <asp:ValidationSummary ID="vs1" runat="server" />
+    <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false" DataKeyNames="LocationID" AllowPaging="true" AllowSorting="true" PageSize="25"
+        OnRowCreated="GridView1_RowCreated" OnRowDataBound="GridView1_RowDataBound" OnPageIndexChanging="GridView1_PageIndexChanging" OnSorting="GridView1_Sorting"
+        OnRowEditing="GridView1_RowEditing" OnRowCancelingEdit="GridView1_RowCancelingEdit" OnRowUpdating="GridView1_RowUpdating" OnRowDeleting="GridView1_RowDeleting">
+        <PagerSettings Visible="false" />
+        <Columns>
+            <asp:TemplateField>
+                <ItemTemplate>
+                    <asp:LinkButton ID="lnkEdit" runat="server" CommandName="Edit" Text="Edit" CausesValidation="false" Visible='<%# CanEdit() %>' />
+                    <asp:LinkButton ID="lnkDelete" runat="server" CommandName="Delete" Text="Delete" CausesValidation="false" Visible='<%# CanDelete() %>' OnClientClick="return confirm('Delete this training location?');" />
+                </ItemTemplate>
+                <EditItemTemplate>
+                    <asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="Save" />
+                    <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="Cancel" CausesValidation="false" />
+                </EditItemTemplate>
+                <FooterTemplate>
+                    <asp:LinkButton ID="lnkInsert" runat="server" OnClick="GridView1_RowInserting" Text="Save" />
+                    <asp:LinkButton ID="lnkCancelInsert" runat="server" OnClick="GridView1_RowCancelingInsert" Text="Cancel" CausesValidation="false" />
+                </FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Facility" SortExpression="FacilityName">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("FacilityName"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtFacilityName" runat="server" MaxLength="100" Text='<%# Eval("FacilityName") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtFacilityName" runat="server" MaxLength="100" /></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Address" SortExpression="Address">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("Address"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtAddress" runat="server" MaxLength="200" Text='<%# Eval("Address") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtAddress" runat="server" MaxLength="200" /></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Agency" SortExpression="AgencyName">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("AgencyName"))) %></ItemTemplate>
+                <EditItemTemplate><asp:DropDownList ID="ddlAgency" runat="server" DataSourceID="srcAgencies" DataTextField="AgencyName" DataValueField="AgencyID" AppendDataBoundItems="true" SelectedValue='<%# Eval("AgencyID") %>'><asp:ListItem Value=""></asp:ListItem></asp:DropDownList></EditItemTemplate>
+                <FooterTemplate><asp:DropDownList ID="ddlAgency" runat="server" DataSourceID="srcAgencies" DataTextField="AgencyName" DataValueField="AgencyID" AppendDataBoundItems="true"><asp:ListItem Value=""></asp:ListItem></asp:DropDownList></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Facility Information" SortExpression="FacilityInformation">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("FacilityInformation"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtFacilityInfo" runat="server" TextMode="MultiLine" Rows="2" Text='<%# Eval("FacilityInformation") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtFacilityInfo" runat="server" TextMode="MultiLine" Rows="2" /></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Contact" SortExpression="ContactName">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("ContactName"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtContactName" runat="server" MaxLength="100" Text='<%# Eval("ContactName") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtContactName" runat="server" MaxLength="100" /></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Phone" SortExpression="ContactPhone">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("ContactPhone"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtContactPhone" runat="server" MaxLength="30" Columns="12" Text='<%# Eval("ContactPhone") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtContactPhone" runat="server" MaxLength="30" Columns="12" /></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="Fax" SortExpression="ContactFax">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("ContactFax"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtContactFax" runat="server" MaxLength="30" Columns="12" Text='<%# Eval("ContactFax") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtContactFax" runat="server" MaxLength="30" Columns="12" /></FooterTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="E-mail" SortExpression="ContactEmail">
+                <ItemTemplate><%# Server.HtmlEncode(Convert.ToString(Eval("ContactEmail"))) %></ItemTemplate>
+                <EditItemTemplate><asp:TextBox ID="txtContactEmail" runat="server" MaxLength="100" Text='<%# Eval("ContactEmail") %>' /></EditItemTemplate>
+                <FooterTemplate><asp:TextBox ID="txtContactEmail" runat="server" MaxLength="100" /></FooterTemplate>
+            </asp:TemplateField>
+        </Columns>
+    </asp:GridView>
+    <asp:Panel ID="pnlPaging" runat="server" CssClass="paging">
+        <asp:LinkButton ID="lnkPrevious" runat="server" Text="&lt; Previous" OnClick="lnkPrevious_Click" CausesValidation="false" />
+        Page <asp:DropDownList ID="ddlPage" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlPage_Selected" /><asp:Label ID="lblPages" runat="server" />
+        <asp:LinkButton ID="lnkNext" runat="server" Text="Next &gt;" OnClick="lnkNext_Click" CausesValidation="false" />
+    </asp:Panel>
+    <asp:Panel ID="pnlPageSize" runat="server" CssClass="paging"><asp:Label ID="lblPageSize" runat="server" Text="Rows per page" />
+        <asp:DropDownList ID="ddlPageSize" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlPageSize_Selected">
+            <asp:ListItem>10</asp:ListItem><asp:ListItem Selected="True">25</asp:ListItem><asp:ListItem>50</asp:ListItem><asp:ListItem>100</asp:ListItem>
+        </asp:DropDownList></asp:Panel>
+</ContentTemplate></asp:UpdatePanel>
+</asp:Content>
