@@ -418,8 +418,6 @@ namespace TorveLia
                         break;
                 }
 
-                Cache[sName + key] = myList;
-
                 // RoleID comes from the session that first builds the entry. Later sessions with
                 // the same key get that role's list.
                 myList.RoleID = SessionRoleID;
@@ -432,6 +430,7 @@ namespace TorveLia
                 myList.OrgLevel2ID = lvl2;
                 myList.OrgLevel3ID = lvl3;
                 myList.OrgLevel4ID = lvl4;
+                Cache[sName + key] = myList;
             }
 
             return myList;
