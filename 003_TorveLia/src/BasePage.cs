@@ -1377,7 +1377,7 @@ namespace TorveLia
         }
         /// <summary>
         /// Holds at most one pending message. A later call in the same request overwrites an
-        /// earlier one. page_prerender emits it and then clears it.
+        /// earlier one. Page_PreRender emits it and then clears it.
         /// </summary>
         protected string notificationMessage = null;
 
@@ -1401,7 +1401,7 @@ namespace TorveLia
         }
         protected string toastErrorMessage = null;
 
-        protected virtual void page_prerender(object sender, EventArgs e)
+        protected virtual void Page_PreRender(object sender, EventArgs e)
         {
             if (!string.IsNullOrEmpty(notificationMessage))
             {
