@@ -1,0 +1,264 @@
+-- Training delivery: instructors, their teaching history, scheduled courses with their instructors and rosters.
+DELIMITER //
+
+-- Instructors: FETCH, UPDATE (last name required), DELETE (refused while scheduled or named on training), MAKEINSTRUCTOR, CLEARPERSONID.
+CREATE PROCEDURE Instructors_Fetch()
+BEGIN
+  SELECT i.InstructorID, i.LastName, i.FirstName, i.MiddleInitial, i.AgencyID, a.AgencyName AS Agency,
+         i.WorkPhone, i.CellPhone, i.Fax, i.Email, i.InactiveDate, i.PersonID
+    FROM Instructors i LEFT JOIN Agencies a ON a.AgencyID = i.AgencyID
+   ORDER BY i.LastName, i.FirstName;
+END//
+
+CREATE PROCEDURE Instructors_Update(IN InstructorID VARCHAR(20), IN LastName VARCHAR(200), IN FirstName VARCHAR(200),
+                                    IN MiddleInitial VARCHAR(50), IN AgencyID VARCHAR(20), IN WorkPhone VARCHAR(50),
+                                    IN CellPhone VARCHAR(50), IN Fax VARCHAR(50), IN Email VARCHAR(200),
+                                    IN InactiveDate VARCHAR(50), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT IFNULL(fnInt(InstructorID), 0);
+  DECLARE vLast VARCHAR(200) DEFAULT TRIM(IFNULL(LastName, ''));
+
+  IF vLast = '' THEN
+    SET RetValue = -1, RetMessage = 'Enter the last name.';
+  ELSEIF TRIM(IFNULL(InactiveDate, '')) <> '' AND fnDate(InactiveDate) IS NULL THEN
+    SET RetValue = -1, RetMessage = 'The inactive date is not a date (mm/dd/yyyy).';
+  ELSEIF vID <> 0 AND NOT EXISTS (SELECT 1 FROM Instructors i WHERE i.InstructorID = vID) THEN
+    SET RetValue = -1, RetMessage = 'Instructor not found.';
+  ELSEIF vID = 0 THEN
+    INSERT INTO Instructors (LastName, FirstName, MiddleInitial, AgencyID, WorkPhone, CellPhone, Fax, Email, InactiveDate)
+    VALUES (vLast, NULLIF(FirstName, ''), NULLIF(MiddleInitial, ''), fnInt(AgencyID), NULLIF(WorkPhone, ''),
+            NULLIF(CellPhone, ''), NULLIF(Fax, ''), NULLIF(Email, ''), fnDate(InactiveDate));
+    SET RetValue = LAST_INSERT_ID(), RetMessage = 'Instructor added.';
+  ELSE
+    UPDATE Instructors i SET i.LastName = vLast, i.FirstName = NULLIF(FirstName, ''), i.MiddleInitial = NULLIF(MiddleInitial, ''),
+           i.AgencyID = fnInt(AgencyID), i.WorkPhone = NULLIF(WorkPhone, ''), i.CellPhone = NULLIF(CellPhone, ''),
+           i.Fax = NULLIF(Fax, ''), i.Email = NULLIF(Email, ''), i.InactiveDate = fnDate(InactiveDate)
+     WHERE i.InstructorID = vID;
+    SET RetValue = 1, RetMessage = 'Instructor saved.';
+  END IF;
+END//
+
+CREATE PROCEDURE Instructors_Delete(IN InstructorID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT fnInt(InstructorID);
+  DECLARE EXIT HANDLER FOR 1451 SET RetValue = -1, RetMessage = 'This instructor is in use and cannot be deleted.';
+
+  DELETE FROM Instructors WHERE Instructors.InstructorID = vID;
+  IF ROW_COUNT() = 0 THEN
+    SET RetValue = -1, RetMessage = 'Instructor not found.';
+  ELSE
+    SET RetValue = 1, RetMessage = 'Instructor deleted.';
+  END IF;
+END//
+
+CREATE PROCEDURE Instructors_MakeInstructor(IN PersonID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT fnInt(PersonID);
+
+  IF NOT EXISTS (SELECT 1 FROM Persons p WHERE p.PersonID = vID) THEN
+    SET RetValue = -1, RetMessage = 'Person not found.';
+  ELSEIF EXISTS (SELECT 1 FROM Instructors i WHERE i.PersonID = vID) THEN
+    SET RetValue = -1, RetMessage = 'This person is already an instructor.';
+  ELSE
+    INSERT INTO Instructors (LastName, FirstName, MiddleInitial, WorkPhone, CellPhone, Fax, Email, PersonID)
+    SELECT p.LastName, p.FirstName, LEFT(p.MiddleName, 1), d.WorkPhone1, d.CellPhone, d.Fax, d.Email, p.PersonID
+      FROM Persons p LEFT JOIN PersonDetails d ON d.PersonID = p.PersonID
+     WHERE p.PersonID = vID;
+    SET RetValue = LAST_INSERT_ID(), RetMessage = 'Instructor added.';
+  END IF;
+END//
+
+CREATE PROCEDURE Instructors_ClearPersonID(IN PersonID VARCHAR(20))
+BEGIN
+  UPDATE Instructors i SET i.PersonID = NULL WHERE i.PersonID = fnInt(PersonID);
+END//
+
+-- InstructorHistory: FETCH (one instructor's courses taught), UPDATE (course and date required), DELETE; CompletedInstructors FETCH.
+CREATE PROCEDURE InstructorHistory_Fetch(IN InstructorID VARCHAR(20))
+BEGIN
+  SELECT h.InstructorHistoryID, h.InstructorID, h.CourseID, c.CourseCode, hz.CodeAbbrev AS HazardAbbr, c.Title,
+         CONCAT(c.CourseCode, ' - ', hz.CodeAbbrev, ' - ', c.Title) AS CourseHazardTitle,
+         h.DateTaught, h.HoursTaught, h.InstructorLevelID, l.CodeValue AS InstructorLevel, h.Comments
+    FROM InstructorHistory h
+    JOIN Courses c ON c.CourseID = h.CourseID
+    JOIN CodeReference hz ON hz.CodeID = c.HazardTypeID
+    LEFT JOIN CodeReference l ON l.CodeID = h.InstructorLevelID
+   WHERE h.InstructorID = fnInt(InstructorID)
+   ORDER BY h.DateTaught DESC;
+END//
+
+CREATE PROCEDURE InstructorHistory_Update(IN InstructorHistoryID VARCHAR(20), IN InstructorID VARCHAR(20), IN CourseID VARCHAR(20),
+                                          IN DateTaught VARCHAR(50), IN HoursTaught VARCHAR(50), IN InstructorLevelID VARCHAR(20),
+                                          IN Comments VARCHAR(4000), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT IFNULL(fnInt(InstructorHistoryID), 0);
+
+  IF NOT EXISTS (SELECT 1 FROM Instructors i WHERE i.InstructorID = fnInt(InstructorID)) THEN
+    SET RetValue = -1, RetMessage = 'Choose an instructor.';
+  ELSEIF NOT EXISTS (SELECT 1 FROM Courses c WHERE c.CourseID = fnInt(CourseID)) THEN
+    SET RetValue = -1, RetMessage = 'Choose a course.';
+  ELSEIF fnDate(DateTaught) IS NULL THEN
+    SET RetValue = -1, RetMessage = 'The date taught is not a date (mm/dd/yyyy).';
+  ELSEIF vID <> 0 AND NOT EXISTS (SELECT 1 FROM InstructorHistory h WHERE h.InstructorHistoryID = vID) THEN
+    SET RetValue = -1, RetMessage = 'History entry not found.';
+  ELSEIF vID = 0 THEN
+    INSERT INTO InstructorHistory (InstructorID, CourseID, DateTaught, HoursTaught, InstructorLevelID, Comments)
+    VALUES (fnInt(InstructorID), fnInt(CourseID), fnDate(DateTaught), NULLIF(TRIM(HoursTaught), ''),
+            fnInt(InstructorLevelID), NULLIF(Comments, ''));
+    SET RetValue = LAST_INSERT_ID(), RetMessage = 'History entry added.';
+  ELSE
+    UPDATE InstructorHistory h SET h.InstructorID = fnInt(InstructorID), h.CourseID = fnInt(CourseID),
+           h.DateTaught = fnDate(DateTaught), h.HoursTaught = NULLIF(TRIM(HoursTaught), ''),
+           h.InstructorLevelID = fnInt(InstructorLevelID), h.Comments = NULLIF(Comments, '')
+     WHERE h.InstructorHistoryID = vID;
+    SET RetValue = 1, RetMessage = 'History entry saved.';
+  END IF;
+END//
+
+CREATE PROCEDURE InstructorHistory_Delete(IN InstructorHistoryID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DELETE FROM InstructorHistory WHERE InstructorHistory.InstructorHistoryID = fnInt(InstructorHistoryID);
+  IF ROW_COUNT() = 0 THEN
+    SET RetValue = -1, RetMessage = 'History entry not found.';
+  ELSE
+    SET RetValue = 1, RetMessage = 'History entry deleted.';
+  END IF;
+END//
+
+CREATE PROCEDURE CompletedInstructors_Fetch(IN ScheduledCourseID VARCHAR(20))
+BEGIN
+  SELECT s.InstructorID, CONCAT(i.LastName, ', ', IFNULL(i.FirstName, ''), ' ', IFNULL(i.MiddleInitial, '')) AS FullName,
+         s.InstructorLevelID, s.IsCoordinator
+    FROM ScheduledInstructors s JOIN Instructors i ON i.InstructorID = s.InstructorID
+   WHERE s.ScheduledCourseID = fnInt(ScheduledCourseID)
+   ORDER BY i.LastName, i.FirstName;
+END//
+
+-- ScheduledCourses: FETCH (from HideBeforeDate on, with the lead instructor and the roster count), UPDATE (end not before start), DELETE.
+CREATE PROCEDURE ScheduledCourses_Fetch(IN HideBeforeDate VARCHAR(50))
+BEGIN
+  SELECT sc.ScheduledCourseID, sc.CourseID, c.CourseCode, hz.CodeAbbrev AS HazardAbbr, c.Title, sc.SessionNumber,
+         sc.StartDate, sc.EndDate, sc.StartTime, sc.EndTime, sc.LocationID, l.FacilityName,
+         li.InstructorID, CONCAT(li.LastName, ', ', IFNULL(li.FirstName, '')) AS InstructorName,
+         sc.AgencyID, a.AgencyName AS Agency, sc.Hours, sc.Tuition, sc.Priority, sc.Comments, sc.NominationDueDate,
+         sc.TotalTrainingCosts, sc.Size,
+         (SELECT COUNT(*) FROM Training t WHERE t.ScheduledCourseID = sc.ScheduledCourseID)
+           + (SELECT COUNT(*) FROM OutsideStudents o WHERE o.ScheduledCourseID = sc.ScheduledCourseID) AS StudentCount
+    FROM ScheduledCourses sc
+    JOIN Courses c ON c.CourseID = sc.CourseID
+    JOIN CodeReference hz ON hz.CodeID = c.HazardTypeID
+    JOIN TrainingLocations l ON l.LocationID = sc.LocationID
+    LEFT JOIN Agencies a ON a.AgencyID = sc.AgencyID
+    LEFT JOIN Instructors li ON li.InstructorID =
+         (SELECT s.InstructorID FROM ScheduledInstructors s LEFT JOIN CodeReference lv ON lv.CodeID = s.InstructorLevelID
+           WHERE s.ScheduledCourseID = sc.ScheduledCourseID
+           ORDER BY IFNULL(lv.Sequence, 99), s.IsCoordinator DESC, s.ScheduledInstructorID LIMIT 1)
+   WHERE fnDate(HideBeforeDate) IS NULL OR sc.StartDate >= fnDate(HideBeforeDate)
+   ORDER BY sc.StartDate, c.CourseCode;
+END//
+
+CREATE PROCEDURE ScheduledCourses_Update(IN ScheduledCourseID VARCHAR(20), IN CourseID VARCHAR(20), IN SessionNumber VARCHAR(100),
+                                         IN StartDate VARCHAR(50), IN EndDate VARCHAR(50), IN LocationID VARCHAR(20),
+                                         IN Size VARCHAR(20), IN AgencyID VARCHAR(20), IN StartTime VARCHAR(50),
+                                         IN EndTime VARCHAR(50), IN Hours VARCHAR(50), IN Tuition VARCHAR(50),
+                                         IN Priority VARCHAR(20), IN Comments VARCHAR(4000), IN NominationDueDate VARCHAR(50),
+                                         IN TotalTrainingCosts VARCHAR(50), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT IFNULL(fnInt(ScheduledCourseID), 0);
+  DECLARE vStart DATETIME DEFAULT fnDate(StartDate);
+  DECLARE vEnd DATETIME DEFAULT fnDate(EndDate);
+
+  IF NOT EXISTS (SELECT 1 FROM Courses c WHERE c.CourseID = fnInt(CourseID)) THEN
+    SET RetValue = -1, RetMessage = 'Choose a course.';
+  ELSEIF vStart IS NULL OR vEnd IS NULL THEN
+    SET RetValue = -1, RetMessage = 'Enter the start and end dates (mm/dd/yyyy).';
+  ELSEIF vEnd < vStart THEN
+    SET RetValue = -1, RetMessage = 'The end date is before the start date.';
+  ELSEIF NOT EXISTS (SELECT 1 FROM TrainingLocations l WHERE l.LocationID = fnInt(LocationID)) THEN
+    SET RetValue = -1, RetMessage = 'Choose a location.';
+  ELSEIF TRIM(IFNULL(NominationDueDate, '')) <> '' AND fnDate(NominationDueDate) IS NULL THEN
+    SET RetValue = -1, RetMessage = 'The nomination due date is not a date (mm/dd/yyyy).';
+  ELSEIF vID <> 0 AND NOT EXISTS (SELECT 1 FROM ScheduledCourses sc WHERE sc.ScheduledCourseID = vID) THEN
+    SET RetValue = -1, RetMessage = 'Scheduled course not found.';
+  ELSEIF vID = 0 THEN
+    INSERT INTO ScheduledCourses (CourseID, SessionNumber, StartDate, EndDate, StartTime, EndTime, LocationID, Size, AgencyID,
+                                  Hours, Tuition, Priority, Comments, NominationDueDate, TotalTrainingCosts)
+    VALUES (fnInt(CourseID), NULLIF(SessionNumber, ''), vStart, vEnd, NULLIF(StartTime, ''), NULLIF(EndTime, ''),
+            fnInt(LocationID), fnInt(Size), fnInt(AgencyID), NULLIF(TRIM(Hours), ''), NULLIF(TRIM(Tuition), ''),
+            fnInt(Priority), NULLIF(Comments, ''), fnDate(NominationDueDate), NULLIF(TRIM(TotalTrainingCosts), ''));
+    SET RetValue = LAST_INSERT_ID(), RetMessage = 'Scheduled course added.';
+  ELSE
+    UPDATE ScheduledCourses sc SET sc.CourseID = fnInt(CourseID), sc.SessionNumber = NULLIF(SessionNumber, ''),
+           sc.StartDate = vStart, sc.EndDate = vEnd, sc.StartTime = NULLIF(StartTime, ''), sc.EndTime = NULLIF(EndTime, ''),
+           sc.LocationID = fnInt(LocationID), sc.Size = fnInt(Size), sc.AgencyID = fnInt(AgencyID),
+           sc.Hours = NULLIF(TRIM(Hours), ''), sc.Tuition = NULLIF(TRIM(Tuition), ''), sc.Priority = fnInt(Priority),
+           sc.Comments = NULLIF(Comments, ''), sc.NominationDueDate = fnDate(NominationDueDate),
+           sc.TotalTrainingCosts = NULLIF(TRIM(TotalTrainingCosts), '')
+     WHERE sc.ScheduledCourseID = vID;
+    SET RetValue = 1, RetMessage = 'Scheduled course saved.';
+  END IF;
+END//
+
+CREATE PROCEDURE ScheduledCourses_Delete(IN ScheduledCourseID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DELETE FROM ScheduledCourses WHERE ScheduledCourses.ScheduledCourseID = fnInt(ScheduledCourseID);
+  IF ROW_COUNT() = 0 THEN
+    SET RetValue = -1, RetMessage = 'Scheduled course not found.';
+  ELSE
+    SET RetValue = 1, RetMessage = 'Scheduled course deleted.';
+  END IF;
+END//
+
+-- ScheduledInstructors: FETCH (one course's instructors with their contact details), UPDATE (an instructor once per course), DELETE.
+CREATE PROCEDURE ScheduledInstructors_Fetch(IN ScheduledCourseID VARCHAR(20))
+BEGIN
+  SELECT s.ScheduledInstructorID, s.ScheduledCourseID, s.InstructorID,
+         CONCAT(i.LastName, ', ', IFNULL(i.FirstName, ''), ' ', IFNULL(i.MiddleInitial, '')) AS FullName,
+         s.IsCoordinator, s.InstructorLevelID, l.CodeValue AS InstructorLevel, a.AgencyName AS Agency,
+         i.WorkPhone, i.CellPhone, i.Fax, i.Email
+    FROM ScheduledInstructors s
+    JOIN Instructors i ON i.InstructorID = s.InstructorID
+    LEFT JOIN CodeReference l ON l.CodeID = s.InstructorLevelID
+    LEFT JOIN Agencies a ON a.AgencyID = i.AgencyID
+   WHERE s.ScheduledCourseID = fnInt(ScheduledCourseID)
+   ORDER BY IFNULL(l.Sequence, 99), i.LastName;
+END//
+
+CREATE PROCEDURE ScheduledInstructors_Update(IN ScheduledInstructorID VARCHAR(20), IN ScheduledCourseID VARCHAR(20),
+                                             IN InstructorID VARCHAR(20), IN IsCoordinator VARCHAR(10),
+                                             IN InstructorLevelID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT IFNULL(fnInt(ScheduledInstructorID), 0);
+  DECLARE vCourse INT DEFAULT fnInt(ScheduledCourseID);
+  DECLARE vInstr INT DEFAULT fnInt(InstructorID);
+
+  IF NOT EXISTS (SELECT 1 FROM ScheduledCourses sc WHERE sc.ScheduledCourseID = vCourse) THEN
+    SET RetValue = -1, RetMessage = 'Scheduled course not found.';
+  ELSEIF NOT EXISTS (SELECT 1 FROM Instructors i WHERE i.InstructorID = vInstr) THEN
+    SET RetValue = -1, RetMessage = 'Choose an instructor.';
+  ELSEIF EXISTS (SELECT 1 FROM ScheduledInstructors s WHERE s.ScheduledCourseID = vCourse AND s.InstructorID = vInstr
+                    AND s.ScheduledInstructorID <> vID) THEN
+    SET RetValue = -1, RetMessage = 'This instructor is already on the course.';
+  ELSEIF vID = 0 THEN
+    INSERT INTO ScheduledInstructors (ScheduledCourseID, InstructorID, IsCoordinator, InstructorLevelID)
+    VALUES (vCourse, vInstr, IFNULL(fnBool(IsCoordinator), 0), fnInt(InstructorLevelID));
+    SET RetValue = LAST_INSERT_ID(), RetMessage = 'Instructor added to the course.';
+  ELSE
+    UPDATE ScheduledInstructors s SET s.InstructorID = vInstr, s.IsCoordinator = IFNULL(fnBool(IsCoordinator), 0),
+           s.InstructorLevelID = fnInt(InstructorLevelID)
+     WHERE s.ScheduledInstructorID = vID;
+    SET RetValue = 1, RetMessage = 'Course instructor saved.';
+  END IF;
+END//
+
+CREATE PROCEDURE ScheduledInstructors_Delete(IN ScheduledInstructorID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DELETE FROM ScheduledInstructors WHERE ScheduledInstructors.ScheduledInstructorID = fnInt(ScheduledInstructorID);
+  IF ROW_COUNT() = 0 THEN
+    SET RetValue = -1, RetMessage = 'Course instructor not found.';
+  ELSE
+    SET RetValue = 1, RetMessage = 'Course instructor removed.';
+  END IF;
+END//
+
+DELIMITER ;
