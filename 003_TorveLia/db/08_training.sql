@@ -261,4 +261,44 @@ BEGIN
   END IF;
 END//
 
+-- ExportScheduledCourses: one iCalendar VEVENT a course starting between the two dates.
+CREATE PROCEDURE ExportScheduledCourses_Fetch(IN startDate VARCHAR(50), IN endDate VARCHAR(50))
+BEGIN
+  SELECT CONCAT('BEGIN:VEVENT\r\n',
+                'UID:ScheduledCourse-', sc.ScheduledCourseID, '@torvelia\r\n',
+                'DTSTAMP:', DATE_FORMAT(UTC_TIMESTAMP(), '%Y%m%dT%H%i%sZ'), '\r\n',
+                'DTSTART;VALUE=DATE:', DATE_FORMAT(sc.StartDate, '%Y%m%d'), '\r\n',
+                'DTEND;VALUE=DATE:', DATE_FORMAT(sc.EndDate + INTERVAL 1 DAY, '%Y%m%d'), '\r\n',
+                'SUMMARY:', fnIcsText(CONCAT(c.CourseCode, ' ', c.Title, IFNULL(CONCAT(' ', sc.SessionNumber), ''))), '\r\n',
+                'LOCATION:', fnIcsText(CONCAT(l.FacilityName, IFNULL(CONCAT(', ', l.Address), ''))), '\r\n',
+                'DESCRIPTION:', fnIcsText(CONCAT_WS(' ', IFNULL(CONCAT(sc.StartTime, ' - ', sc.EndTime), sc.StartTime),
+                                                    IFNULL(CONCAT(TRIM(TRAILING '.' FROM TRIM(TRAILING '0' FROM sc.Hours)), ' hours'), NULL),
+                                                    sc.Comments)), '\r\n',
+                'END:VEVENT\r\n') AS Course
+    FROM ScheduledCourses sc
+    JOIN Courses c ON c.CourseID = sc.CourseID
+    JOIN TrainingLocations l ON l.LocationID = sc.LocationID
+   WHERE sc.StartDate >= fnDate(startDate) AND sc.StartDate < fnDate(endDate) + INTERVAL 1 DAY
+   ORDER BY sc.StartDate, c.CourseCode;
+END//
+
+CREATE FUNCTION fnIcsText(p TEXT) RETURNS TEXT DETERMINISTIC
+  RETURN REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(IFNULL(p, ''), '\\', '\\\\'), ';', '\\;'), ',', '\\,'), '\r', ''), '\n', '\\n')//
+
 DELIMITER ;
+
+INSERT INTO Instructors (LastName, FirstName, MiddleInitial, AgencyID, WorkPhone, Email, InactiveDate) VALUES
+  ('Halvorsen', 'Kari', 'M', 1, '4065550110', 'khalvorsen@example.org', NULL),
+  ('Dubois', 'Marc', NULL, 2, '2085550177', 'mdubois@example.org', NULL),
+  ('Yellowtail', 'Ruth', 'A', NULL, NULL, NULL, '2024-12-31');
+
+INSERT INTO InstructorHistory (InstructorID, CourseID, DateTaught, HoursTaught, InstructorLevelID, Comments)
+SELECT 1, 1, '2025-04-14', 32, (SELECT CodeID FROM CodeReference WHERE CodeGroup = 'InstructorLevel' AND CodeAbbrev = 'Lead'), 'Spring academy'
+UNION ALL SELECT 2, 2, '2025-05-02', 8, (SELECT CodeID FROM CodeReference WHERE CodeGroup = 'InstructorLevel' AND CodeAbbrev = 'Unit'), NULL;
+
+INSERT INTO ScheduledCourses (CourseID, SessionNumber, StartDate, EndDate, StartTime, EndTime, LocationID, Size, AgencyID, Hours, Comments)
+VALUES (1, '2027-01', CURDATE() + INTERVAL 30 DAY, CURDATE() + INTERVAL 33 DAY, '08:00', '17:00', 1, 24, 1, 32, 'Bring boots'),
+       (2, NULL, CURDATE() + INTERVAL 60 DAY, CURDATE() + INTERVAL 60 DAY, NULL, NULL, 2, 30, 2, 8, NULL);
+
+INSERT INTO ScheduledInstructors (ScheduledCourseID, InstructorID, IsCoordinator, InstructorLevelID)
+VALUES (1, 1, 1, (SELECT CodeID FROM CodeReference WHERE CodeGroup = 'InstructorLevel' AND CodeAbbrev = 'Lead'));
