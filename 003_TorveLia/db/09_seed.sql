@@ -18,7 +18,7 @@ INSERT INTO IqsProperties (PropertyName, PropertyValue) VALUES
   ('IqsCatalogPath', 'catalog/IqsCatalog.txt'),
   ('HelpUrl', 'http://127.0.0.1:8080/Help.html'),
   ('ROSS Expiration', '2030-12-31'),
-  ('Email Configured', 'False'),
+  ('Email Configured', 'True'),
   ('SMTP Server', '127.0.0.1'),
   ('SMTP Port', '2525'),
   ('SMTP Username', ''),
