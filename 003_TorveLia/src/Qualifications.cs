@@ -75,8 +75,8 @@ namespace TorveLia
         {
             set
             {
-                // An empty string leaves the field null, and SetUpdateParameters then omits the
-                // parameter so the procedure uses its own default. A null value is stored as null.
+                // An empty string leaves the field null, and SetUpdateParameters then sends null.
+                // A null value is stored as null.
                 // Assigning "" does not clear a value that is already set.
                 if (value != "")
                     _CertifierID = value;
@@ -152,8 +152,8 @@ namespace TorveLia
         {
             set
             {
-                // Null, empty and whitespace IDs are all ignored, so the parameter is sent only
-                // when the ID has content.
+                // Null, empty and whitespace IDs are all ignored, so the parameter is sent as null
+                // unless the ID has content.
                 if (!String.IsNullOrWhiteSpace(value))
                     _IRWINGlobalID = value;
             }
@@ -196,27 +196,18 @@ namespace TorveLia
         {
             List<SelraLin.Parameter> parm = new List<SelraLin.Parameter>();
             parm.Add(SetParam("@QualificationID", DbType.Int32, ParameterDirection.Input, _ItemID));
-            // @UserID is sent only when it is set, so the procedure must accept the parameter
-            // being absent.
-            if (_UserID != null)
-                parm.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
+            parm.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
             parm.Add(SetParam("@PersonID", DbType.Int32, ParameterDirection.Input, _PersonID));
             parm.Add(SetParam("@JobID", DbType.Int32, ParameterDirection.Input, _JobID));
             parm.Add(SetParam("@QualTypeID", DbType.Int32, ParameterDirection.Input, _QualTypeID));
             parm.Add(SetParam("@EffectiveDate", DbType.DateTime, ParameterDirection.Input, _EffectiveDate));
             parm.Add(SetParam("@ExpirationDate", DbType.DateTime, ParameterDirection.Input, _ExpirationDate));
-            if (_CertifierID != null)
-                parm.Add(SetParam("@CertifierID", DbType.Int32, ParameterDirection.Input, _CertifierID));
-            if (_PositionPriority != null)
-                parm.Add(SetParam("@PositionPriority", DbType.Byte, ParameterDirection.Input, _PositionPriority));
-            if (_DispatchLevelID != null)
-                parm.Add(SetParam("@DispatchLevelID", DbType.Int32, ParameterDirection.Input, _DispatchLevelID));
-            if (_IsRossQual != null)
-                parm.Add(SetParam("@IsRossQual", DbType.Boolean, ParameterDirection.Input, _IsRossQual));
-            if (_Comments != null)
-                parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
-            if (_IRWINGlobalID != null)
-                parm.Add(SetParam("@IRWINGlobalID", DbType.String, ParameterDirection.Input, _IRWINGlobalID));
+            parm.Add(SetParam("@CertifierID", DbType.Int32, ParameterDirection.Input, _CertifierID));
+            parm.Add(SetParam("@PositionPriority", DbType.Byte, ParameterDirection.Input, _PositionPriority));
+            parm.Add(SetParam("@DispatchLevelID", DbType.Int32, ParameterDirection.Input, _DispatchLevelID));
+            parm.Add(SetParam("@IsRossQual", DbType.Boolean, ParameterDirection.Input, _IsRossQual));
+            parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            parm.Add(SetParam("@IRWINGlobalID", DbType.String, ParameterDirection.Input, _IRWINGlobalID));
 
             // Every save passes @RetValue and @RetMessage as output parameters. The message is
             // limited to 100 characters.
@@ -419,11 +410,9 @@ namespace TorveLia
             parm.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
             parm.Add(SetParam("@PersonID", DbType.Int32, ParameterDirection.Input, _PersonID));
             parm.Add(SetParam("@JobID", DbType.Int32, ParameterDirection.Input, _JobID));
-            if ((_TargetPriority != null))
-                parm.Add(SetParam("@TargetPriority", DbType.Byte, ParameterDirection.Input, _TargetPriority));
+            parm.Add(SetParam("@TargetPriority", DbType.Byte, ParameterDirection.Input, _TargetPriority));
             parm.Add(SetParam("@TargetCreatedDate", DbType.DateTime, ParameterDirection.Input, _TargetCreatedDate));
-            if ((_Comments != null))
-                parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
 
             parm.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             parm.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
