@@ -285,6 +285,186 @@ END//
 CREATE FUNCTION fnIcsText(p TEXT) RETURNS TEXT DETERMINISTIC
   RETURN REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(IFNULL(p, ''), '\\', '\\\\'), ';', '\\;'), ',', '\\,'), '\r', ''), '\n', '\\n')//
 
+-- Rosters: LikelyStudents (planned or on this roster, outside students as TrainingID -2), PossibleStudents (a target job needs
+-- the course), ClassRosterForOLA (another session's roster to copy), ScheduledStudents; six org levels, 1 or NULL = any.
+CREATE FUNCTION fnOrgMatch(pID INT, pFilter VARCHAR(20)) RETURNS TINYINT(1) DETERMINISTIC
+  RETURN IFNULL(fnInt(pFilter), 1) = 1 OR pID = fnInt(pFilter)//
+
+CREATE PROCEDURE LikelyStudents_Fetch(IN ScheduledCourseID VARCHAR(20), IN StateNWCGID VARCHAR(20), IN OrgLevel1ID VARCHAR(20),
+                                      IN OrgLevel2ID VARCHAR(20), IN OrgLevel3ID VARCHAR(20), IN OrgLevel4ID VARCHAR(20),
+                                      IN OrgLevel5ID VARCHAR(20))
+BEGIN
+  DECLARE vSC INT DEFAULT fnInt(ScheduledCourseID);
+  SELECT t.TrainingID, t.PersonID, sc.ScheduledCourseID, t.ScheduledCourseID AS ScheduledTrainingID, t.PlannedDate, t.Priority,
+         t.Comments, t.InstructorID, t.Hours, t.AgencyID, t.Score, t.CompletedDate, t.LocationID,
+         TRIM(CONCAT(p.LastName, ', ', p.FirstName, ' ', IFNULL(p.MiddleName, ''))) AS FullName, p.Tag,
+         CONCAT(o0.Abbreviation, ';', o1.Abbreviation, ';', o2.Abbreviation, ';', o3.Abbreviation, ';', o4.Abbreviation, ';',
+                o5.Abbreviation, ';') AS OrgPath, d.Email, d.JobTitle
+    FROM ScheduledCourses sc
+    JOIN Training t ON t.CourseID = sc.CourseID
+                   AND (t.ScheduledCourseID = sc.ScheduledCourseID OR (t.ScheduledCourseID IS NULL AND t.CompletedDate IS NULL))
+    JOIN Persons p ON p.PersonID = t.PersonID
+    JOIN PersonDetails d ON d.PersonID = p.PersonID
+    JOIN Orgs o0 ON o0.OrgID = d.StateNWCGID
+    JOIN Orgs o1 ON o1.OrgID = d.OrgLevel1ID
+    JOIN Orgs o2 ON o2.OrgID = d.OrgLevel2ID
+    JOIN Orgs o3 ON o3.OrgID = d.OrgLevel3ID
+    JOIN Orgs o4 ON o4.OrgID = d.OrgLevel4ID
+    JOIN Orgs o5 ON o5.OrgID = d.OrgLevel5ID
+   WHERE sc.ScheduledCourseID = vSC
+     AND fnOrgMatch(d.StateNWCGID, StateNWCGID) AND fnOrgMatch(d.OrgLevel1ID, OrgLevel1ID) AND fnOrgMatch(d.OrgLevel2ID, OrgLevel2ID)
+     AND fnOrgMatch(d.OrgLevel3ID, OrgLevel3ID) AND fnOrgMatch(d.OrgLevel4ID, OrgLevel4ID) AND fnOrgMatch(d.OrgLevel5ID, OrgLevel5ID)
+  UNION ALL
+  SELECT -2, o.OutsideStudentID, o.ScheduledCourseID, o.ScheduledCourseID, o.PlannedDate, o.Priority, o.Comments, o.InstructorID,
+         NULL, o.AgencyID, o.Score, o.CompletedDate, o.LocationID,
+         TRIM(CONCAT(o.LastName, ', ', IFNULL(o.FirstName, ''), ' ', IFNULL(o.MiddleName, ''))), NULL,
+         CONCAT('(Outside) ', IFNULL(a.AgencyName, '')), o.Email, o.JobTitle
+    FROM OutsideStudents o LEFT JOIN Agencies a ON a.AgencyID = o.AgencyID
+   WHERE o.ScheduledCourseID = vSC
+   ORDER BY FullName;
+END//
+
+CREATE PROCEDURE PossibleStudents_Fetch(IN ScheduledCourseID VARCHAR(20), IN StateNWCGID VARCHAR(20), IN OrgLevel1ID VARCHAR(20),
+                                        IN OrgLevel2ID VARCHAR(20), IN OrgLevel3ID VARCHAR(20), IN OrgLevel4ID VARCHAR(20),
+                                        IN OrgLevel5ID VARCHAR(20))
+BEGIN
+  SELECT p.PersonID, TRIM(CONCAT(p.LastName, ', ', p.FirstName, ' ', IFNULL(p.MiddleName, ''))) AS FullName, p.Tag,
+         CONCAT(o0.Abbreviation, ';', o1.Abbreviation, ';', o2.Abbreviation, ';', o3.Abbreviation, ';', o4.Abbreviation, ';',
+                o5.Abbreviation, ';') AS OrgPath,
+         MIN(tj.TargetPriority) AS Priority, GROUP_CONCAT(DISTINCT j.JobCode ORDER BY j.JobCode SEPARATOR ', ') AS TargetJobs
+    FROM ScheduledCourses sc
+    JOIN JobPrereqCourses jp ON jp.CourseID = sc.CourseID
+    JOIN TargetJobs tj ON tj.JobID = jp.JobID
+    JOIN Jobs j ON j.JobID = tj.JobID
+    JOIN Persons p ON p.PersonID = tj.PersonID
+    JOIN PersonDetails d ON d.PersonID = p.PersonID
+    JOIN Orgs o0 ON o0.OrgID = d.StateNWCGID
+    JOIN Orgs o1 ON o1.OrgID = d.OrgLevel1ID
+    JOIN Orgs o2 ON o2.OrgID = d.OrgLevel2ID
+    JOIN Orgs o3 ON o3.OrgID = d.OrgLevel3ID
+    JOIN Orgs o4 ON o4.OrgID = d.OrgLevel4ID
+    JOIN Orgs o5 ON o5.OrgID = d.OrgLevel5ID
+   WHERE sc.ScheduledCourseID = fnInt(ScheduledCourseID)
+     AND NOT EXISTS (SELECT 1 FROM Training t WHERE t.PersonID = p.PersonID AND t.CourseID = sc.CourseID
+                        AND (t.CompletedDate IS NOT NULL OR t.ScheduledCourseID IS NULL OR t.ScheduledCourseID = sc.ScheduledCourseID))
+     AND fnOrgMatch(d.StateNWCGID, StateNWCGID) AND fnOrgMatch(d.OrgLevel1ID, OrgLevel1ID) AND fnOrgMatch(d.OrgLevel2ID, OrgLevel2ID)
+     AND fnOrgMatch(d.OrgLevel3ID, OrgLevel3ID) AND fnOrgMatch(d.OrgLevel4ID, OrgLevel4ID) AND fnOrgMatch(d.OrgLevel5ID, OrgLevel5ID)
+   GROUP BY p.PersonID, p.LastName, p.FirstName, p.MiddleName, p.Tag, o0.Abbreviation, o1.Abbreviation, o2.Abbreviation,
+            o3.Abbreviation, o4.Abbreviation, o5.Abbreviation
+   ORDER BY FullName;
+END//
+
+CREATE PROCEDURE ClassRosterForOLA_Fetch(IN ScheduledCourseID VARCHAR(20), IN StateNWCGID VARCHAR(20), IN OrgLevel1ID VARCHAR(20),
+                                         IN OrgLevel2ID VARCHAR(20), IN OrgLevel3ID VARCHAR(20), IN OrgLevel4ID VARCHAR(20),
+                                         IN OrgLevel5ID VARCHAR(20))
+BEGIN
+  DECLARE vSC INT DEFAULT fnInt(ScheduledCourseID);
+  SELECT t.TrainingID, t.PersonID, TRIM(CONCAT(p.LastName, ', ', p.FirstName, ' ', IFNULL(p.MiddleName, ''))) AS FullName, p.Tag,
+         CONCAT(o0.Abbreviation, ';', o1.Abbreviation, ';', o2.Abbreviation, ';', o3.Abbreviation, ';', o4.Abbreviation, ';',
+                o5.Abbreviation, ';') AS OrgPath, t.PlannedDate, t.CompletedDate, t.Score
+    FROM Training t
+    JOIN Persons p ON p.PersonID = t.PersonID
+    JOIN PersonDetails d ON d.PersonID = p.PersonID
+    JOIN Orgs o0 ON o0.OrgID = d.StateNWCGID
+    JOIN Orgs o1 ON o1.OrgID = d.OrgLevel1ID
+    JOIN Orgs o2 ON o2.OrgID = d.OrgLevel2ID
+    JOIN Orgs o3 ON o3.OrgID = d.OrgLevel3ID
+    JOIN Orgs o4 ON o4.OrgID = d.OrgLevel4ID
+    JOIN Orgs o5 ON o5.OrgID = d.OrgLevel5ID
+   WHERE t.ScheduledCourseID = vSC
+     AND fnOrgMatch(d.StateNWCGID, StateNWCGID) AND fnOrgMatch(d.OrgLevel1ID, OrgLevel1ID) AND fnOrgMatch(d.OrgLevel2ID, OrgLevel2ID)
+     AND fnOrgMatch(d.OrgLevel3ID, OrgLevel3ID) AND fnOrgMatch(d.OrgLevel4ID, OrgLevel4ID) AND fnOrgMatch(d.OrgLevel5ID, OrgLevel5ID)
+  UNION ALL
+  SELECT -2, o.OutsideStudentID, TRIM(CONCAT(o.LastName, ', ', IFNULL(o.FirstName, ''), ' ', IFNULL(o.MiddleName, ''))), NULL,
+         CONCAT('(Outside) ', IFNULL(a.AgencyName, '')), o.PlannedDate, o.CompletedDate, o.Score
+    FROM OutsideStudents o LEFT JOIN Agencies a ON a.AgencyID = o.AgencyID
+   WHERE o.ScheduledCourseID = vSC
+   ORDER BY FullName;
+END//
+
+CREATE PROCEDURE ScheduledStudents_Fetch(IN ScheduledCourseID VARCHAR(20))
+BEGIN
+  DECLARE vSC INT DEFAULT fnInt(ScheduledCourseID);
+  SELECT t.TrainingID, t.PersonID, p.LastName, p.FirstName, p.MiddleName, p.Tag,
+         CONCAT(o0.Abbreviation, ';', o1.Abbreviation, ';', o2.Abbreviation, ';', o3.Abbreviation, ';', o4.Abbreviation, ';',
+                o5.Abbreviation, ';') AS OrgPath, t.CompletedDate, t.Score, t.Comments, d.Email, d.WorkPhone1 AS Phone,
+         t.AgencyID, d.JobTitle
+    FROM Training t
+    JOIN Persons p ON p.PersonID = t.PersonID
+    JOIN PersonDetails d ON d.PersonID = p.PersonID
+    JOIN Orgs o0 ON o0.OrgID = d.StateNWCGID
+    JOIN Orgs o1 ON o1.OrgID = d.OrgLevel1ID
+    JOIN Orgs o2 ON o2.OrgID = d.OrgLevel2ID
+    JOIN Orgs o3 ON o3.OrgID = d.OrgLevel3ID
+    JOIN Orgs o4 ON o4.OrgID = d.OrgLevel4ID
+    JOIN Orgs o5 ON o5.OrgID = d.OrgLevel5ID
+   WHERE t.ScheduledCourseID = vSC
+  UNION ALL
+  SELECT -2, o.OutsideStudentID, o.LastName, o.FirstName, o.MiddleName, NULL, CONCAT('(Outside) ', IFNULL(a.AgencyName, '')),
+         o.CompletedDate, o.Score, o.Comments, o.Email, o.Phone, o.AgencyID, o.JobTitle
+    FROM OutsideStudents o LEFT JOIN Agencies a ON a.AgencyID = o.AgencyID
+   WHERE o.ScheduledCourseID = vSC
+   ORDER BY LastName, FirstName;
+END//
+
+-- OutsideStudent: UPDATE (0 adds, last name required; an update keeps what is not sent; UpdateType 'PlannedDate' sets only the
+-- planned date), DELETE.
+CREATE PROCEDURE OutsideStudent_Update(IN OutsideStudentID VARCHAR(20), IN ScheduledCourseID VARCHAR(20), IN LastName VARCHAR(200),
+                                       IN FirstName VARCHAR(200), IN MiddleName VARCHAR(200), IN Email VARCHAR(200),
+                                       IN Phone VARCHAR(50), IN JobTitle VARCHAR(200), IN Priority VARCHAR(20),
+                                       IN Comments VARCHAR(4000), IN PlannedDate VARCHAR(50), IN CompletedDate VARCHAR(50),
+                                       IN Score VARCHAR(50), IN LocationID VARCHAR(20), IN AgencyID VARCHAR(20),
+                                       IN InstructorID VARCHAR(20), IN UpdateType VARCHAR(50),
+                                       OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DECLARE vID INT DEFAULT IFNULL(fnInt(OutsideStudentID), 0);
+  DECLARE vSC INT DEFAULT fnInt(ScheduledCourseID);
+
+  IF NOT EXISTS (SELECT 1 FROM ScheduledCourses sc WHERE sc.ScheduledCourseID = vSC) THEN
+    SET RetValue = -1, RetMessage = 'Scheduled course not found.';
+  ELSEIF TRIM(IFNULL(PlannedDate, '')) <> '' AND fnDate(PlannedDate) IS NULL THEN
+    SET RetValue = -1, RetMessage = 'The planned date is not a date (mm/dd/yyyy).';
+  ELSEIF TRIM(IFNULL(Priority, '')) <> '' AND fnInt(Priority) IS NULL THEN
+    SET RetValue = -1, RetMessage = 'The priority is not a number.';
+  ELSEIF vID = 0 AND TRIM(IFNULL(LastName, '')) = '' THEN
+    SET RetValue = -1, RetMessage = 'Enter the last name.';
+  ELSEIF vID <> 0 AND NOT EXISTS (SELECT 1 FROM OutsideStudents o WHERE o.OutsideStudentID = vID) THEN
+    SET RetValue = -1, RetMessage = 'Outside student not found.';
+  ELSEIF vID = 0 THEN
+    INSERT INTO OutsideStudents (ScheduledCourseID, LastName, FirstName, MiddleName, Email, Phone, JobTitle, AgencyID, Priority,
+                                 Comments, PlannedDate, CompletedDate, Score, LocationID, InstructorID)
+    SELECT vSC, TRIM(LastName), NULLIF(FirstName, ''), NULLIF(MiddleName, ''), NULLIF(Email, ''), NULLIF(Phone, ''),
+           NULLIF(JobTitle, ''), fnInt(AgencyID), fnInt(Priority), NULLIF(Comments, ''), IFNULL(fnDate(PlannedDate), sc.StartDate),
+           fnDate(CompletedDate), NULLIF(Score, ''), IFNULL(fnInt(LocationID), sc.LocationID), fnInt(InstructorID)
+      FROM ScheduledCourses sc WHERE sc.ScheduledCourseID = vSC;
+    SET RetValue = LAST_INSERT_ID(), RetMessage = 'Outside student added.';
+  ELSEIF UpdateType = 'PlannedDate' THEN
+    UPDATE OutsideStudents o SET o.PlannedDate = fnDate(PlannedDate), o.ScheduledCourseID = vSC WHERE o.OutsideStudentID = vID;
+    SET RetValue = 1, RetMessage = 'Outside student saved.';
+  ELSE
+    UPDATE OutsideStudents o
+       SET o.LastName = IFNULL(NULLIF(TRIM(LastName), ''), o.LastName), o.FirstName = IFNULL(NULLIF(FirstName, ''), o.FirstName),
+           o.MiddleName = IFNULL(NULLIF(MiddleName, ''), o.MiddleName), o.Email = IFNULL(NULLIF(Email, ''), o.Email),
+           o.Phone = IFNULL(NULLIF(Phone, ''), o.Phone), o.JobTitle = IFNULL(NULLIF(JobTitle, ''), o.JobTitle),
+           o.AgencyID = IFNULL(fnInt(AgencyID), o.AgencyID), o.Priority = IFNULL(fnInt(Priority), o.Priority),
+           o.Comments = IFNULL(NULLIF(Comments, ''), o.Comments), o.PlannedDate = IFNULL(fnDate(PlannedDate), o.PlannedDate),
+           o.CompletedDate = IFNULL(fnDate(CompletedDate), o.CompletedDate), o.Score = IFNULL(NULLIF(Score, ''), o.Score),
+           o.LocationID = IFNULL(fnInt(LocationID), o.LocationID), o.InstructorID = IFNULL(fnInt(InstructorID), o.InstructorID)
+     WHERE o.OutsideStudentID = vID;
+    SET RetValue = 1, RetMessage = 'Outside student saved.';
+  END IF;
+END//
+
+CREATE PROCEDURE OutsideStudent_Delete(IN OutsideStudentID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
+BEGIN
+  DELETE FROM OutsideStudents WHERE OutsideStudents.OutsideStudentID = fnInt(OutsideStudentID);
+  IF ROW_COUNT() = 0 THEN
+    SET RetValue = -1, RetMessage = 'Outside student not found.';
+  ELSE
+    SET RetValue = 1, RetMessage = 'Outside student removed.';
+  END IF;
+END//
+
 DELIMITER ;
 
 INSERT INTO Instructors (LastName, FirstName, MiddleInitial, AgencyID, WorkPhone, Email, InactiveDate) VALUES

@@ -806,50 +806,20 @@ namespace TorveLia
             parm.Add(SetParam("@OutsideStudentID", DbType.Int32, ParameterDirection.Input, _ItemID));
             parm.Add(SetParam("@ScheduledCourseID", DbType.Int32, ParameterDirection.Input, _ScheduledCourseID));
             parm.Add(SetParam("@LastName", DbType.String, ParameterDirection.Input, _LastName));
-            if ((_FirstName != null))
-                parm.Add(SetParam("@FirstName", DbType.String, ParameterDirection.Input, _FirstName));
-            if ((_MiddleName != null))
-                parm.Add(SetParam("@MiddleName", DbType.String, ParameterDirection.Input, _MiddleName));
-            if ((_Email != null))
-                parm.Add(SetParam("@Email", DbType.String, ParameterDirection.Input, _Email));
-            if ((_Phone != null))
-                parm.Add(SetParam("@Phone", DbType.String, ParameterDirection.Input, _Phone));
-             if ((_JobTitle != null))
-                parm.Add(SetParam("@JobTitle", DbType.String, ParameterDirection.Input, _JobTitle));
-           if ((_Priority != null))
-                parm.Add(SetParam("@Priority", DbType.Int32, ParameterDirection.Input, _Priority));
-           if ((_Comments != null))
-                parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
-            if ((_PlannedDate != null))
-            {
-                parm.Add(SetParam("@PlannedDate", DbType.DateTime, ParameterDirection.Input, _PlannedDate));
-            }
-            if ((_CompletedDate != null))
-            {
-                parm.Add(SetParam("@CompletedDate", DbType.DateTime, ParameterDirection.Input, _CompletedDate));
-            }
-            if ((_Score != null))
-            {
-                parm.Add(SetParam("@Score", DbType.String, ParameterDirection.Input, _Score));
-            }
-
-            if ((_LocationID != null))
-            {
-                parm.Add(SetParam("@LocationID", DbType.String, ParameterDirection.Input, _LocationID));
-            }
-            if ((_AgencyID != null))
-            {
-                parm.Add(SetParam("@AgencyID", DbType.String, ParameterDirection.Input, _AgencyID));
-            }
-            if ((_InstructorID != null))
-            {
-                parm.Add(SetParam("@InstructorID", DbType.String, ParameterDirection.Input, _InstructorID));
-            }
-            if ((_UpdateType != null))
-            {
-                parm.Add(SetParam("@UpdateType", DbType.String, ParameterDirection.Input, _UpdateType));
-            }
-            
+            parm.Add(SetParam("@FirstName", DbType.String, ParameterDirection.Input, _FirstName));
+            parm.Add(SetParam("@MiddleName", DbType.String, ParameterDirection.Input, _MiddleName));
+            parm.Add(SetParam("@Email", DbType.String, ParameterDirection.Input, _Email));
+            parm.Add(SetParam("@Phone", DbType.String, ParameterDirection.Input, _Phone));
+            parm.Add(SetParam("@JobTitle", DbType.String, ParameterDirection.Input, _JobTitle));
+            parm.Add(SetParam("@Priority", DbType.Int32, ParameterDirection.Input, _Priority));
+            parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            parm.Add(SetParam("@PlannedDate", DbType.DateTime, ParameterDirection.Input, _PlannedDate));
+            parm.Add(SetParam("@CompletedDate", DbType.DateTime, ParameterDirection.Input, _CompletedDate));
+            parm.Add(SetParam("@Score", DbType.String, ParameterDirection.Input, _Score));
+            parm.Add(SetParam("@LocationID", DbType.String, ParameterDirection.Input, _LocationID));
+            parm.Add(SetParam("@AgencyID", DbType.String, ParameterDirection.Input, _AgencyID));
+            parm.Add(SetParam("@InstructorID", DbType.String, ParameterDirection.Input, _InstructorID));
+            parm.Add(SetParam("@UpdateType", DbType.String, ParameterDirection.Input, _UpdateType));
             parm.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             parm.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
 

@@ -163,6 +163,7 @@ namespace TorveLia
             row["HazardAbbr"] = _Courses.HazardAbbr(_CourseID);
             row["Title"] = _Courses.Title(_CourseID);
             row["CourseHazardTitle"] = _Courses.CourseHazardTitle(_CourseID);
+            row["SessionNumber"] = _SessionNumber;
             // Dates are stored as text here; the column type decides how they convert.
             row["StartDate"] = _StartDate;
             row["EndDate"] = _EndDate;

@@ -152,13 +152,13 @@ namespace TorveLia.Tests
                 Assert.Null(Alert(web));
             }
             Assert.Contains("Dubois, Marc", Rows(web));
-            Assert.Contains("Halvorsen, Kari", Rows(web));
+            Assert.Contains("Halvorsen, Kari M", Rows(web));
             Assert.Contains("2085550177", Rows(web));
 
-            web.Post(new Dictionary<string, string>(), RowOf(web, "Halvorsen, Kari") + "$lnkEdit");
+            web.Post(new Dictionary<string, string>(), RowOf(web, "Halvorsen, Kari M") + "$lnkEdit");
             Save(web, "ddlInstructorLevel", new Dictionary<string, string> { { "ddlInstructorLevel", lead } }, "lnkUpdate");
             Assert.Equal("Only one Lead Instructor per scheduled course", Alert(web));
-            web.Post(new Dictionary<string, string>(), RowOf(web, "Halvorsen, Kari") + "$lnkCancel");
+            web.Post(new Dictionary<string, string>(), RowOf(web, "Halvorsen, Kari M") + "$lnkCancel");
             web.Post(new Dictionary<string, string>(), RowOf(web, "Dubois, Marc") + "$lnkDelete");
             Assert.Null(Alert(web));
             Assert.DoesNotContain("Dubois, Marc", Rows(web));
@@ -173,6 +173,52 @@ namespace TorveLia.Tests
             var list = Rows(web.Get("wfn/wf51ScheduledCourses.aspx"));
             Assert.Contains("CB-1", list);
             Assert.Contains("20", list);
+        }
+
+        [Fact]
+        public void CourseRoster_IsBuiltEditedAndEmailed()
+        {
+            var web = Web.LoggedIn().Get("wfn/wf51ScheduledCourses.aspx");
+            web.Post(new Dictionary<string, string>(), RowOf(web, "S-130") + "$lnkStudents");
+            Assert.EndsWith("/wfn/wf53SelectStudents.aspx", web.Url.AbsolutePath);
+            Assert.Contains("0 students, 24 max", web.Html);
+            string scid = Regex.Match(web.Html, "<option selected=\"selected\" value=\"(\\d+)\"[^>]*>S-130 ").Groups[1].Value;
+
+            web.Post(new Dictionary<string, string> { { Box(web, "GridView5", "1", "chkSelected"), "on" }, { Box(web, "GridView5", "2", "chkSelected"), "on" } }, Button(web, "btnSelect5"));
+            web.Post(new Dictionary<string, string> { { Box(web, "cph", null, "txtOutsideLastName"), "Lind" }, { Box(web, "cph", null, "txtOutsideFirstName"), "Eva" },
+                { Box(web, "cph", null, "ddlOutsideAgency"), "3" }, { Box(web, "cph", null, "txtOutsideEmail"), "eva.lind@example.org" }, { Box(web, "cph", null, "btnAddOutsideStudent"), "Add to roster" } });
+            Assert.Contains("3 students, 24 max", web.Html);
+            var roster = Rows(web, "GridView1");
+            Assert.Contains("Carter, Ellen Rose", roster);
+            Assert.Contains("Nguyen, Thomas (Tom)", roster);
+            Assert.Contains("Lind, Eva", roster);
+            string lind = Regex.Match(web.Html, "&quot;trid&quot;:&quot;-2&quot;,&quot;pid&quot;:&quot;(\\d+)&quot;|\"trid\":\"-2\",\"pid\":\"(\\d+)\"").Groups.Cast<Group>().Skip(1).First(g => g.Success).Value;
+            string carter = Regex.Match(web.Html, "\"trid\":\"(\\d+)\",\"pid\":\"1\"").Groups[1].Value;
+
+            string date = DateTime.Today.AddDays(30).ToString("M/d/yyyy");
+            Assert.Equal("The priority is not a number.", PageMethod(web, "UpdateOutsideStudentTraining",
+                "{\"pid\":\"" + lind + "\",\"scid\":\"" + scid + "\",\"plndat\":\"" + date + "\",\"pry\":\"high\",\"locid\":\"\",\"cmt\":\"\",\"jobTitle\":\"\",\"email\":\"\",\"phone\":\"\"}"));
+            Assert.Equal("Success", PageMethod(web, "UpdateOutsideStudentTraining",
+                "{\"pid\":\"" + lind + "\",\"scid\":\"" + scid + "\",\"plndat\":\"" + date + "\",\"pry\":\"2\",\"locid\":\"\",\"cmt\":\"Vegetarian meals\",\"jobTitle\":\"Dispatcher\",\"email\":\"\",\"phone\":\"\"}"));
+            Assert.Equal("Success", PageMethod(web, "UpdateTraining",
+                "{\"uid\":\"1\",\"pid\":\"1\",\"scid\":\"" + scid + "\",\"trid\":\"" + carter + "\",\"crsid\":\"1\",\"plndat\":\"" + date + "\",\"pry\":\"1\",\"locid\":\"1\",\"cmt\":\"Needs a ride\",\"instid\":\"\",\"hrs\":\"\",\"agcyid\":\"\",\"scr\":\"\"}"));
+
+            web.Post(new Dictionary<string, string> { { Box(web, "GridView1", "2", "chkSelected"), "" } }, Button(web, "btnSelect"));
+            roster = Rows(web, "GridView1");
+            Assert.Contains("Needs a ride", roster);
+            Assert.Contains("Vegetarian meals", roster);
+            Assert.DoesNotContain("Nguyen, Thomas (Tom)", roster);
+            Assert.Contains("Nguyen, Thomas (Tom)", Rows(web, "GridView2"));
+            Assert.Contains("2 students, 24 max", web.Html);
+
+            string setup = PageMethod(web, "SetupEmail", "{\"toAddress\":null,\"bccPersonIds\":[\"1\"],\"heading\":\"E-mail students\",\"subject\":\"S-130\",\"body\":\"\"}");
+            Assert.Contains("ellen.carter@localhost", setup);
+            string emailId = Regex.Match(setup, "\"EmailID\":\\s*\"([0-9a-f-]+)\"").Groups[1].Value;
+            Assert.NotEqual("", emailId);
+            string subject = "Roster " + Guid.NewGuid().ToString("N");
+            PageMethod(web, "SendEmail", "{\"toAddresses\":\"training@localhost\",\"ccAddresses\":\"\",\"bccAddresses\":\"ellen.carter@localhost\",\"subject\":\"" + subject
+                + "\",\"body\":\"See you on " + date + "\",\"emailId\":\"" + emailId + "\"}");
+            Assert.True(MailArrived(subject), "the roster e-mail reached the SMTP catcher");
         }
 
         /// <summary>Fills the grid row being added or edited and posts its save link; returns the row's name.</summary>
@@ -196,6 +242,45 @@ namespace TorveLia.Tests
             var table = Regex.Match(web.Html, "<table[^>]*ctl00_cph_" + grid + "\".*?</table>", RegexOptions.Singleline).Value;
             return Regex.Matches(table, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
                 .Select(m => WebUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, "<[^>]*>", "")).Trim()).ToList();
+        }
+
+        /// <summary>The name of a control of wf53: in a grid row whose hfPersonID has the value, or anywhere under the container.</summary>
+        static string Box(Web web, string container, string personId, string id)
+        {
+            string prefix = personId == null ? "[^\"]*" + container + "[^\"]*"
+                : Regex.Match(web.Html, "name=\"([^\"]*" + container + "\\$ctl\\d+)\\$hfPersonID\"[^>]*value=\"" + personId + "\"").Groups[1].Value;
+            string name = Regex.Match(web.Html, "name=\"(" + (personId == null ? prefix : Regex.Escape(prefix)) + "\\$" + id + ")\"").Groups[1].Value;
+            Assert.NotEqual("", name);
+            return name;
+        }
+
+        static string Button(Web web, string id)
+        {
+            return Regex.Match(web.Html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+
+        /// <summary>Calls a page method of wf53 the way its script does, with the session of the browser.</summary>
+        static string PageMethod(Web web, string method, string json)
+        {
+            var client = (System.Net.Http.HttpClient)typeof(Web).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
+            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, Web.Root + "wfn/wf53SelectStudents.aspx/" + method)
+            { Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json") };
+            request.Headers.Referrer = new Uri(Web.Root + "wfn/wf53SelectStudents.aspx");
+            var response = client.SendAsync(request).Result;
+            string body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.IsSuccessStatusCode, body);
+            var d = Regex.Match(body, "^\\{\"d\":\"(.*)\"\\}$", RegexOptions.Singleline);
+            return d.Success ? Regex.Unescape(d.Groups[1].Value) : body;
+        }
+
+        static bool MailArrived(string subject)
+        {
+            var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (dir != null && !System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "run", ".state"))) dir = dir.Parent;
+            string log = System.IO.Path.Combine(dir.FullName, "run", ".state", "mail.log");
+            for (int i = 0; i < 40; i++, System.Threading.Thread.Sleep(250))
+                if (System.IO.File.Exists(log) && System.IO.File.ReadAllText(log).Contains("Subject: " + subject)) return true;
+            return false;
         }
 
         static string Alert(Web web)
