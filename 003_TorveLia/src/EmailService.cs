@@ -173,7 +173,7 @@ namespace TorveLia
                     foreach (EmailAttachment emailAttachment in emailAttachments)
                     {
                         System.Net.Mail.Attachment attachment;
-                        attachment = new System.Net.Mail.Attachment(new MemoryStream(emailAttachment.AttachmentContent), "application/octet-stream");
+                        attachment = new System.Net.Mail.Attachment(new MemoryStream(emailAttachment.AttachmentContent), emailAttachment.FileName);
                         System.Net.Mime.ContentDisposition disposition = attachment.ContentDisposition;
                         disposition.FileName = emailAttachment.FileName;
                         disposition.Size = emailAttachment.FileLength;
@@ -215,7 +215,7 @@ namespace TorveLia
                         foreach (EmailAttachment emailAttachment in emailAttachments)
                         {
                             System.Net.Mail.Attachment attachment;
-                            attachment = new System.Net.Mail.Attachment(new MemoryStream(emailAttachment.AttachmentContent), "application/octet-stream");
+                            attachment = new System.Net.Mail.Attachment(new MemoryStream(emailAttachment.AttachmentContent), emailAttachment.FileName);
                             System.Net.Mime.ContentDisposition disposition = attachment.ContentDisposition;
                             disposition.FileName = emailAttachment.FileName;
                             disposition.Size = emailAttachment.FileLength;
