@@ -465,6 +465,28 @@ BEGIN
   END IF;
 END//
 
+-- IqsPersons FETCH (p1's; missing from its ready commit, needed by wf15 and wf53; drop this when p1 adds its own).
+CREATE PROCEDURE IqsPersons_Fetch(IN StateNWCGID VARCHAR(20), IN OrgLevel1ID VARCHAR(20), IN OrgLevel2ID VARCHAR(20),
+                                  IN OrgLevel3ID VARCHAR(20), IN OrgLevel4ID VARCHAR(20), IN OrgLevel5ID VARCHAR(20))
+BEGIN
+  SELECT p.PersonID, p.LastName, p.FirstName, p.MiddleName, p.Tag,
+         TRIM(CONCAT(p.LastName, ', ', p.FirstName, ' ', IFNULL(p.MiddleName, ''))) AS FullName,
+         CONCAT(o0.Abbreviation, ';', o1.Abbreviation, ';', o2.Abbreviation, ';', o3.Abbreviation, ';', o4.Abbreviation, ';',
+                o5.Abbreviation, ';') AS OrgPath, tc.CodeValue AS TeamCrew, d.JobTitle, d.Email
+    FROM Persons p
+    JOIN PersonDetails d ON d.PersonID = p.PersonID
+    JOIN Orgs o0 ON o0.OrgID = d.StateNWCGID
+    JOIN Orgs o1 ON o1.OrgID = d.OrgLevel1ID
+    JOIN Orgs o2 ON o2.OrgID = d.OrgLevel2ID
+    JOIN Orgs o3 ON o3.OrgID = d.OrgLevel3ID
+    JOIN Orgs o4 ON o4.OrgID = d.OrgLevel4ID
+    JOIN Orgs o5 ON o5.OrgID = d.OrgLevel5ID
+    LEFT JOIN CodeReference tc ON tc.CodeID = d.TeamCrewID
+   WHERE fnOrgMatch(d.StateNWCGID, StateNWCGID) AND fnOrgMatch(d.OrgLevel1ID, OrgLevel1ID) AND fnOrgMatch(d.OrgLevel2ID, OrgLevel2ID)
+     AND fnOrgMatch(d.OrgLevel3ID, OrgLevel3ID) AND fnOrgMatch(d.OrgLevel4ID, OrgLevel4ID) AND fnOrgMatch(d.OrgLevel5ID, OrgLevel5ID)
+   ORDER BY p.LastName, p.FirstName, p.MiddleName;
+END//
+
 DELIMITER ;
 
 INSERT INTO Instructors (LastName, FirstName, MiddleInitial, AgencyID, WorkPhone, Email, InactiveDate) VALUES

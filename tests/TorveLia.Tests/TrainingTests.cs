@@ -45,6 +45,10 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string>(), RowOf(web, "Nakamura") + "$lnkDelete");
             Assert.Null(Alert(web));
 
+            web.Post(new Dictionary<string, string>(), "ctl00$cph$btnAddFromIqs");
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$ddlIqsPerson", "3" }, { "ctl00$cph$btnOK", "Make instructor" } });
+            Assert.Contains("Olsen", Rows(web));
+
             var rows = Rows(web.Get("wfn/wf15Instructors.aspx"));
             Assert.Contains("Petrova", rows);
             Assert.Contains("406-555-0188", rows);
@@ -168,6 +172,9 @@ namespace TorveLia.Tests
             Assert.Null(Alert(web));
             Assert.Contains("Bring a laptop", web.Html);
 
+            Assert.Contains("thomas.nguyen@localhost", PageMethod(web, "wf52ScheduleCourse.aspx", "SetupEmail",
+                "{\"toAddress\":null,\"bccPersonIds\":[\"2\"],\"heading\":\"Instructors\",\"subject\":\"CB-1\",\"body\":\"\"}"));
+
             web.Post(new Dictionary<string, string>(), "ctl00$cph$lnkReturn");
             Assert.EndsWith("/wfn/wf51ScheduledCourses.aspx", web.Url.AbsolutePath);
             var list = Rows(web.Get("wfn/wf51ScheduledCourses.aspx"));
@@ -196,11 +203,11 @@ namespace TorveLia.Tests
             string carter = Regex.Match(web.Html, "\"trid\":\"(\\d+)\",\"pid\":\"1\"").Groups[1].Value;
 
             string date = DateTime.Today.AddDays(30).ToString("M/d/yyyy");
-            Assert.Equal("The priority is not a number.", PageMethod(web, "UpdateOutsideStudentTraining",
+            Assert.Equal("The priority is not a number.", PageMethod(web, "wf53SelectStudents.aspx", "UpdateOutsideStudentTraining",
                 "{\"pid\":\"" + lind + "\",\"scid\":\"" + scid + "\",\"plndat\":\"" + date + "\",\"pry\":\"high\",\"locid\":\"\",\"cmt\":\"\",\"jobTitle\":\"\",\"email\":\"\",\"phone\":\"\"}"));
-            Assert.Equal("Success", PageMethod(web, "UpdateOutsideStudentTraining",
+            Assert.Equal("Success", PageMethod(web, "wf53SelectStudents.aspx", "UpdateOutsideStudentTraining",
                 "{\"pid\":\"" + lind + "\",\"scid\":\"" + scid + "\",\"plndat\":\"" + date + "\",\"pry\":\"2\",\"locid\":\"\",\"cmt\":\"Vegetarian meals\",\"jobTitle\":\"Dispatcher\",\"email\":\"\",\"phone\":\"\"}"));
-            Assert.Equal("Success", PageMethod(web, "UpdateTraining",
+            Assert.Equal("Success", PageMethod(web, "wf53SelectStudents.aspx", "UpdateTraining",
                 "{\"uid\":\"1\",\"pid\":\"1\",\"scid\":\"" + scid + "\",\"trid\":\"" + carter + "\",\"crsid\":\"1\",\"plndat\":\"" + date + "\",\"pry\":\"1\",\"locid\":\"1\",\"cmt\":\"Needs a ride\",\"instid\":\"\",\"hrs\":\"\",\"agcyid\":\"\",\"scr\":\"\"}"));
 
             web.Post(new Dictionary<string, string> { { Box(web, "GridView1", "2", "chkSelected"), "" } }, Button(web, "btnSelect"));
@@ -211,12 +218,12 @@ namespace TorveLia.Tests
             Assert.Contains("Nguyen, Thomas (Tom)", Rows(web, "GridView2"));
             Assert.Contains("2 students, 24 max", web.Html);
 
-            string setup = PageMethod(web, "SetupEmail", "{\"toAddress\":null,\"bccPersonIds\":[\"1\"],\"heading\":\"E-mail students\",\"subject\":\"S-130\",\"body\":\"\"}");
+            string setup = PageMethod(web, "wf53SelectStudents.aspx", "SetupEmail", "{\"toAddress\":null,\"bccPersonIds\":[\"1\"],\"heading\":\"E-mail students\",\"subject\":\"S-130\",\"body\":\"\"}");
             Assert.Contains("ellen.carter@localhost", setup);
             string emailId = Regex.Match(setup, "\"EmailID\":\\s*\"([0-9a-f-]+)\"").Groups[1].Value;
             Assert.NotEqual("", emailId);
             string subject = "Roster " + Guid.NewGuid().ToString("N");
-            PageMethod(web, "SendEmail", "{\"toAddresses\":\"training@localhost\",\"ccAddresses\":\"\",\"bccAddresses\":\"ellen.carter@localhost\",\"subject\":\"" + subject
+            PageMethod(web, "wf53SelectStudents.aspx", "SendEmail", "{\"toAddresses\":\"training@localhost\",\"ccAddresses\":\"\",\"bccAddresses\":\"ellen.carter@localhost\",\"subject\":\"" + subject
                 + "\",\"body\":\"See you on " + date + "\",\"emailId\":\"" + emailId + "\"}");
             Assert.True(MailArrived(subject), "the roster e-mail reached the SMTP catcher");
         }
@@ -259,13 +266,13 @@ namespace TorveLia.Tests
             return Regex.Match(web.Html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
         }
 
-        /// <summary>Calls a page method of wf53 the way its script does, with the session of the browser.</summary>
-        static string PageMethod(Web web, string method, string json)
+        /// <summary>Calls a page method the way the page's script does, with the session of the browser.</summary>
+        static string PageMethod(Web web, string page, string method, string json)
         {
             var client = (System.Net.Http.HttpClient)typeof(Web).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
-            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, Web.Root + "wfn/wf53SelectStudents.aspx/" + method)
+            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, Web.Root + "wfn/" + page + "/" + method)
             { Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json") };
-            request.Headers.Referrer = new Uri(Web.Root + "wfn/wf53SelectStudents.aspx");
+            request.Headers.Referrer = new Uri(Web.Root + "wfn/" + page);
             var response = client.SendAsync(request).Result;
             string body = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, body);
