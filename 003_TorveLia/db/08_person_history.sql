@@ -5,7 +5,7 @@ DELIMITER //
 -- Qualifications: list with fitness/refresher facts (NonRedCard), save (0 adds, returns the new key), delete.
 CREATE PROCEDURE Qualifications_Fetch(IN PersonID VARCHAR(20))
 BEGIN
-  SELECT q.QualificationID, q.PersonID, q.JobID, j.JobCode, h.CodeValue AS HazardType, j.Title, j.CertPeriod,
+  SELECT q.QualificationID, q.PersonID, q.JobID, j.JobCode, h.CodeAbbrev AS HazardType, j.Title, j.CertPeriod,
          q.QualTypeID, t.CodeAbbrev AS QualType, t.CodeValue AS QualTypeName, q.EffectiveDate, q.ExpirationDate,
          q.CertifierID, c.CertifierName, q.PositionPriority, q.DispatchLevelID, d.CodeValue AS DispatchLevel,
          q.IsRossQual, q.RossStatus, q.Comments, q.IRWINGlobalID,
@@ -33,7 +33,7 @@ BEGIN
     LEFT JOIN Users cu ON cu.UserID = q.CreatedBy
     LEFT JOIN Users uu ON uu.UserID = q.UpdatedBy
    WHERE q.PersonID = fnInt(PersonID)
-   ORDER BY j.JobCode, h.CodeValue;
+   ORDER BY j.JobCode, h.CodeAbbrev;
 END//
 
 CREATE PROCEDURE Qualifications_Update(IN QualificationID VARCHAR(20), IN UserID VARCHAR(20), IN PersonID VARCHAR(20),
@@ -84,7 +84,7 @@ END//
 -- Training: list, save (a person, course and planned date once), delete.
 CREATE PROCEDURE Training_Fetch(IN PersonID VARCHAR(20))
 BEGIN
-  SELECT t.TrainingID, t.PersonID, t.CourseID, c.CourseCode, h.CodeValue AS HazardType, c.Title, c.IsRefresher,
+  SELECT t.TrainingID, t.PersonID, t.CourseID, c.CourseCode, h.CodeAbbrev AS HazardType, c.Title, c.IsRefresher,
          t.PlannedDate, t.CompletedDate, t.Priority, t.Score, t.InstructorID,
          TRIM(CONCAT_WS(', ', i.LastName, i.FirstName)) AS InstructorName, t.LocationID, l.FacilityName,
          t.Hours, t.AgencyID, a.AgencyName, t.Comments, t.ScheduledCourseID,
@@ -153,7 +153,7 @@ END//
 CREATE PROCEDURE Experiences_Fetch(IN PersonID VARCHAR(20))
 BEGIN
   SELECT x.ExperienceID, x.PersonID, x.ExperienceTypeID, et.CodeAbbrev AS ExperienceAbbr, et.CodeValue AS ExperienceType,
-         x.JobID, j.JobCode, h.CodeValue AS HazardType, j.Title, x.IncidentID, i.IncidentNumber, i.IncidentName,
+         x.JobID, j.JobCode, h.CodeAbbrev AS HazardType, j.Title, x.IncidentID, i.IncidentNumber, i.IncidentName,
          i.StartDate, x.ExperienceDate, x.OperationalPeriods, x.EvaluationID, ev.CodeAbbrev AS EvaluationAbbr,
          ev.CodeValue AS Evaluation, x.Quality, x.Comments, x.RequestID, x.IRWINGlobalID,
          x.CreatedDate, x.CreatedBy, cu.Name AS CreatedByName, x.UpdatedDate, x.UpdatedBy, uu.Name AS UpdatedByName
@@ -249,7 +249,7 @@ END//
 -- Target positions: list, save (one per person and job), delete.
 CREATE PROCEDURE TargetJobs_Fetch(IN PersonID VARCHAR(20))
 BEGIN
-  SELECT g.TargetID, g.PersonID, g.JobID, j.JobCode, h.CodeValue AS HazardType, j.Title, g.TargetPriority,
+  SELECT g.TargetID, g.PersonID, g.JobID, j.JobCode, h.CodeAbbrev AS HazardType, j.Title, g.TargetPriority,
          g.TargetCreatedDate, g.Comments,
          g.CreatedDate, g.CreatedBy, cu.Name AS CreatedByName, g.UpdatedDate, g.UpdatedBy, uu.Name AS UpdatedByName
     FROM TargetJobs g
@@ -303,7 +303,7 @@ BEGIN
   SELECT tr.TrainingID, c.CourseID, c.CourseCode, h.CodeAbbrev AS HazardAbbr,
          IF(tc.CourseID IS NOT NULL AND tc.CourseID <> c.CourseID, CONCAT(' (', tc.CourseCode, ') '), ' ') AS Equiv,
          c.Title, c.IsRefresher, tr.CompletedDate, tr.PlannedDate, tr.Priority, tr.Comments,
-         CONCAT(c.CourseCode, ' - ', h.CodeValue, ' - ', c.Title) AS CourseHazardTitle, pt.CodeAbbrev AS PrereqAbbr
+         CONCAT(c.CourseCode, ' - ', h.CodeAbbrev, ' - ', c.Title) AS CourseHazardTitle, pt.CodeAbbrev AS PrereqAbbr
     FROM TargetJobs g
     JOIN JobPrereqCourses jp ON jp.JobID = g.JobID
     JOIN Courses c ON c.CourseID = jp.CourseID
@@ -338,7 +338,7 @@ END//
 -- Task books: list, save (one per person and job), delete.
 CREATE PROCEDURE TaskBooks_Fetch(IN PersonID VARCHAR(20))
 BEGIN
-  SELECT b.TaskBookID, b.PersonID, b.JobID, j.JobCode, h.CodeValue AS HazardType, j.Title, b.InitiatedDate,
+  SELECT b.TaskBookID, b.PersonID, b.JobID, j.JobCode, h.CodeAbbrev AS HazardType, j.Title, b.InitiatedDate,
          b.ExpirationDate, b.IssuerID, s.IssuerName, b.CompletedDate, b.CertifierID, c.CertifierName,
          b.CertificationDate, b.Comments, q.PositionPriority, q.DispatchLevelID, q.IsRossQual,
          b.CreatedDate, b.CreatedBy, cu.Name AS CreatedByName, b.UpdatedDate, b.UpdatedBy, uu.Name AS UpdatedByName
