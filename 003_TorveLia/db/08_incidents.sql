@@ -163,4 +163,62 @@ BEGIN
    ORDER BY r.ImportDate, r.ResultID;
 END//
 
+-- EntryExists (RecordExists count) and EntryExistsGetPrimaryKey: the lookups the experience imports make, by a fixed list of table and column names.
+CREATE PROCEDURE EntryExists_GetPrimaryKey(IN tableName VARCHAR(100), IN field VARCHAR(100), IN value VARCHAR(200), IN primaryKey VARCHAR(100))
+BEGIN
+  DECLARE vKey VARCHAR(210) DEFAULT LOWER(CONCAT(tableName, '.', field, '.', IFNULL(primaryKey, '')));
+  DECLARE vValue VARCHAR(200) DEFAULT TRIM(IFNULL(value, ''));
+
+  IF vKey = 'persons.clearinghouseid.personid' THEN
+    SELECT p.PersonID FROM Persons p WHERE vValue <> '' AND p.ClearinghouseID = vValue ORDER BY p.PersonID LIMIT 1;
+  ELSEIF vKey = 'experiences.requestid.experienceid' THEN
+    SELECT e.ExperienceID FROM Experiences e WHERE e.RequestID = fnInt(vValue) AND fnInt(vValue) <> 0 ORDER BY e.ExperienceID LIMIT 1;
+  ELSEIF vKey = 'experiences.irwinglobalid.experienceid' THEN
+    SELECT e.ExperienceID FROM Experiences e WHERE vValue <> '' AND e.IRWINGlobalID = LOWER(vValue) ORDER BY e.ExperienceID LIMIT 1;
+  ELSE
+    SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'EntryExists: this table and column are not looked up.';
+  END IF;
+END//
+
+CREATE PROCEDURE EntryExists_Fetch(IN tableName VARCHAR(100), IN field VARCHAR(100), IN value VARCHAR(200))
+BEGIN
+  DECLARE vKey VARCHAR(210) DEFAULT LOWER(CONCAT(tableName, '.', field));
+  DECLARE vValue VARCHAR(200) DEFAULT TRIM(IFNULL(value, ''));
+
+  IF vKey = 'persons.clearinghouseid' THEN
+    SELECT COUNT(*) AS RecordExists FROM Persons p WHERE vValue <> '' AND p.ClearinghouseID = vValue;
+  ELSEIF vKey = 'experiences.requestid' THEN
+    SELECT COUNT(*) AS RecordExists FROM Experiences e WHERE e.RequestID = fnInt(vValue) AND fnInt(vValue) <> 0;
+  ELSEIF vKey = 'experiences.irwinglobalid' THEN
+    SELECT COUNT(*) AS RecordExists FROM Experiences e WHERE vValue <> '' AND e.IRWINGlobalID = LOWER(vValue);
+  ELSE
+    SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'EntryExists: this table and column are not looked up.';
+  END IF;
+END//
+
+-- ReportFilterPersonsForOrgs: the persons inside the chosen org levels (an empty level is any), for the experience file import.
+CREATE PROCEDURE ReportFilterPersonsForOrgs_Fetch(IN ptxtXMLIn LONGTEXT)
+BEGIN
+  DECLARE v0 INT DEFAULT fnInt(fnXml(ptxtXMLIn, '/Params/StateNWCG'));
+  DECLARE v1 INT DEFAULT fnInt(fnXml(ptxtXMLIn, '/Params/OrgLevel1'));
+  DECLARE v2 INT DEFAULT fnInt(fnXml(ptxtXMLIn, '/Params/OrgLevel2'));
+  DECLARE v3 INT DEFAULT fnInt(fnXml(ptxtXMLIn, '/Params/OrgLevel3'));
+  DECLARE v4 INT DEFAULT fnInt(fnXml(ptxtXMLIn, '/Params/OrgLevel4'));
+  DECLARE v5 INT DEFAULT fnInt(fnXml(ptxtXMLIn, '/Params/OrgLevel5'));
+
+  SELECT d.PersonID AS PersonId
+    FROM PersonDetails d
+   WHERE (v0 IS NULL OR d.StateNWCGID = v0) AND (v1 IS NULL OR d.OrgLevel1ID = v1) AND (v2 IS NULL OR d.OrgLevel2ID = v2)
+     AND (v3 IS NULL OR d.OrgLevel3ID = v3) AND (v4 IS NULL OR d.OrgLevel4ID = v4) AND (v5 IS NULL OR d.OrgLevel5ID = v5)
+   ORDER BY d.PersonID;
+END//
+
 DELIMITER ;
+
+-- Two incidents to start with.
+INSERT INTO Incidents (IncidentNumber, IncidentName, StartDate, HazardTypeID, FuelTypeID, SizeClassID, ManagementLevelID)
+SELECT 'ID-BOF-000123', 'Pine Creek', '2025-07-14', h.CodeID, f.CodeID, NULL, NULL
+  FROM CodeReference h JOIN CodeReference f ON f.CodeGroup = 'FuelType' AND f.CodeAbbrev = 'TL'
+ WHERE h.CodeGroup = 'HazardType' AND h.CodeAbbrev = 'WF';
+INSERT INTO Incidents (IncidentNumber, IncidentName, StartDate, HazardTypeID)
+SELECT 'MT-LNF-000456', 'Lolo Peak', '2025-08-02', h.CodeID FROM CodeReference h WHERE h.CodeGroup = 'HazardType' AND h.CodeAbbrev = 'WF';

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using MySqlConnector;
+using Xunit;
+
+namespace TorveLia.Tests
+{
+    /// <summary>
+    /// Jobs 26 to 28: incidents, experience posted on an incident to many persons, and the import of
+    /// an experience export file with its logs and results report.
+    /// </summary>
+    public class IncidentsTests
+    {
+        const string Grid = "ctl00$cph$GridView1";
+
+        static object Scalar(string sql)
+        {
+            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
+            {
+                c.Open();
+                return new MySqlCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void Incidents_AreListedSearchedAddedEditedAndDeleted()
+        {
+            var web = Web.LoggedIn().Get("wfn/wf34Incidents.aspx");
+            Assert.Contains("Pine Creek", Text(web));
+            Assert.Contains("Lolo Peak", Text(web));
+
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$txtSearch", "pine" }, { "ctl00$cph$btnSearch", "Search" } });
+            Assert.Contains("Pine Creek", Text(web));
+            Assert.DoesNotContain("Lolo Peak", Text(web));
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$txtSearch", "" }, { "ctl00$cph$btnSearch", "Search" } });
+
+            string hazard = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'HazardType' AND CodeAbbrev = 'AH'").ToString();
+            string fuel = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'FuelType' AND CodeAbbrev = 'GR'").ToString();
+            Add(web, "CA-SQF-001122", "Cedar Flat", "6/1/2026", hazard, fuel);
+            Assert.Null(Alert(web));
+            Add(web, "CA-SQF-001133", "Bear Ridge", "6/9/2026", hazard, "");
+            Assert.Null(Alert(web));
+            Assert.Contains("Bear Ridge", Rows(web));
+            Assert.Contains("06/01/2026", Rows(web));
+
+            string row = Add(web, "id-bof-000123", "Pine Creek Again", "6/2/2026", hazard, "");
+            Assert.Equal("An incident numbered id-bof-000123 already exists.", Alert(web));
+            web.Post(new Dictionary<string, string>(), row + "$lnkCancelInsert");
+
+            web.Post(new Dictionary<string, string>(), RowOf(web, "Bear Ridge") + "$lnkEdit");
+            Save(web, new Dictionary<string, string> { { "txtIncidentName", "Bear Ridge Complex" }, { "ddlFuel", fuel } }, "lnkUpdate");
+            Assert.Null(Alert(web));
+            web.Post(new Dictionary<string, string>(), RowOf(web, "Cedar Flat") + "$lnkDelete");
+            Assert.Null(Alert(web));
+
+            var rows = Rows(web.Get("wfn/wf34Incidents.aspx"));
+            Assert.Contains("Bear Ridge Complex", rows);
+            Assert.DoesNotContain("Cedar Flat", rows);
+            Assert.Equal("GR", Scalar("SELECT f.CodeAbbrev FROM Incidents i JOIN CodeReference f ON f.CodeID = i.FuelTypeID WHERE i.IncidentNumber = 'CA-SQF-001133'"));
+        }
+
+        static string Add(Web web, string number, string name, string start, string hazard, string fuel)
+        {
+            web.Post(new Dictionary<string, string>(), "ctl00$cph$lnkAdd");
+            return Save(web, new Dictionary<string, string> { { "txtIncidentNumber", number }, { "txtIncidentName", name }, { "txtStartDate", start },
+                { "ddlHazard", hazard }, { "ddlFuel", fuel } }, "lnkInsert");
+        }
+
+        /// <summary>Fills the grid row being added or edited and posts its save link; returns the row's name.</summary>
+        static string Save(Web web, Dictionary<string, string> values, string link)
+        {
+            string row = Regex.Match(web.Html, "name=\"(" + Regex.Escape(Grid) + "\\$ctl\\d+)\\$txtIncidentName\"").Groups[1].Value;
+            Assert.NotEqual("", row);
+            web.Post(values.ToDictionary(v => row + "$" + v.Key, v => v.Value), row + "$" + link);
+            return row;
+        }
+
+        static string RowOf(Web web, string text)
+        {
+            var tr = Regex.Matches(web.Html, "<tr>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>().First(m => Regex.IsMatch(m.Value, ">\\s*" + Regex.Escape(text) + "\\s*<"));
+            return Regex.Match(tr.Value, "(" + Regex.Escape(Grid) + "\\$ctl\\d+)\\$").Groups[1].Value;
+        }
+
+        /// <summary>The text of the grid's cells, one entry a cell.</summary>
+        static List<string> Rows(Web web)
+        {
+            var table = Regex.Match(web.Html, "<table[^>]*ctl00_cph_GridView1.*?</table>", RegexOptions.Singleline).Value;
+            return Regex.Matches(table, "<td>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
+                .Select(m => System.Net.WebUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, "<[^>]*>", "")).Trim()).ToList();
+        }
+
+        static string Text(Web web)
+        {
+            return string.Join("|", Rows(web));
+        }
+
+        static string Alert(Web web)
+        {
+            var m = Regex.Match(web.Html, "IQSUtility\\.alert\\('([^']*)'");
+            return m.Success ? m.Groups[1].Value : null;
+        }
+    }
+}
