@@ -89,7 +89,12 @@ namespace TorveLia
         {
             Incidents incidents = new Incidents();
             if (MyIncidentID == null)
-                MyIncidentID = Session["IncidentIndex"].ToString();
+            {
+                DataView rows = GetCacheList("Incidents").GetDataView();
+                rows.Sort = Session["IncidentSort"].ToString() + Session["IncidentDir"].ToString();
+                rows.RowFilter = Convert.ToString(Session["IncidentFilter"]);
+                MyIncidentID = rows[int.Parse(Session["IncidentIndex"].ToString())]["IncidentID"].ToString();
+            }
 
             if (MyIncidentID == null)
             {
@@ -205,8 +210,8 @@ namespace TorveLia
         protected void ddlIncident_Selected(object sender, EventArgs e)
         {
             MyIncidentID = hfIncidentID.Value;
-            LoadIncidentData();
             LoadIncidents();
+            LoadIncidentData();
             ScriptManager.RegisterStartupScript(this, GetType(), "callJSFunction", "autoCompleteIncident();", true);
         }
 
