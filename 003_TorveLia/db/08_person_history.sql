@@ -394,3 +394,35 @@ BEGIN
 END//
 
 DELIMITER ;
+
+-- IRWIN pending requests: the queue table and the DELETE a qualification save calls (the rest of the queue comes with the IRWIN work).
+CREATE TABLE IRWINPendingRequests (
+  RequestID              INT AUTO_INCREMENT PRIMARY KEY,
+  RequestDate            DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UserID                 INT NULL,
+  RequestType            VARCHAR(20) NOT NULL,
+  RequestArea            VARCHAR(30) NOT NULL,
+  PersonID               INT NULL,
+  QualificationID        INT NULL,
+  IsQuarantined          TINYINT(1) NOT NULL DEFAULT 0,
+  IsValid                TINYINT(1) NOT NULL DEFAULT 1,
+  IsError                TINYINT(1) NOT NULL DEFAULT 0,
+  ConflictParentIRWINRID VARCHAR(40) NULL,
+  LogID                  INT NULL,
+  ManagerContactInfo     VARCHAR(500) NULL,
+  KEY IX_IRWINPendingRequests_Person (PersonID),
+  KEY IX_IRWINPendingRequests_Qual (QualificationID)
+);
+
+DELIMITER //
+CREATE PROCEDURE IRWINPendingRequest_Delete(IN RequestType VARCHAR(20), IN PersonID VARCHAR(20), IN QualificationID VARCHAR(20),
+                                            IN RequestId VARCHAR(20))
+BEGIN
+  DELETE FROM IRWINPendingRequests
+   WHERE (RequestType IS NOT NULL OR PersonID IS NOT NULL OR QualificationID IS NOT NULL OR RequestId IS NOT NULL)
+     AND (RequestType IS NULL OR IRWINPendingRequests.RequestType = RequestType)
+     AND (fnInt(PersonID) IS NULL OR IRWINPendingRequests.PersonID = fnInt(PersonID))
+     AND (fnInt(QualificationID) IS NULL OR IRWINPendingRequests.QualificationID = fnInt(QualificationID))
+     AND (fnInt(RequestId) IS NULL OR IRWINPendingRequests.RequestID = fnInt(RequestId));
+END//
+DELIMITER ;

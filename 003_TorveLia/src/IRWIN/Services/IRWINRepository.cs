@@ -392,28 +392,16 @@ namespace TorveLia.IRWIN.Services
         }
 
         /// <summary>
-        /// A null or empty type is not used as a filter. With every argument left null, the delete
-        /// is issued with no parameters at all, and the scope is then decided by the data object.
+        /// A null or empty type is not used as a filter. Every parameter is sent, as null when not
+        /// given; with every argument null the scope is decided by the data object.
         /// </summary>
         public virtual bool DeletePendingRequest(string type = null, int? personId = null, int? qualificationId = null, int? requestId = null)
         {
             var parameters = new List<Parameter>();
-            if (!(type == null || type.Length == 0))
-            {
-                parameters.Add(CreateParameter("@RequestType", type.ToString(), DbType.String, ParameterDirection.Input));
-            }
-            if (personId.HasValue)
-            {
-                parameters.Add(CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input));
-            }
-            if (qualificationId.HasValue)
-            {
-                parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
-            }
-            if (requestId.HasValue)
-            {
-                parameters.Add(CreateParameter("@RequestId", requestId.ToString(), DbType.Int32, ParameterDirection.Input));
-            }
+            parameters.Add(CreateParameter("@RequestType", string.IsNullOrEmpty(type) ? null : type, DbType.String, ParameterDirection.Input));
+            parameters.Add(CreateParameter("@PersonID", personId?.ToString(), DbType.Int32, ParameterDirection.Input));
+            parameters.Add(CreateParameter("@QualificationID", qualificationId?.ToString(), DbType.Int32, ParameterDirection.Input));
+            parameters.Add(CreateParameter("@RequestId", requestId?.ToString(), DbType.Int32, ParameterDirection.Input));
 
             int result = DeleteData("IRWINPendingRequest", parameters);
             return !(result == -1);
