@@ -61,6 +61,65 @@ namespace TorveLia.Tests
             Assert.Equal("GR", Scalar("SELECT f.CodeAbbrev FROM Incidents i JOIN CodeReference f ON f.CodeID = i.FuelTypeID WHERE i.IncidentNumber = 'CA-SQF-001133'"));
         }
 
+        [Fact]
+        public void Experience_IsPostedOnAnIncidentToManyPersons()
+        {
+            var web = Web.LoggedIn().Get("wfn/wf34Incidents.aspx");
+            web.Post(new Dictionary<string, string>(), RowOf(web, "Pine Creek") + "$lnkExperience");
+            Assert.EndsWith("/wfn/wf35PostExperience.aspx", web.Url.AbsolutePath);
+            Assert.Matches("<option selected=\"selected\" value=\"\\d+\"[^>]*>ID-BOF-000123  Pine Creek", web.Html);
+            string incident = Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'ID-BOF-000123'").ToString();
+            string job = Scalar("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'").ToString();
+            string type = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceType' AND CodeAbbrev = 'JOB'").ToString();
+            string eval = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceEvaluation' AND CodeAbbrev = 'S'").ToString();
+
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$btnEdit", "Edit" } });
+            Assert.Matches("name=\"ctl00\\$cph\\$ddlPerson\"[^>]*>.*Olsen, Marta Jean", web.Html.Replace("\n", " "));
+
+            Func<string, string, string, string, string> save = (expid, person, date, quality) => Method(web, "UpdateExperience",
+                "{\"uid\":\"1\",\"pid\":\"" + person + "\",\"expid\":\"" + expid + "\",\"incid\":\"" + incident + "\",\"typid\":\"" + type +
+                "\",\"jobid\":\"" + job + "\",\"dat\":\"" + date + "\",\"op\":\"3\",\"evalid\":\"" + eval + "\",\"qual\":\"" + quality + "\",\"cmt\":\"Night shift\"}");
+            Assert.StartsWith("Success", save("0", "3", "7/15/2025", "Good"));
+            Assert.StartsWith("Success", save("0", "4", "7/16/2025", "Steady"));
+            Assert.Equal("Experience type, position, incident and date are required.", save("0", "5", "", "Missing date"));
+
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$btnRefresh", "Refresh" } });
+            var rows = Rows(web);
+            Assert.Contains("Olsen, Marta Jean", rows);
+            Assert.Contains("Ramirez, Daniel", rows);
+            Assert.Contains("07/16/2025", rows);
+            Assert.DoesNotContain("Missing date", rows);
+
+            string olsen = Scalar("SELECT ExperienceID FROM Experiences WHERE PersonID = 3 AND IncidentID = " + incident).ToString();
+            string ramirez = Scalar("SELECT ExperienceID FROM Experiences WHERE PersonID = 4 AND IncidentID = " + incident).ToString();
+            Assert.StartsWith("Success", save(olsen, "3", "7/17/2025", "Excellent"));
+            Assert.Equal("Success", Method(web, "DeleteExperience", "{\"expid\":\"" + ramirez + "\"}"));
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$btnRefresh", "Refresh" } });
+            rows = Rows(web);
+            Assert.Contains("Excellent", rows);
+            Assert.Contains("07/17/2025", rows);
+            Assert.DoesNotContain("Ramirez, Daniel", rows);
+
+            string found = Method(web, "AutoCompleteIncident", "{\"searchTerm\":\"lolo\",\"pageSize\":20,\"pageNum\":1}");
+            string lolo = Regex.Match(found, "\"id\":(\\d+),\"text\":\"MT-LNF-000456  Lolo Peak").Groups[1].Value;
+            Assert.NotEqual("", lolo);
+            Assert.DoesNotContain("Pine Creek", found);
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$hfIncidentID", lolo }, { "ctl00$cph$ddlIncident", lolo } }, "ctl00$cph$ddlIncident");
+            Assert.Matches("<option selected=\"selected\" value=\"" + lolo + "\"[^>]*>MT-LNF-000456  Lolo Peak", web.Html);
+            Assert.DoesNotContain("Olsen, Marta Jean", Rows(web));
+        }
+
+        /// <summary>Calls a page method of the post-experience page with a JSON body and returns its answer.</summary>
+        static string Method(Web web, string method, string json)
+        {
+            var client = (System.Net.Http.HttpClient)typeof(Web).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
+            var body = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
+            var answer = client.PostAsync(Web.Root + "wfn/wf35PostExperience.aspx/" + method, body).Result.Content.ReadAsStringAsync().Result;
+            var d = Regex.Match(answer, "^\\{\"d\":(null|\"(.*)\")\\}$", RegexOptions.Singleline);
+            Assert.True(d.Success, answer);
+            return Regex.Unescape(d.Groups[2].Value);
+        }
+
         static string Add(Web web, string number, string name, string start, string hazard, string fuel)
         {
             web.Post(new Dictionary<string, string>(), "ctl00$cph$lnkAdd");
