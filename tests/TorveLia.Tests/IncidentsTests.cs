@@ -112,12 +112,106 @@ namespace TorveLia.Tests
         /// <summary>Calls a page method of the post-experience page with a JSON body and returns its answer.</summary>
         static string Method(Web web, string method, string json)
         {
-            var client = (System.Net.Http.HttpClient)typeof(Web).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
+            var client = Client(web);
             var body = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
             var answer = client.PostAsync(Web.Root + "wfn/wf35PostExperience.aspx/" + method, body).Result.Content.ReadAsStringAsync().Result;
             var d = Regex.Match(answer, "^\\{\"d\":(null|\"(.*)\")\\}$", RegexOptions.Singleline);
             Assert.True(d.Success, answer);
             return Regex.Unescape(d.Groups[2].Value);
+        }
+
+        [Fact]
+        public void ExperienceFile_IsImportedAndItsLogAndReportShown()
+        {
+            Scalar("UPDATE Persons SET ClearinghouseID = CONCAT('CH-I1-0', PersonID) WHERE PersonID IN (5, 6)");
+            var web = Web.LoggedIn().Get("wf63ImportExperience.aspx");
+            Upload(web, "NotAnExport.csv");
+            Assert.Equal("The file is not a valid ROSS Experience export file.", Alert(web));
+
+            Upload(web, "ExperienceExport.csv");
+            string pine = Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'ID-BOF-000123'").ToString();
+            var incidents = Cells(web, "gridIncidents");
+            Assert.Contains("ID-BOF-000123 Pine Creek", incidents);
+            Assert.Contains("WY-BTF-000789 Sage Hollow", incidents);
+            Assert.Matches("<option selected=\"selected\" value=\"" + pine + "\"[^>]*>ID-BOF-000123  Pine Creek", web.Html);
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$btnIncidentsNext", "Next" } });
+
+            var records = string.Join("|", Cells(web, "gridExperience"));
+            Assert.Contains("Becker, Hannah", records);
+            Assert.Contains("Whitehorse, James", records);
+            Assert.DoesNotContain("Unknown", records);
+            string eval = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceEvaluation' AND CodeAbbrev = 'S'").ToString();
+            var values = new Dictionary<string, string>();
+            foreach (Match row in Regex.Matches(web.Html, "name=\"(ctl00\\$cph\\$gridExperience\\$ctl\\d+)\\$chkInclude\""))
+            {
+                values[row.Groups[1].Value + "$chkInclude"] = "on";
+                values[row.Groups[1].Value + "$ddlEvaluation"] = eval;
+                values[row.Groups[1].Value + "$txtQuality"] = "Imported well";
+            }
+            Assert.Equal(6, values.Count);
+            values["ctl00$cph$btnPerformImport"] = "Import";
+            web.Post(values);
+            Assert.Contains("2 records were successfully imported. 2 records were not imported.", web.Html);
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM Experiences WHERE RequestID IN (70001, 70002) AND Quality = 'Imported well'")));
+            Assert.Equal("Sage Hollow", Scalar("SELECT i.IncidentName FROM Experiences e JOIN Incidents i ON i.IncidentID = e.IncidentID WHERE e.RequestID = 70002"));
+            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM Incidents WHERE IncidentNumber = 'WY-BTF-000789'")));
+
+            var logs = Web.LoggedIn().Get("wf63ImportExperience.aspx");
+            logs.Post(new Dictionary<string, string> { { "ctl00$cph$txtStartDate", DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy") }, { "ctl00$cph$btnViewLogs", "View logs" } });
+            Assert.Contains("Dana Whitfield", Cells(logs, "gridLogs"));
+            string viewReport = Regex.Match(logs.Html, "__doPostBack\\(&#39;(ctl00\\$cph\\$gridLogs)&#39;,&#39;(ViewReport\\$0)&#39;\\)").Groups[1].Value;
+            Assert.NotEqual("", viewReport);
+            var form = logs.Fields();
+            form["__EVENTTARGET"] = viewReport;
+            form["__EVENTARGUMENT"] = "ViewReport$0";
+            var invoker = typeof(System.Net.Http.HttpMessageInvoker).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).First(f => f.FieldType == typeof(System.Net.Http.HttpMessageHandler));
+            var cookies = ((System.Net.Http.HttpClientHandler)invoker.GetValue(Client(logs))).CookieContainer;
+            var noRedirect = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false });
+            var shown = noRedirect.PostAsync(logs.Url, new System.Net.Http.FormUrlEncodedContent(form)).Result;
+            Assert.Equal(System.Net.HttpStatusCode.Found, shown.StatusCode);
+            Assert.EndsWith("/wfr/wfReportsDisplay.aspx", shown.Headers.Location.OriginalString);
+
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$btnDownload", "Import results report" } });
+            Assert.StartsWith("%PDF", web.Html);
+            Assert.Contains("rptImportRossExperienceResults", web.Html);
+            Assert.Contains("ImportExperience \\(4 rows\\)", web.Html);
+            Assert.Contains("Job ZZZZ not found.", web.Html);
+            Assert.Contains("ImportExperienceCount \\(1 rows\\)", web.Html);
+        }
+
+        /// <summary>Posts the import page's form with a file of tests/TorveLia.Tests/data in its upload box, as the Upload button.</summary>
+        static void Upload(Web web, string file)
+        {
+            var client = Client(web);
+            var content = new System.Net.Http.MultipartFormDataContent();
+            var form = web.Fields();
+            form["__EVENTTARGET"] = "";
+            form["ctl00$cph$btnUpload"] = "Upload";
+            foreach (var f in form)
+            {
+                var part = new System.Net.Http.StringContent(f.Value);
+                part.Headers.ContentType = null;
+                content.Add(part, "\"" + f.Key + "\"");
+            }
+            var path = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "data", file);
+            var bytes = new System.Net.Http.ByteArrayContent(System.IO.File.ReadAllBytes(path));
+            bytes.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("text/csv");
+            content.Add(bytes, "\"ctl00$cph$fileImport\"", "\"" + file + "\"");
+            var response = client.PostAsync(web.Url, content).Result;
+            typeof(Web).GetMethod("Read", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(web, new object[] { response });
+        }
+
+        static System.Net.Http.HttpClient Client(Web web)
+        {
+            return (System.Net.Http.HttpClient)typeof(Web).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
+        }
+
+        /// <summary>The text of a grid's cells.</summary>
+        static List<string> Cells(Web web, string grid)
+        {
+            var table = Regex.Match(web.Html, "<table[^>]*ctl00_cph_" + grid + ".*?</table>", RegexOptions.Singleline).Value;
+            return Regex.Matches(table, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
+                .Select(m => System.Net.WebUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, "<[^>]*>", "")).Trim()).ToList();
         }
 
         static string Add(Web web, string number, string name, string start, string hazard, string fuel)
