@@ -146,7 +146,9 @@ BEGIN
   DECLARE vID INT DEFAULT IFNULL(fnInt(UserOlaID), 0);
   DECLARE vUser INT DEFAULT fnInt(UserID);
 
-  IF vID <> 0 AND NOT EXISTS (SELECT 1 FROM UserOlas u WHERE u.UserOlaID = vID AND u.UserID = vUser) THEN
+  IF vID = 0 THEN
+    SET RetValue = 1, RetMessage = 'The new OLA becomes the default when it is saved.';
+  ELSEIF NOT EXISTS (SELECT 1 FROM UserOlas u WHERE u.UserOlaID = vID AND u.UserID = vUser) THEN
     SET RetValue = -1, RetMessage = 'OLA not found.';
   ELSE
     UPDATE UserOlas u SET u.IsDefault = (u.UserOlaID = vID) WHERE u.UserID = vUser;

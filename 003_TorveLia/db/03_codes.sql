@@ -18,7 +18,7 @@ INSERT INTO CodeReference (CodeGroup, CodeAbbrev, CodeValue, Sequence) VALUES
   ('FuelType', 'GR', 'Grass', 1), ('FuelType', 'TL', 'Timber Litter', 2), ('FuelType', 'SH', 'Shrub', 3),
   ('FunctionalArea', 'OPS', 'Operations', 1), ('FunctionalArea', 'PLN', 'Planning', 2), ('FunctionalArea', 'LOG', 'Logistics', 3),
   ('HazardType', 'WF', 'Wildland Fire', 1), ('HazardType', 'AH', 'All Hazard', 2), ('HazardType', 'FL', 'Flood', 3),
-  ('HomeUnit', 'MT-NWS', 'Northwestern Land Office', 1), ('HomeUnit', 'ID-BOD', 'Boise District', 2),
+  ('HomeUnit', 'MTNWS', 'Northwestern Land Office', 1), ('HomeUnit', 'IDBOD', 'Boise District', 2),
   ('IdentificationType', 'EMP', 'Employee Number', 1), ('IdentificationType', 'DL', 'Driver Licence', 2),
   ('InstructorLevel', 'Lead', 'Lead Instructor', 1), ('InstructorLevel', 'Unit', 'Unit Instructor', 2),
   ('JetPort', 'MSO', 'Missoula', 1), ('JetPort', 'BOI', 'Boise', 2),
@@ -27,6 +27,6 @@ INSERT INTO CodeReference (CodeGroup, CodeAbbrev, CodeValue, Sequence) VALUES
   ('QualificationType', 'JOB', 'Qualified', 1), ('QualificationType', 'TRN', 'Trainee', 2), ('QualificationType', 'SKL', 'Skill', 3),
   ('SizeClass', 'A', 'Class A (0-0.25 acres)', 1), ('SizeClass', 'B', 'Class B (0.26-9.9 acres)', 2), ('SizeClass', 'C', 'Class C (10-99 acres)', 3),
   ('StandardLevel', 'National', 'National', 1), ('StandardLevel', 'Agency', 'Agency', 2),
-  ('Dispatch', 'MT-MDC', 'Missoula Dispatch', 1), ('Dispatch', 'ID-BDC', 'Boise Dispatch', 2),
-  ('Provider', 'MT-NWS', 'Northwestern Land Office', 1), ('Provider', 'ID-BOD', 'Boise District', 2),
+  ('Dispatch', 'MTMDC', 'Missoula Dispatch', 1), ('Dispatch', 'IDBDC', 'Boise Dispatch', 2),
+  ('Provider', 'MTNWS', 'Northwestern Land Office', 1), ('Provider', 'IDBOD', 'Boise District', 2),
   ('AttachmentCategory', 'CERT', 'Certificate', 1), ('AttachmentCategory', 'MED', 'Medical', 2);

@@ -418,8 +418,6 @@ namespace TorveLia
                         break;
                 }
 
-                Cache[sName + key] = myList;
-
                 // RoleID comes from the session that first builds the entry. Later sessions with
                 // the same key get that role's list.
                 myList.RoleID = SessionRoleID;
@@ -432,6 +430,7 @@ namespace TorveLia
                 myList.OrgLevel2ID = lvl2;
                 myList.OrgLevel3ID = lvl3;
                 myList.OrgLevel4ID = lvl4;
+                Cache[sName + key] = myList;
             }
 
             return myList;
@@ -1377,7 +1376,7 @@ namespace TorveLia
         }
         /// <summary>
         /// Holds at most one pending message. A later call in the same request overwrites an
-        /// earlier one. page_prerender emits it and then clears it.
+        /// earlier one. Page_PreRender emits it and then clears it.
         /// </summary>
         protected string notificationMessage = null;
 
@@ -1401,7 +1400,7 @@ namespace TorveLia
         }
         protected string toastErrorMessage = null;
 
-        protected virtual void page_prerender(object sender, EventArgs e)
+        protected virtual void Page_PreRender(object sender, EventArgs e)
         {
             if (!string.IsNullOrEmpty(notificationMessage))
             {

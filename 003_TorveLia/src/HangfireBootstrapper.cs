@@ -80,9 +80,26 @@ namespace TorveLia
                 .SetDataCompatibilityLevel(CompatibilityLevel.Version_170)
                 .UseSimpleAssemblyNameTypeSerializer()
                 .UseRecommendedSerializerSettings()
-                .UseInMemoryStorage();
+                .UseInMemoryStorage()
+                .UseFilter(new JobStateLog());
 
             return new BackgroundJobServer();
+        }
+
+        /// <summary>
+        /// Writes every state a background job enters to the console, the site's log: the in-memory
+        /// storage keeps no record of the runs outside the process.
+        /// </summary>
+        private class JobStateLog : Hangfire.States.IApplyStateFilter
+        {
+            public void OnStateApplied(Hangfire.States.ApplyStateContext context, Hangfire.Storage.IWriteOnlyTransaction transaction)
+            {
+                Console.WriteLine("Hangfire job " + context.BackgroundJob.Id + " " + context.BackgroundJob.Job.Type.Name + "." + context.BackgroundJob.Job.Method.Name + ": " + context.NewState.Name);
+            }
+
+            public void OnStateUnapplied(Hangfire.States.ApplyStateContext context, Hangfire.Storage.IWriteOnlyTransaction transaction)
+            {
+            }
         }
 
         private int GetResetJobCount()
