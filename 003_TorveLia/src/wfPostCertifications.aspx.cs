@@ -339,9 +339,6 @@ namespace TorveLia
             {
                 ed.Update();
             }
-            // This runs after either branch above, so every task book gets a further Update call,
-            // and ReturnCode and ErrorMessage below come from that last call.
-            ed.Update();
             
             int returnCode = ed.ReturnCode;
             string sError = ed.ErrorMessage;
