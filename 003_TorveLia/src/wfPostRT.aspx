@@ -46,7 +46,7 @@
         <asp:Button ID="btnClearAll" runat="server" Text="Clear all" CausesValidation="false" UseSubmitBehavior="false" OnClientClick="return postCheckAll(false);" /></p>
     <asp:CheckBoxList ID="lstPersons" runat="server" DataTextField="FullNameTag" DataValueField="PersonID" RepeatColumns="3" />
     <p><asp:Button ID="btnUpdate" runat="server" Text="Post training to selected persons" Visible="false" OnClick="btnUpdate_Click" /></p>
-    <asp:ObjectDataSource ID="srcCourses" runat="server" TypeName="TorveLia.Courses" SelectMethod="ActiveDataView" />
+    <asp:ObjectDataSource ID="srcCourses" runat="server" TypeName="TorveLia.Courses" SelectMethod="SortedDataView" />
     <asp:ObjectDataSource ID="srcLocations" runat="server" TypeName="TorveLia.TrainingLocations" SelectMethod="GetDataView" />
     <asp:ObjectDataSource ID="srcAgencies" runat="server" TypeName="TorveLia.Agencies" SelectMethod="GetDataView" />
     <asp:ObjectDataSource ID="srcInstructorLevels" runat="server" TypeName="TorveLia.InstructorLevels" SelectMethod="GetDataView" />
