@@ -26,6 +26,7 @@ namespace TorveLia
         {
             if (!IsPostBack)
             {
+                RemoveAllLists();
                 SetupOrgFilters();
                 ( (Label) Master.FindControl("lblPageTitle") ).Text = Page.Title;
             }

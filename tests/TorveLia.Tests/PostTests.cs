@@ -35,12 +35,21 @@ namespace TorveLia.Tests
             return m.Groups[1].Value;
         }
 
-        /// <summary>The name of the check box of the person in a CheckBoxList.</summary>
-        static string Box(Web web, string list, string person)
+        /// <summary>Ticks the persons' boxes of lstPersons, as the browser posts them (name and value).</summary>
+        static Dictionary<string, string> Tick(Web web, Dictionary<string, string> form, params string[] persons)
         {
-            var m = Regex.Match(web.Html, "name=\"(ctl00\\$cph\\$" + list + "\\$\\d+)\"[^>]*/?>\\s*<label[^>]*>" + Regex.Escape(person));
-            Assert.True(m.Success, person + " is not listed in " + list);
-            return m.Groups[1].Value;
+            foreach (var person in persons)
+            {
+                var m = Regex.Match(web.Html, "<input[^>]*name=\"(ctl00\\$cph\\$lstPersons\\$\\d+)\"[^>]*value=\"([^\"]*)\"[^>]*/?>\\s*<label[^>]*>" + Regex.Escape(person));
+                Assert.True(m.Success, person + " is not listed");
+                form[m.Groups[1].Value] = m.Groups[2].Value;
+            }
+            return form;
+        }
+
+        static string Id(string sql)
+        {
+            return Scalar(sql).ToString();
         }
 
         static Dictionary<string, string> Form(params string[] pairs)
@@ -91,6 +100,124 @@ namespace TorveLia.Tests
             Assert.Null(Alert(web));
             Assert.Equal("L 1 2027-05-01 2028-05-01 Retested on the pack test", Scalar("SELECT CONCAT(f.CodeAbbrev, ' ', d.CertifierID, ' ', DATE(d.EffectiveDate), ' ', DATE(d.ExpirationDate), ' ', d.FitnessComments) FROM PersonDetails d JOIN CodeReference f ON f.CodeID = d.FitnessLevelID WHERE d.PersonID = 3"));
             Assert.Contains("Retested on the pack test", web.Html);
+        }
+        [Fact]
+        public void PostCertifications_QualificationTargetAndTaskBookToTwoPersons()
+        {
+            string qualified = Id("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'QualificationType' AND CodeValue = 'Qualified'");
+            string national = Id("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'StandardLevel' AND CodeValue = 'National'");
+            string fft2 = Id("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'"), crwb = Id("SELECT JobID FROM Jobs WHERE JobCode = 'CRWB'");
+            string engb = Id("SELECT JobID FROM Jobs WHERE JobCode = 'ENGB'");
+            string[] persons = { "Nguyen, Thomas  (Tom)", "Whitehorse, James  (Jim)" };
+            const string two = "PersonID IN (2, 6)";
+            var web = Web.LoggedIn().Get("wfPostCertifications.aspx");
+
+            web.Post(Tick(web, Form("ddlQualType", qualified, "ddlJob1", fft2, "txtEffectiveDate", "6/1/2026", "btnQualUpdate", "Post"), persons));
+            Assert.Equal("Job, Effective Date and Expiration Date are required", Alert(web));
+            Assert.Equal(0L, Count("SELECT COUNT(*) FROM Qualifications WHERE " + two));
+
+            web.Post(Tick(web, Form("ddlQualType", qualified, "ddlJob1", fft2, "txtEffectiveDate", "6/1/2026", "txtExpirationDate1", "6/1/2031",
+                "ddlCertifier1", "1", "ddlDispatchLevel1", national, "txtPriority1", "2", "txtComments1", "Posted in bulk", "btnQualUpdate", "Post"), persons));
+            Assert.Equal("Operation complete!", Alert(web));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM Qualifications WHERE JobID = " + fft2 + " AND QualTypeID = " + qualified + " AND DATE(EffectiveDate) = '2026-06-01' AND DATE(ExpirationDate) = '2031-06-01' AND CertifierID = 1 AND DispatchLevelID = " + national + " AND PositionPriority = 2 AND Comments = 'Posted in bulk' AND " + two));
+
+            web.Post(Tick(web, Form("ddlJob4", crwb, "txtCreatedDate", "6/2/2026", "txtPriority4", "1", "btnTargetUpdate", "Post"), persons));
+            Assert.Equal("Operation complete!", Alert(web));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM TargetJobs WHERE JobID = " + crwb + " AND DATE(TargetCreatedDate) = '2026-06-02' AND TargetPriority = 1 AND " + two));
+
+            web.Post(Tick(web, Form("ddlJob5", engb, "txtInitiatedDate", "6/3/2026", "txtExpirationDate5", "6/3/2029", "ddlIssuer", "2", "btnTaskBookUpdate", "Post"), persons));
+            Assert.Equal("Operation complete!", Alert(web));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM TaskBooks WHERE JobID = " + engb + " AND DATE(InitiatedDate) = '2026-06-03' AND DATE(ExpirationDate) = '2029-06-03' AND IssuerID = 2 AND " + two));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM TaskBooks WHERE " + two));
+        }
+
+        [Fact]
+        public void PostRT_TrainingToTwoPersons_ThenTheInstructorHistory()
+        {
+            string rt130 = Id("SELECT CourseID FROM Courses WHERE CourseCode = 'RT-130'");
+            string instructor = Id("SELECT InstructorID FROM Instructors WHERE LastName = 'Halvorsen'");
+            string lead = Id("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'InstructorLevel' AND CodeAbbrev = 'Lead'");
+            string[] persons = { "Carter, Ellen Rose", "Olsen, Marta Jean" };
+            var web = Web.LoggedIn().Get("wfPostRT.aspx");
+            var course = Form("ddlCourse", rt130, "txtCompletedDate", "4/15/2026", "ddlInstructor", instructor, "ddlInstructorLevel", lead,
+                "txtHours", "8", "ddlLocation", "1", "ddlAgency", "1");
+
+            var form = Tick(web, new Dictionary<string, string>(course), persons);
+            form["ctl00$cph$txtCompletedDate"] = "";
+            form["ctl00$cph$btnUpdate"] = "Post";
+            web.Post(form);
+            Assert.Equal("Course and Date are required", Alert(web));
+
+            form = Tick(web, new Dictionary<string, string>(course), persons);
+            form["ctl00$cph$btnUpdate"] = "Post";
+            web.Post(form);
+            Assert.Equal("Operation complete!", Alert(web));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM Training WHERE CourseID = " + rt130 + " AND DATE(CompletedDate) = '2026-04-15' AND DATE(PlannedDate) = '2026-04-15' AND InstructorID = " + instructor + " AND Hours = 8 AND LocationID = 1 AND AgencyID = 1 AND PersonID IN (1, 3)"));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM Persons WHERE DATE(QualsUpdatedDate) = CURDATE() AND PersonID IN (1, 3)"));
+
+            form = Tick(web, new Dictionary<string, string>(course), persons[0]);
+            form["ctl00$cph$btnUpdate"] = "Post";
+            web.Post(form);
+            Assert.Contains("Carter, Ellen Rose has an existing Training record.", Alert(web));
+            Assert.Equal(2L, Count("SELECT COUNT(*) FROM Training WHERE CourseID = " + rt130 + " AND PersonID IN (1, 3)"));
+
+            form = new Dictionary<string, string>(course);
+            form["ctl00$cph$btnHistory"] = "Save";
+            web.Post(form);
+            Assert.Equal("Instructor History saved", Alert(web));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM InstructorHistory WHERE CourseID = " + rt130 + " AND InstructorID = " + instructor + " AND DATE(DateTaught) = '2026-04-15' AND HoursTaught = 8 AND InstructorLevelID = " + lead));
+        }
+
+        [Fact]
+        public void DeletePersons_TwoPersonsAfterTakingAThirdBackOut()
+        {
+            string alma = NewPerson("Quist", "Alma"), boris = NewPerson("Quist", "Boris");
+            var web = Web.LoggedIn().Get("wfDeletePersons.aspx");
+            Assert.Contains("Quist, Alma", List(web, "lstFiltered"));
+
+            web.Post(Form("txtSearchPersons", "whiteh", "btnSearch", "Search"));
+            Assert.Contains("Whitehorse", List(web, "lstFiltered"));
+            Assert.DoesNotContain("Quist", List(web, "lstFiltered"));
+            web.Post(Form("lstFiltered", "6", "btnAddPerson", "Add"));
+            web.Post(Form("btnClear", "Clear"));
+            foreach (var id in new[] { alma, boris })
+                web.Post(Form("lstFiltered", id, "btnAddPerson", "Add"));
+            Assert.Contains("Quist, Alma", List(web, "lstSelected"));
+            Assert.Contains("Quist, Boris", List(web, "lstSelected"));
+            Assert.Contains("Whitehorse", List(web, "lstSelected"));
+
+            web.Post(Form("lstSelected", "6", "btnRemoveSelected", "Remove"));
+            Assert.DoesNotContain("Whitehorse", List(web, "lstSelected"));
+            Assert.Contains("Whitehorse", List(web, "lstFiltered"));
+
+            web.Post(Form("btnDelete", "Delete"));
+            Assert.Null(Alert(web));
+            Assert.Equal("", List(web, "lstSelected").Trim());
+            Assert.Equal(0L, Count("SELECT COUNT(*) FROM Persons WHERE PersonID IN (" + alma + ", " + boris + ")"));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM Persons WHERE PersonID = 6"));
+
+            web.Get("wfDeletePersons.aspx");
+            Assert.DoesNotContain("Quist", List(web, "lstFiltered"));
+            Assert.Contains("Whitehorse", List(web, "lstFiltered"));
+        }
+
+        /// <summary>Adds a person of MT / NWLO / KAL straight into the database; returns the PersonID.</summary>
+        static string NewPerson(string last, string first)
+        {
+            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
+            {
+                c.Open();
+                var cmd = new MySqlCommand("INSERT INTO Persons (LastName, FirstName) VALUES (@l, @f); " +
+                    "INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID) VALUES (LAST_INSERT_ID(), 8, 10, 13, 4, 5, 6); SELECT LAST_INSERT_ID();", c);
+                cmd.Parameters.AddWithValue("@l", last);
+                cmd.Parameters.AddWithValue("@f", first);
+                return cmd.ExecuteScalar().ToString();
+            }
+        }
+
+        static string List(Web web, string id)
+        {
+            return Regex.Match(web.Html, "<select[^>]*" + id + ".*?</select>", RegexOptions.Singleline).Value.Replace(Regex.Match(web.Html, "<select[^>]*" + id + "[^>]*>").Value, "").Replace("</select>", "");
         }
     }
 }
