@@ -1,4 +1,4 @@
--- Transfer out (ExportPerson, PMR report data), data export as CSV (ExportData), data clean-up (Cleanup, Dependencies, PersonOrgs).
+-- Transfer out (ExportPerson, PMR report data), data export as CSV (ExportData), data clean-up (Cleanup, Dependencies).
 DELIMITER //
 
 -- Shared helpers: a quoted CSV field, the ids of an XML list as "5,7", a person's "Last, First Middle".
@@ -328,45 +328,6 @@ BEGIN
   UNION ALL SELECT 'Training', 'PersonID,CourseCode,HazardType,Title,PlannedDate,CompletedDate,Score,Hours,Location,HostAgency,Comments'
   UNION ALL SELECT 'TargetPositions', 'PersonID,JobCode,HazardType,Title,Priority,TargetCreatedDate,Comments'
   UNION ALL SELECT 'TaskBooks', 'PersonID,JobCode,HazardType,Title,InitiatedDate,ExpirationDate,Issuer,CompletedDate,Certifier,CertificationDate,Comments';
-END//
-
--- PersonOrgs: UPDATE moves a person to the six given orgs; ARCHIVE moves the person to the ARCHIV org (success = 1).
-CREATE PROCEDURE PersonOrgs_Update(IN PersonID VARCHAR(20), IN StateNWCGID VARCHAR(20), IN OrgLevel1ID VARCHAR(20),
-                                   IN OrgLevel2ID VARCHAR(20), IN OrgLevel3ID VARCHAR(20), IN OrgLevel4ID VARCHAR(20),
-                                   IN OrgLevel5ID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
-BEGIN
-  DECLARE vID INT DEFAULT fnInt(PersonID);
-  IF NOT EXISTS (SELECT 1 FROM PersonDetails d WHERE d.PersonID = vID) THEN
-    SET RetValue = -1, RetMessage = 'Person not found.';
-  ELSEIF (SELECT COUNT(*) FROM Orgs o WHERE (o.OrgID, o.OrgLevel) IN ((fnInt(StateNWCGID), 0), (fnInt(OrgLevel1ID), 1),
-           (fnInt(OrgLevel2ID), 2), (fnInt(OrgLevel3ID), 3), (fnInt(OrgLevel4ID), 4), (fnInt(OrgLevel5ID), 5))) < 6 THEN
-    SET RetValue = -1, RetMessage = 'Choose an organization at every level.';
-  ELSE
-    UPDATE PersonDetails d
-       SET d.StateNWCGID = fnInt(StateNWCGID), d.OrgLevel1ID = fnInt(OrgLevel1ID), d.OrgLevel2ID = fnInt(OrgLevel2ID),
-           d.OrgLevel3ID = fnInt(OrgLevel3ID), d.OrgLevel4ID = fnInt(OrgLevel4ID), d.OrgLevel5ID = fnInt(OrgLevel5ID),
-           d.UpdatedDate = NOW()
-     WHERE d.PersonID = vID;
-    SET RetValue = 1, RetMessage = '';
-  END IF;
-END//
-
-CREATE PROCEDURE PersonOrgs_Archive(IN PersonID VARCHAR(20), IN UserID VARCHAR(20), OUT RetValue INT, OUT RetMessage VARCHAR(4000))
-BEGIN
-  DECLARE vArchive INT DEFAULT (SELECT MIN(o.OrgID) FROM Orgs o WHERE o.OrgLevel = 0 AND o.Abbreviation = 'ARCHIV');
-  IF vArchive IS NULL THEN
-    SET RetValue = -1, RetMessage = 'There is no ARCHIV organization.';
-  ELSE
-    UPDATE PersonDetails d
-       SET d.StateNWCGID = vArchive, d.OrgLevel1ID = 2, d.OrgLevel2ID = 3, d.OrgLevel3ID = 4, d.OrgLevel4ID = 5,
-           d.OrgLevel5ID = 6, d.UpdatedDate = NOW(), d.UpdatedBy = fnInt(UserID)
-     WHERE d.PersonID = fnInt(PersonID);
-    IF ROW_COUNT() = 0 THEN
-      SET RetValue = -1, RetMessage = 'Person not found.';
-    ELSE
-      SET RetValue = 1, RetMessage = '';
-    END IF;
-  END IF;
 END//
 
 -- Cleanup <category>: every reference to OldID is moved to NewID (-1 and a message when refused or when it would duplicate a record).

@@ -928,7 +928,7 @@ namespace TorveLia
                 // This threshold has to stay consistent with the category order that CurrentLevel
                 // relies on. Categories above it are sent by name, and those at or below it are
                 // sent as "Orgs" with a level.
-                if (ddlDpndCtgry.SelectedIndex > 5)
+                if (ddlDpndCtgry.SelectedIndex > 6)
                 {
                     ced.Category = ddlDpndCtgry.SelectedValue;
                 }

@@ -417,7 +417,7 @@ namespace TorveLia
 
                 // Encode the bytes to avoid UTF8 encoding issues on output
                 UTF8Encoding encoder = new UTF8Encoding();
-                string docString = encoder.GetString(xmlOutput.GetBuffer());
+                string docString = encoder.GetString(xmlOutput.ToArray());
 
                 // Encrypt the XML file
                 string workingString = RijndaelSimple.Encrypt(docString, "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "IV_PLACEHOLDER16", 256);
