@@ -35,14 +35,14 @@ namespace TorveLia.Tests
             return m.Groups[1].Value;
         }
 
-        /// <summary>Ticks the persons' boxes of lstPersons, as the browser posts them (name and value).</summary>
-        static Dictionary<string, string> Tick(Web web, Dictionary<string, string> form, params string[] persons)
+        /// <summary>Ticks the persons' boxes of lstPersons (by PersonID), as the browser posts them.</summary>
+        static Dictionary<string, string> Tick(Web web, Dictionary<string, string> form, params int[] persons)
         {
             foreach (var person in persons)
             {
-                var m = Regex.Match(web.Html, "<input[^>]*name=\"(ctl00\\$cph\\$lstPersons\\$\\d+)\"[^>]*value=\"([^\"]*)\"[^>]*/?>\\s*<label[^>]*>" + Regex.Escape(person));
-                Assert.True(m.Success, person + " is not listed");
-                form[m.Groups[1].Value] = m.Groups[2].Value;
+                var m = Regex.Match(web.Html, "<input[^>]*name=\"(ctl00\\$cph\\$lstPersons\\$\\d+)\"[^>]*value=\"" + person + "\"");
+                Assert.True(m.Success, "person " + person + " is not listed");
+                form[m.Groups[1].Value] = person.ToString();
             }
             return form;
         }
@@ -108,7 +108,7 @@ namespace TorveLia.Tests
             string national = Id("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'StandardLevel' AND CodeValue = 'National'");
             string fft2 = Id("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'"), crwb = Id("SELECT JobID FROM Jobs WHERE JobCode = 'CRWB'");
             string engb = Id("SELECT JobID FROM Jobs WHERE JobCode = 'ENGB'");
-            string[] persons = { "Nguyen, Thomas  (Tom)", "Whitehorse, James  (Jim)" };
+            int[] persons = { 2, 6 };
             const string two = "PersonID IN (2, 6)";
             var web = Web.LoggedIn().Get("wfPostCertifications.aspx");
 
@@ -137,7 +137,7 @@ namespace TorveLia.Tests
             string rt130 = Id("SELECT CourseID FROM Courses WHERE CourseCode = 'RT-130'");
             string instructor = Id("SELECT InstructorID FROM Instructors WHERE LastName = 'Halvorsen'");
             string lead = Id("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'InstructorLevel' AND CodeAbbrev = 'Lead'");
-            string[] persons = { "Carter, Ellen Rose", "Olsen, Marta Jean" };
+            int[] persons = { 1, 3 };
             var web = Web.LoggedIn().Get("wfPostRT.aspx");
             var course = Form("ddlCourse", rt130, "txtCompletedDate", "4/15/2026", "ddlInstructor", instructor, "ddlInstructorLevel", lead,
                 "txtHours", "8", "ddlLocation", "1", "ddlAgency", "1");
