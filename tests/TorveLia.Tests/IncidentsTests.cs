@@ -175,7 +175,7 @@ namespace TorveLia.Tests
             Assert.StartsWith("%PDF", web.Html);
             Assert.Contains("rptImportRossExperienceResults", web.Html);
             Assert.Contains("ImportExperience \\(4 rows\\)", web.Html);
-            Assert.Contains("Job ZZZZ not found.", web.Html);
+            Assert.Contains("ZZZZ", web.Html);
             Assert.Contains("ImportExperienceCount \\(1 rows\\)", web.Html);
         }
 

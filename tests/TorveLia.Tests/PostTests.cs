@@ -112,9 +112,10 @@ namespace TorveLia.Tests
             const string two = "PersonID IN (2, 6)";
             var web = Web.LoggedIn().Get("wfPostCertifications.aspx");
 
+            long before = Count("SELECT COUNT(*) FROM Qualifications WHERE " + two);
             web.Post(Tick(web, Form("ddlQualType", qualified, "ddlJob1", fft2, "txtEffectiveDate", "6/1/2026", "btnQualUpdate", "Post"), persons));
             Assert.Equal("Job, Effective Date and Expiration Date are required", Alert(web));
-            Assert.Equal(0L, Count("SELECT COUNT(*) FROM Qualifications WHERE " + two));
+            Assert.Equal(before, Count("SELECT COUNT(*) FROM Qualifications WHERE " + two));
 
             web.Post(Tick(web, Form("ddlQualType", qualified, "ddlJob1", fft2, "txtEffectiveDate", "6/1/2026", "txtExpirationDate1", "6/1/2031",
                 "ddlCertifier1", "1", "ddlDispatchLevel1", national, "txtPriority1", "2", "txtComments1", "Posted in bulk", "btnQualUpdate", "Post"), persons));
