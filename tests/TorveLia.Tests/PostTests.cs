@@ -108,8 +108,8 @@ namespace TorveLia.Tests
             string national = Id("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'StandardLevel' AND CodeValue = 'National'");
             string fft2 = Id("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'"), crwb = Id("SELECT JobID FROM Jobs WHERE JobCode = 'CRWB'");
             string engb = Id("SELECT JobID FROM Jobs WHERE JobCode = 'ENGB'");
-            int[] persons = { 2, 6 };
-            const string two = "PersonID IN (2, 6)";
+            int[] persons = { 3, 6 };
+            const string two = "PersonID IN (3, 6)";
             var web = Web.LoggedIn().Get("wfPostCertifications.aspx");
 
             long before = Count("SELECT COUNT(*) FROM Qualifications WHERE " + two);
