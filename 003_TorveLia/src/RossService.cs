@@ -1950,9 +1950,9 @@ namespace TorveLia
             cs.MessageContext.systemID = _SystemID;
             cs.MessageContext.systemType = LORNEVO.ROSSResourceClearinghouseWS.SystemTypeSimpleType.standalone;
             // SetupService runs on every attempt, so each failover retry appends another client
-            // certificate to the same service object. The collection grows with each retry and may
-            // include nulls from LoadCertificate.
-            cs.ClientCertificates.Add(LoadCertificate());
+            // certificate to the same service object. The collection grows with each retry; with no
+            // certificate (plain http) none is added.
+            if (LoadCertificate() != null) cs.ClientCertificates.Add(LoadCertificate());
             if (_DispatchUnitPrefix != null && _DispatchUnitSuffix != null)
             {
                 // The user organization is sent only when both dispatch parts are known, in the
@@ -2012,7 +2012,7 @@ namespace TorveLia
                 resourceService.MessageContext.userOrganization = _DispatchUnitPrefix.ToUpper() + "-" + _DispatchUnitSuffix.ToUpper();
             }
 
-            resourceService.ClientCertificates.Add(LoadCertificate());
+            if (LoadCertificate() != null) resourceService.ClientCertificates.Add(LoadCertificate());
             resourceService.Credentials = LoadCredentials(resourceService.Url);
             resourceService.PreAuthenticate = true;
             SetSecurityProtocol();
@@ -2052,7 +2052,7 @@ namespace TorveLia
                 orderService.MessageContext.userOrganization = _DispatchUnitPrefix.ToUpper() + "-" + _DispatchUnitSuffix.ToUpper();
             }
 
-            orderService.ClientCertificates.Add(LoadCertificate());
+            if (LoadCertificate() != null) orderService.ClientCertificates.Add(LoadCertificate());
             orderService.Credentials = LoadCredentials(orderService.Url);
             orderService.PreAuthenticate = true;
             SetSecurityProtocol();
@@ -2092,7 +2092,7 @@ namespace TorveLia
                 notificationService.MessageContext.userOrganization = _DispatchUnitPrefix.ToUpper() + "-" + _DispatchUnitSuffix.ToUpper();
             }
 
-            notificationService.ClientCertificates.Add(LoadCertificate());
+            if (LoadCertificate() != null) notificationService.ClientCertificates.Add(LoadCertificate());
             notificationService.Credentials = LoadCredentials(notificationService.Url);
             notificationService.PreAuthenticate = true;
             SetSecurityProtocol();
@@ -2115,8 +2115,8 @@ namespace TorveLia
             {
                 X509Certificate2Collection certificates = store.Certificates.Find(X509FindType.FindBySerialNumber, connectionController.GetCurrentConnection().CertificateSerial, true);
 
-                // Exactly one matching certificate is required; zero or several return null, and
-                // the null is still added to ClientCertificates by SetupService.
+                // Exactly one matching certificate is required; zero or several return null, and then
+                // SetupService adds no certificate.
                 if (certificates.Count == 1)
                 {
                     X509Certificate2 certificate = certificates[0];
