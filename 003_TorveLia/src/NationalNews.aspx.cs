@@ -60,7 +60,7 @@ namespace TorveLia
         private void LoadNews()
         {
             WebClient wc = new WebClient();
-            lblNews.Text = wc.DownloadString("http://news-feed.example/download/$P1a5H/nAt10NaL$P1a5H.195");
+            lblNews.Text = wc.DownloadString(System.Configuration.ConfigurationManager.AppSettings["NationalNewsUrl"]);
             Cache["NationalNews"] = lblNews.Text;
             Cache["NationalNewsLoadTime"] = DateTime.Now;
         }

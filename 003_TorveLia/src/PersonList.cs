@@ -412,10 +412,7 @@ namespace TorveLia
         protected override List<SelraLin.Parameter> SetParameters()
         {
             List<SelraLin.Parameter> parms = base.SetParameters();
-            if (_PersonId > 0)
-            {
-                parms.Add(SetParam("@PersonId", DbType.Int32, ParameterDirection.Input, _PersonId.ToString()));
-            }
+            parms.Add(SetParam("@PersonId", DbType.Int32, ParameterDirection.Input, _PersonId > 0 ? _PersonId.ToString() : null));
             return parms;
         }
  

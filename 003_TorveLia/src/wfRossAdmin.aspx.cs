@@ -107,7 +107,7 @@ namespace TorveLia
 
         protected void authenticateUser(object sender, EventArgs e)
         {
-            if (txtPassword.Text != null && txtPassword.Text.Equals(@"<ADMIN_PASSWORD>"))
+            if (txtPassword.Text != null && txtPassword.Text.Equals(System.Configuration.ConfigurationManager.AppSettings["RossAdminPassword"]))
             {
                 setPersonsDropDown();
 
