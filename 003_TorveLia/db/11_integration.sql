@@ -358,7 +358,7 @@ BEGIN
   SELECT r.PersonID, r.IRWINGlobalID AS IRWINRID, CONCAT_WS(', ', r.LastName, r.FirstName) AS PersonName, r.FirstName, r.LastName,
          r.MiddleName, r.BirthMonthDay, r.DispatchUnit, r.ProviderUnit, r.HomeUnit, IF(r.IsQuarantined, 'True', 'False') AS IsQuarantined
     FROM vIRWINResources r
-   WHERE r.IsQuarantined = 1 AND (fnInt(PersonId) IS NULL OR r.PersonID = fnInt(PersonId))
+   WHERE r.IsQuarantined = 1 AND r.IRWINGlobalID IS NOT NULL AND (fnInt(PersonId) IS NULL OR r.PersonID = fnInt(PersonId))
    ORDER BY r.LastName, r.FirstName;
 END//
 
@@ -439,18 +439,18 @@ END//
 
 CREATE PROCEDURE ROSSConnections_Delete(IN connectionId VARCHAR(20), OUT RetValue VARCHAR(20), OUT RetMessage VARCHAR(4000))
 BEGIN
-  DELETE FROM ROSSConnections WHERE ConnectionID = fnInt(connectionId);
+  DELETE c FROM ROSSConnections c WHERE c.ConnectionID = fnInt(connectionId);
   IF ROW_COUNT() = 1 THEN SET RetValue = '1', RetMessage = ''; ELSE SET RetValue = '0', RetMessage = 'The connection was not found.'; END IF;
 END//
 
 CREATE PROCEDURE ROSSConnections_MarkActive(IN connectionId VARCHAR(20))
 BEGIN
-  UPDATE ROSSConnections SET IsActive = 1 WHERE ConnectionID = fnInt(connectionId);
+  UPDATE ROSSConnections c SET c.IsActive = 1 WHERE c.ConnectionID = fnInt(connectionId);
 END//
 
 CREATE PROCEDURE ROSSConnections_MarkInactive(IN connectionId VARCHAR(20))
 BEGIN
-  UPDATE ROSSConnections SET IsActive = 0 WHERE ConnectionID = fnInt(connectionId);
+  UPDATE ROSSConnections c SET c.IsActive = 0 WHERE c.ConnectionID = fnInt(connectionId);
 END//
 
 DELIMITER ;
