@@ -108,9 +108,11 @@ namespace TorveLia.Tests
             Assert.Equal("4", Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'QualExpWarningMM'"));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtQualExp", "3" }, { "ctl00$cph$btnSaveSettings", "Save settings" } });
 
+            string news = Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'Login Screen Message'").ToString();
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtIQSnews", "Sign in to keep your crew's records." }, { "ctl00$cph$btnSaveNews", "Save message" } });
             Assert.Equal("TorveLia News was successfully updated.", Alert(web));
             Assert.Equal("Sign in to keep your crew's records.", Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'Login Screen Message'"));
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$txtIQSnews", news }, { "ctl00$cph$btnSaveNews", "Save message" } });
 
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnSaveEmailSettings", "Save e-mail settings" } });
             Assert.Equal("Email settings successfully saved.", Alert(web));
@@ -131,13 +133,12 @@ namespace TorveLia.Tests
             Assert.Equal("Dana Fox", Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'IRWIN Contact Name'"));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnUpdateJobsFromIRWIN", "Import jobs" } });
             Assert.Equal("The Integration Jobs were successfully updated.", Alert(web));
-            Assert.Equal("3f2a1b0c-4d5e-4f60-8172-93a4b5c6d7e1", Scalar("SELECT GlobalID FROM Jobs WHERE JobCode = 'FFT2'"));
+            Assert.Equal("3f2a1b0c-4d5e-4f60-8172-93a4b5c6d7e1", Scalar("SELECT GlobalID FROM Jobs WHERE JobCode = 'FFT2'").ToString());
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnAddPersonsToIRWIN", "Add persons" } });
             Assert.Matches("^Total [0-9]+ out of [0-9]+ Integration Persons were successfully added\\.$", Alert(web));
             Assert.NotNull(Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 1"));
             TakeIrwinAway(web);
-            web.Get("About.aspx");
-            Assert.DoesNotContain("id=\"lblIRWINConnection\" style=\"color:Green;\"", web.Html);
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM IRWINCredentials WHERE Username IS NOT NULL")));
         }
 
         [Fact]
@@ -150,9 +151,9 @@ namespace TorveLia.Tests
 
             web.Get("wft/wfIrwinManagement.aspx?T=2");
             Assert.Contains("Import Jobs from IRWIN", web.Html);
-            var row = Regex.Match(web.Html, "(ctl00\\$cph\\$grdHistoryBP\\$ctl\\d+\\$lnkSelectBP)");
+            var row = Regex.Match(web.Html, "(ctl00\\$cph\\$grdHistoryBP\\$ctl\\d+\\$lnkSelectBP)(?:(?!</tr>).)*Import Jobs from IRWIN", RegexOptions.Singleline);
             web.Post(new Dictionary<string, string>(), row.Groups[1].Value);
-            Assert.Contains("Total Records: </strong>5", WebUtility.HtmlDecode(web.Html));
+            Assert.Contains("Total Records: </strong>5", web.Html);
             Assert.Contains("CapabilityTypes", web.Html);
 
             web.Get("wft/wfIrwinManagement.aspx?T=1");
@@ -243,7 +244,7 @@ namespace TorveLia.Tests
             web.Get("wfn/wfPersonOrgIrwinConflicts.aspx?PersonID=3");
             Assert.Contains("The Integration operation was successful with below conflicts.", web.Html);
             Assert.Contains("Ramirez, Daniel", web.Html);
-            Assert.Contains("id=\"lblFirstName\">Marta<", web.Html);
+            Assert.Matches("id=\"lblFirstName\"[^>]*>Marta<", web.Html);
             web.Post(new Dictionary<string, string> { { "btnViewQualEx", "View IRWIN capabilities and experience" } });
             Assert.Contains("No Integration Capability.", web.Html);
 
