@@ -226,6 +226,41 @@ namespace TorveLia
             lblView8SelectedPersons.Text = lbView8SelectedPersons.Items.Count.ToString(CultureInfo.InvariantCulture);
         }
 
+        protected void addPersons(object sender, EventArgs e)
+        {
+            if (sender == (object)btnView8AddPerson)
+                movePersons(lbView8AvailablePersons, lbView8SelectedPersons, lblView8TotalPersons, lblView8SelectedPersons);
+            else
+                movePersons(lbPersons, lbSelectedPersons, lblTotalPersons, lblSelectedPersons);
+        }
+
+        protected void removePersons(object sender, EventArgs e)
+        {
+            if (sender == (object)btnView8RemovePerson)
+                movePersons(lbView8SelectedPersons, lbView8AvailablePersons, lblView8SelectedPersons, lblView8TotalPersons);
+            else
+                movePersons(lbSelectedPersons, lbPersons, lblSelectedPersons, lblTotalPersons);
+        }
+
+        private static void movePersons(ListBox from, ListBox to, Label fromCount, Label toCount)
+        {
+            foreach (ListItem item in from.Items.Cast<ListItem>().Where(i => i.Selected).ToList())
+            {
+                from.Items.Remove(item);
+                item.Selected = false;
+                to.Items.Add(item);
+            }
+            fromCount.Text = from.Items.Count.ToString(CultureInfo.InvariantCulture);
+            toCount.Text = to.Items.Count.ToString(CultureInfo.InvariantCulture);
+        }
+
+        protected void ddlView16Courses_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            int courseId;
+            if (int.TryParse(ddlView16Courses.SelectedValue, out courseId))
+                populateHistoricalClasses(courseId);
+        }
+
         private void fillPersonList(ListBox available, ListBox selected, string search, bool rossOnly,
             DropDownList ddlNWCG, DropDownList ddlOrg1, DropDownList ddlOrg2, DropDownList ddlOrg3, DropDownList ddlOrg4, DropDownList ddlOrg5)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Crystal Reports: a report is its name plus the tables it is given, shown as HTML or exported as a simple PDF; there is no .rpt format.
+// Stand-in for Crystal Reports: a report is its name plus the tables it is given, shown as HTML (the viewer's export link gives the PDF) or exported as a simple PDF; there is no .rpt format.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -244,6 +244,18 @@ namespace CrystalDecisions.Web
     {
         public object ReportSource { get; set; }
 
+        private bool _hasExportButton = true;
+
+        public bool HasExportButton { get { return _hasExportButton; } set { _hasExportButton = value; } }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            ReportDocument report = ReportSource as ReportDocument;
+            if (report != null && HasExportButton && Page.Request.QueryString["export"] == "pdf")
+                report.ExportToHttpResponse(CrystalDecisions.Shared.ExportFormatType.PortableDocFormat, Page.Response, false, report.Name);
+        }
+
         protected override HtmlTextWriterTag TagKey
         {
             get { return HtmlTextWriterTag.Div; }
@@ -263,6 +275,14 @@ namespace CrystalDecisions.Web
             writer.RenderBeginTag(HtmlTextWriterTag.H2);
             writer.WriteEncodedText(report.Name ?? "");
             writer.RenderEndTag();
+            if (HasExportButton)
+            {
+                writer.AddAttribute(HtmlTextWriterAttribute.Href, "?export=pdf");
+                writer.AddAttribute(HtmlTextWriterAttribute.Class, "report-export");
+                writer.RenderBeginTag(HtmlTextWriterTag.A);
+                writer.WriteEncodedText("Export to PDF");
+                writer.RenderEndTag();
+            }
             foreach (CrystalDecisions.CrystalReports.Engine.Table table in report.Database.Tables)
             {
                 writer.RenderBeginTag(HtmlTextWriterTag.H3);
