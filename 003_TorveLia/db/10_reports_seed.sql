@@ -28,6 +28,7 @@ UPDATE PersonDetails d
 
 INSERT IGNORE INTO JobPrereqCourses (JobID, CourseID, PrereqTypeID, StandardLevelID)
 VALUES (fnJobID('CRWB', 'WF'), fnCourseID('S-230', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National')),
+       (fnJobID('CRWB', 'WF'), fnCourseID('L-180', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National')),
        (fnJobID('FFT1', 'WF'), fnCourseID('S-131', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National'));
 
 INSERT IGNORE INTO JobPrereqExperiences (JobID, PrereqJobID, ExperienceTypeID, PrereqGroup, StandardLevelID)
@@ -81,7 +82,9 @@ SELECT t.PersonID, fnCourseID(t.CourseCode, 'WF'), IF(t.CourseCode = 'S-230', @r
 
 INSERT INTO OutsideStudents (ScheduledCourseID, LastName, FirstName, Email, AgencyID, Priority, PlannedDate, CompletedDate, Score)
 VALUES (@rptSession, 'Lindqvist', 'Sara', 'sara.lindqvist@localhost', (SELECT AgencyID FROM Agencies WHERE AgencyName = 'Valley Fire Department'),
-        1, CURDATE() - INTERVAL 20 DAY, CURDATE() - INTERVAL 18 DAY, '94');
+        1, CURDATE() - INTERVAL 20 DAY, CURDATE() - INTERVAL 18 DAY, '94'),
+       (@rptSession, 'Okafor', 'Ben', NULL, (SELECT AgencyID FROM Agencies WHERE AgencyName = 'Valley Fire Department'),
+        2, CURDATE() - INTERVAL 20 DAY, NULL, NULL);
 
 INSERT INTO InstructorHistory (InstructorID, CourseID, DateTaught, HoursTaught, InstructorLevelID, Comments)
 SELECT i.InstructorID, fnCourseID('S-230', 'WF'), CURDATE() - INTERVAL 20 DAY, 24, fnCode('InstructorLevel', 'Lead'), 'Crew boss session'
