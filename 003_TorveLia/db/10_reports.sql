@@ -594,13 +594,13 @@ BEGIN
     JOIN JobPrereqCourses pc ON pc.JobID = s.JobID JOIN vRptPersons rp ON rp.PersonID = s.PersonID
    WHERE fnInList(vJ, 'JobId', s.JobID) AND fnRptFits(ptxtXMLIn, rp.PersonID)
    ORDER BY rp.FullName;
-  SELECT t.PersonID, t.CourseID, c.IsRefresher, t.CompletedDate, c.RefresherPeriod
+  SELECT t.PersonID, t.CourseID, IF(c.IsRefresher, 'True', 'False') AS IsRefresher, t.CompletedDate, c.RefresherPeriod
     FROM Training t JOIN Courses c ON c.CourseID = t.CourseID WHERE t.CompletedDate IS NOT NULL;
-  SELECT t.PersonID, e.CourseID, c.IsRefresher, t.CompletedDate, c.RefresherPeriod
+  SELECT t.PersonID, e.CourseID, IF(c.IsRefresher, 'True', 'False') AS IsRefresher, t.CompletedDate, c.RefresherPeriod
     FROM Training t JOIN Courses c ON c.CourseID = t.CourseID JOIN CourseEquivalencies e ON e.EquivalentCourseID = t.CourseID
    WHERE t.CompletedDate IS NOT NULL
   UNION ALL
-  SELECT t.PersonID, e.EquivalentCourseID, c.IsRefresher, t.CompletedDate, c.RefresherPeriod
+  SELECT t.PersonID, e.EquivalentCourseID, IF(c.IsRefresher, 'True', 'False'), t.CompletedDate, c.RefresherPeriod
     FROM Training t JOIN Courses c ON c.CourseID = t.CourseID JOIN CourseEquivalencies e ON e.CourseID = t.CourseID
    WHERE t.CompletedDate IS NOT NULL;
 END//
@@ -722,7 +722,7 @@ END//
 -- Refresher training: the refresher courses, the persons of the orgs, and who completed them (or an equivalent) since the date less the period.
 CREATE PROCEDURE RefresherCourses_Fetch()
 BEGIN
-  SELECT c.CourseID, c.CourseCode, c.Title, c.HazardType, c.HazardAbbr, c.RefresherPeriod FROM vRptCourses c WHERE c.IsRefresher = 1
+  SELECT c.CourseID AS CourseId, c.CourseCode, c.Title, c.HazardType, c.HazardAbbr, c.RefresherPeriod FROM vRptCourses c WHERE c.IsRefresher = 1
    ORDER BY c.CourseCode;
 END//
 

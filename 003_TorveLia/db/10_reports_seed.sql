@@ -20,7 +20,7 @@ SELECT r.RoleID, p.PageID, m.PermissionID
     OR (r.RoleName = 'Manager' AND m.PermissionName IN ('View', 'Edit', 'Delete') AND p.PageURL = '/wfr/wfReportsMain.aspx?RFID=19&RC=OLA');
 
 UPDATE PersonDetails d
-   SET d.EmploymentStatusID = fnCode('EmploymentStatus', IF(d.PersonID = 1, 'PFT', 'SEA')),
+   SET d.EmploymentStatusID = fnCode('EmploymentStatus', 'PFT'), d.TeamCrewID = fnCode('TeamCrew', 'E-341'),
        d.HomeDispatchID = fnCode('Dispatch', 'MT-MDC'), d.ProviderUnitID = fnCode('Provider', 'MT-NWS'),
        d.StationID = (SELECT s.StationID FROM Stations s WHERE s.StationName = 'Missoula Station 1'),
        d.ReviewDate = CURDATE() - INTERVAL 30 DAY
@@ -29,7 +29,7 @@ UPDATE PersonDetails d
 INSERT IGNORE INTO JobPrereqCourses (JobID, CourseID, PrereqTypeID, StandardLevelID)
 VALUES (fnJobID('CRWB', 'WF'), fnCourseID('S-230', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National')),
        (fnJobID('CRWB', 'WF'), fnCourseID('L-180', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National')),
-       (fnJobID('FFT1', 'WF'), fnCourseID('S-131', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National'));
+       (fnJobID('FFT1', 'WF'), fnCourseID('S-190', 'WF'), fnCode('PrereqType', 'REQ'), fnCode('StandardLevel', 'National'));
 
 INSERT IGNORE INTO JobPrereqExperiences (JobID, PrereqJobID, ExperienceTypeID, PrereqGroup, StandardLevelID)
 VALUES (fnJobID('CRWB', 'WF'), fnJobID('FFT1', 'WF'), fnCode('ExperienceType', 'JOB'), 1, fnCode('StandardLevel', 'National'));
@@ -78,7 +78,7 @@ SELECT t.PersonID, fnCourseID(t.CourseCode, 'WF'), IF(t.CourseCode = 'S-230', @r
         UNION ALL SELECT 2, 'S-130', '2019-04-01', '2019-04-05', '85', 32
         UNION ALL SELECT 2, 'RT-130', '2023-02-01', '2023-02-01', 'Pass', 8
         UNION ALL SELECT 2, 'S-230', CURDATE() - INTERVAL 20 DAY, NULL, NULL, NULL
-        UNION ALL SELECT 2, 'S-131', CURDATE() + INTERVAL 90 DAY, NULL, NULL, NULL) t;
+        UNION ALL SELECT 2, 'S-190', CURDATE() + INTERVAL 90 DAY, NULL, NULL, NULL) t;
 
 INSERT INTO OutsideStudents (ScheduledCourseID, LastName, FirstName, Email, AgencyID, Priority, PlannedDate, CompletedDate, Score)
 VALUES (@rptSession, 'Lindqvist', 'Sara', 'sara.lindqvist@localhost', (SELECT AgencyID FROM Agencies WHERE AgencyName = 'Valley Fire Department'),

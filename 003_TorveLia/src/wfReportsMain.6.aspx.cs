@@ -236,6 +236,7 @@ namespace TorveLia
             DataSet myData = ((Root)data).GetResults;
             // The incidents are sorted newest first by StartDate. The code assumes the first table
             // is present.
+            myData.Tables[0].Columns["IncidentId"].ColumnName = "IncidentId";
             DataView sortedView = new DataView(myData.Tables[0]);
             sortedView.Sort = "StartDate desc";
             gridIncidents.DataSource = sortedView;

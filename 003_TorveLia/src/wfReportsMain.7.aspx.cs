@@ -126,13 +126,13 @@ namespace TorveLia
 
         private void populateJobs(GridView grid)
         {
-            grid.DataSource = new DataView(GetCacheList("Jobs").GetDataTable(), "", "JobHazardTitle ASC", DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(GetCacheList("Jobs").GetDataTable(), "JobId", "JobHazardTitle ASC");
             grid.DataBind();
         }
 
         private void populateCourses(GridView grid)
         {
-            grid.DataSource = new DataView(GetCacheList("Courses").GetDataTable(), "", "CourseCode ASC", DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(GetCacheList("Courses").GetDataTable(), "CourseId", "CourseCode ASC");
             grid.DataBind();
         }
 
@@ -150,15 +150,23 @@ namespace TorveLia
             ScheduledCourses courses = new ScheduledCourses();
             if (Session["ScheduledCourseHideDate"] != null)
                 courses.HideBeforeDate = Session["ScheduledCourseHideDate"].ToString();
-            grid.DataSource = new DataView(courses.GetDataTable(), "", "StartDate DESC", DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(courses.GetDataTable(), "ScheduledCourseId", "StartDate DESC");
             grid.DataBind();
         }
 
         private void populateAgencies(GridView grid)
         {
             string sort = string.IsNullOrEmpty(GridViewSortedExpression) ? "AgencyName ASC" : GridViewSortedExpression + " " + GridViewSortDirection;
-            grid.DataSource = new DataView(GetCacheList("Agencies").GetDataTable(), "", sort, DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(GetCacheList("Agencies").GetDataTable(), "AgencyId", sort);
             grid.DataBind();
+        }
+
+        // Mono's GridView keys DataKeys by the column's own spelling, so the key column is renamed to the one the code reads.
+        private static DataView keyedView(DataTable table, string keyName, string sort)
+        {
+            DataTable copy = table.Copy();
+            copy.Columns[keyName].ColumnName = keyName;
+            return new DataView(copy, "", sort, DataViewRowState.CurrentRows);
         }
 
         private void populateWorkforceOrgPaths(DropDownList ddl)
