@@ -77,7 +77,7 @@ namespace TorveLia.Tests
 
             web = Open(1, "PFE");
             var pdf = Run(web, In("txtStartDate", "1/1/2001"), In("txtEndDate", "1/2/2001"));
-            Assert.Contains("ExpiredFitness (0 rows)", pdf);
+            Assert.Contains("ExpiredFitness \\(0 rows\\)", pdf);
             Assert.DoesNotContain("Carter", pdf);
         }
 
@@ -128,8 +128,10 @@ namespace TorveLia.Tests
             foreach (var rc in new[] { "PQ", "PQS", "QEB", "PTP", "PTB", "PTBE", "OTB" })
             {
                 var web = Open(6, rc);
-                AssertPersons(Run(web, Check(web, "gridView6Jobs", "FFT2"), Check(web, "gridView6Jobs", "FFT1"), Check(web, "gridView6Jobs", "CRWB"),
-                    In("txtView6StartDate", "1/1/2020"), In("txtView6EndDate", "12/31/2035")), "Carter", "Nguyen");
+                var inputs = new List<KeyValuePair<string, string>> { Check(web, "gridView6Jobs", "FFT2"), Check(web, "gridView6Jobs", "FFT1"), Check(web, "gridView6Jobs", "CRWB") };
+                if (rc == "QEB" || rc == "PTBE")
+                    inputs.AddRange(new[] { In("txtView6StartDate", "1/1/2020"), In("txtView6EndDate", "12/31/2035") });
+                AssertPersons(Run(web, inputs.ToArray()), "Carter", "Nguyen");
             }
             var csvPage = Open(6, "PQ");
             csvPage.Post(new Dictionary<string, string> { { Check(csvPage, "gridView6Jobs", "FFT2").Key, "on" }, { Cph + "btnFinishCSV", "Export CSV" } });
