@@ -12,7 +12,7 @@ namespace TorveLia.Tests
     /// </summary>
     public class ReportsTests
     {
-        const string Cph = "ctl00$cph$";
+        const string Cph = "ctl00$cph$", A = "Lindgren", B = "Okonkwo";
         static readonly string Today = DateTime.Today.ToString("M/d/yyyy");
 
         static Web Open(int rfid, string rc)
@@ -57,11 +57,11 @@ namespace TorveLia.Tests
                 Assert.Contains(name, pdf);
         }
 
-        // Moves persons 1 and 2 (Carter, Nguyen) into the selected list of view 2 or view 8.
+        // Moves the two sample persons into the selected list of view 2 or view 8.
         static void AddTwoPersons(Web web, string available, string addButton)
         {
-            foreach (var id in new[] { "1", "2" })
-                web.Post(new Dictionary<string, string> { { Cph + available, id }, { Cph + addButton, "Add >" } });
+            foreach (var name in new[] { A, B })
+                web.Post(new Dictionary<string, string> { { Cph + available, Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>" + name).Groups[1].Value }, { Cph + addButton, "Add >" } });
         }
 
         [Fact]
@@ -73,12 +73,12 @@ namespace TorveLia.Tests
                 Assert.Contains("wfr/wfReportsMain.aspx?RFID=" + rfid + "&amp;RC=", web.Html);
             web.Get("wfr/wfReportsMain.aspx?RFID=1&RC=PFE");
             Assert.Contains("Fitness Expiration", web.Html);
-            AssertPersons(Run(web, In("txtStartDate", "1/1/2020"), In("txtEndDate", "12/31/2035")), "Carter", "Nguyen");
+            AssertPersons(Run(web, In("txtStartDate", "1/1/2020"), In("txtEndDate", "12/31/2035")), A, B);
 
             web = Open(1, "PFE");
             var pdf = Run(web, In("txtStartDate", "1/1/2001"), In("txtEndDate", "1/2/2001"));
             Assert.Contains("ExpiredFitness \\(0 rows\\)", pdf);
-            Assert.DoesNotContain("Carter", pdf);
+            Assert.DoesNotContain(A, pdf);
         }
 
         [Fact]
@@ -91,8 +91,8 @@ namespace TorveLia.Tests
             {
                 web = Open(2, rc);
                 AddTwoPersons(web, "lbPersons", "btnAddPerson");
-                Assert.Contains("value=\"2\" title=\"Nguyen", Regex.Match(web.Html, "name=\"ctl00\\$cph\\$lbSelectedPersons\".*?</select>", RegexOptions.Singleline).Value);
-                AssertPersons(Run(web), "Carter", "Nguyen");
+                Assert.Contains("value=\"2\" title=\B, Regex.Match(web.Html, "name=\"ctl00\\$cph\\$lbSelectedPersons\".*?</select>", RegexOptions.Singleline).Value);
+                AssertPersons(Run(web), A, B);
             }
         }
 
@@ -100,25 +100,25 @@ namespace TorveLia.Tests
         public void View3_PersonnelByIncident()
         {
             var web = Open(3, "PI");
-            AssertPersons(Run(web, Check(web, "gridIncidents", "Pine Creek")), "Pine Creek", "Carter", "Nguyen");
+            AssertPersons(Run(web, Check(web, "gridIncidents", "Pine Creek")), "Pine Creek", A, B);
         }
 
         [Fact]
         public void View4_PersonsNeedingReview()
         {
             var web = Open(4, "PNR");
-            AssertPersons(Run(web, In("txtView4ReviewDate", Today)), "Carter", "Nguyen");
+            AssertPersons(Run(web, In("txtView4ReviewDate", Today)), A, B);
         }
 
         [Fact]
         public void View5_PersonnelLists()
         {
             foreach (var rc in new[] { "PL", "FQPL" })
-                AssertPersons(Run(Open(5, rc)), "Carter", "Nguyen");
+                AssertPersons(Run(Open(5, rc)), A, B);
             var web = Open(5, "PL");
             var station = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>Missoula Station 1").Groups[1].Value;
             var pdf = Run(web, In("View5Filter", "rbView5FilterPersonsByStations"), In("ddlView5Stations", station));
-            AssertPersons(pdf, "Personnel List for Missoula Station 1", "Carter", "Nguyen");
+            AssertPersons(pdf, "Personnel List for Missoula Station 1", A, B);
             Assert.DoesNotContain("Olsen", pdf);
         }
 
@@ -128,18 +128,18 @@ namespace TorveLia.Tests
             foreach (var rc in new[] { "PQ", "PQS", "QEB", "PTP", "PTB", "PTBE", "OTB" })
             {
                 var web = Open(6, rc);
-                var inputs = new List<KeyValuePair<string, string>> { Check(web, "gridView6Jobs", "FFT2"), Check(web, "gridView6Jobs", "FFT1"), Check(web, "gridView6Jobs", "CRWB") };
+                var inputs = new[] { "FFT2", "FFT1", "CRWB", "ICT5", "ENGB" }.Select(j => Check(web, "gridView6Jobs", j)).ToList();
                 if (rc == "QEB" || rc == "PTBE")
                     inputs.AddRange(new[] { In("txtView6StartDate", "1/1/2020"), In("txtView6EndDate", "12/31/2035") });
-                AssertPersons(Run(web, inputs.ToArray()), "Carter", "Nguyen");
+                AssertPersons(Run(web, inputs.ToArray()), A, B);
             }
             var csvPage = Open(6, "PQ");
             csvPage.Post(new Dictionary<string, string> { { Check(csvPage, "gridView6Jobs", "FFT2").Key, "on" }, { Cph + "btnFinishCSV", "Export CSV" } });
             var csv = csvPage.Html.Replace("\0", "");
             Assert.Contains("Status,", csv);
             Assert.Contains("Qualified,", csv);
-            Assert.Contains("Carter", csv);
-            Assert.Contains("Nguyen", csv);
+            Assert.Contains(A, csv);
+            Assert.Contains(B, csv);
         }
 
         [Fact]
@@ -147,7 +147,7 @@ namespace TorveLia.Tests
         {
             var web = Open(7, "TCC");
             AssertPersons(Run(web, Check(web, "gridView7Courses", "S-130"), In("txtView7StartDate", "1/1/2019"), In("txtView7EndDate", Today)),
-                "Carter", "Nguyen");
+                A, B);
         }
 
         [Fact]
@@ -156,16 +156,16 @@ namespace TorveLia.Tests
             var web = Open(8, "TNF");
             AddTwoPersons(web, "lbView8AvailablePersons", "btnView8AddPerson");
             AssertPersons(Run(web, Check(web, "gridView8ScheduledCourses", "RPT-1"), In("txtView8TrainingOfficerName", "Robin Officer")),
-                "Carter", "Nguyen", "Robin Officer");
+                A, B, "Robin Officer");
         }
 
         [Fact]
         public void View9_CourseRosterAnnouncementAndCertificates()
         {
             var web = Open(9, "TCR");
-            AssertPersons(Run(web, Check(web, "gridView9ScheduledCourses", "RPT-1")), "Carter", "Nguyen", "Lindqvist");
+            AssertPersons(Run(web, Check(web, "gridView9ScheduledCourses", "RPT-1")), A, B, "Lindqvist");
             web = Open(9, "TCA");
-            AssertPersons(Run(web, Check(web, "gridView9ScheduledCourses", "RPT-1")), "S-230", "Halvorsen");
+            AssertPersons(Run(web, Check(web, "gridView9ScheduledCourses", "RPT-1")), "S-230", "Rasmussen");
             web.Get("wfr/wfReportsMain.aspx?RC=TCERT");
             Assert.EndsWith("wfr/wfReportsDisplay.aspx", web.Url.AbsolutePath);
             Assert.Contains("TrainingCourseCertificates", web.Html);
@@ -175,14 +175,14 @@ namespace TorveLia.Tests
         public void View10_CoursesNeededForPosition()
         {
             var web = Open(10, "TCNP");
-            AssertPersons(Run(web, Check(web, "gridView10Jobs", "CRWB"), Check(web, "gridView10Jobs", "FFT1")), "L-180", "S-190", "Carter", "Nguyen");
+            AssertPersons(Run(web, Check(web, "gridView10Jobs", "ICT5"), Check(web, "gridView10Jobs", "ENGB")), "L-180", "S-190", A, B);
         }
 
         [Fact]
         public void View11_InstructorHistory()
         {
             var web = Open(11, "IH");
-            AssertPersons(Run(web, Check(web, "gridView11Courses", "S-190"), Check(web, "gridView11Courses", "S-230")), "Halvorsen", "Dubois");
+            AssertPersons(Run(web, Check(web, "gridView11Courses", "S-190"), Check(web, "gridView11Courses", "S-230")), "Rasmussen", "Moreno");
         }
 
         [Fact]
@@ -194,7 +194,7 @@ namespace TorveLia.Tests
                 var pdf = Run(web, Check(web, "gridView12Needs", "FFT2 - WF - Firefighter Type 2"));
                 AssertPersons(pdf, "FFT2", "NWLO");
                 if (rc == "TND")
-                    AssertPersons(pdf, "Carter", "Nguyen");
+                    AssertPersons(pdf, A, B);
             }
         }
 
@@ -203,8 +203,8 @@ namespace TorveLia.Tests
         {
             var web = Open(13, "TRN");
             var pdf = Run(web, Check(web, "gridView13Courses", "RT-130"), In("txtView13RefresherDate", Today));
-            AssertPersons(pdf, "Nguyen", "Olsen");
-            Assert.DoesNotContain("Carter", pdf);
+            AssertPersons(pdf, B, "Olsen");
+            Assert.DoesNotContain(A, pdf);
         }
 
         [Fact]
@@ -213,7 +213,7 @@ namespace TorveLia.Tests
             var web = Open(14, "PDP");
             var dispatch = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>MT-MDC").Groups[1].Value;
             var pdf = Run(web, In("ddlView14Dispatch", dispatch));
-            AssertPersons(pdf, "Carter", "Nguyen");
+            AssertPersons(pdf, A, B);
             Assert.DoesNotContain("Olsen", pdf);
         }
 
@@ -221,8 +221,8 @@ namespace TorveLia.Tests
         public void View15_InstructorCourseHistory()
         {
             var web = Open(15, "ICH");
-            var id = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>Halvorsen").Groups[1].Value;
-            AssertPersons(Run(web, In("lbView15Instructors", id)), "Halvorsen", "S-230");
+            var id = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>Rasmussen").Groups[1].Value;
+            AssertPersons(Run(web, In("lbView15Instructors", id)), "Rasmussen", "S-230");
         }
 
         [Fact]
@@ -231,7 +231,7 @@ namespace TorveLia.Tests
             var web = Open(16, "TCRH");
             var course = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>S-230").Groups[1].Value;
             web.Post(new Dictionary<string, string> { { Cph + "ddlView16Courses", course } }, Cph + "ddlView16Courses");
-            AssertPersons(Run(web, Check(web, "gridView16Classes", "RPT-1")), "Carter", "Nguyen", "Halvorsen");
+            AssertPersons(Run(web, Check(web, "gridView16Classes", "RPT-1")), A, B, "Rasmussen");
         }
 
         [Fact]
@@ -240,7 +240,7 @@ namespace TorveLia.Tests
             foreach (var rc in new[] { "TC", "TCNT" })
             {
                 var web = Open(17, rc);
-                AssertPersons(Run(web, Check(web, "gridView17Courses", "S-190"), Check(web, "gridView17Courses", "L-180")), "Carter", "Nguyen");
+                AssertPersons(Run(web, Check(web, "gridView17Courses", "S-190"), Check(web, "gridView17Courses", "L-180")), A, B);
             }
         }
 
