@@ -91,7 +91,7 @@ namespace TorveLia.Tests
             {
                 web = Open(2, rc);
                 AddTwoPersons(web, "lbPersons", "btnAddPerson");
-                Assert.Contains("value=\"2\" title=\B, Regex.Match(web.Html, "name=\"ctl00\\$cph\\$lbSelectedPersons\".*?</select>", RegexOptions.Singleline).Value);
+                Assert.Contains(B, Regex.Match(web.Html, "name=\"ctl00\\$cph\\$lbSelectedPersons\".*?</select>", RegexOptions.Singleline).Value);
                 AssertPersons(Run(web), A, B);
             }
         }
