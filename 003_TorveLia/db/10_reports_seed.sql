@@ -57,11 +57,14 @@ INSERT INTO TaskBooks (PersonID, JobID, InitiatedDate, ExpirationDate, IssuerID,
 VALUES (@r1, fnJobID('ICT5', 'WF'), '2025-06-01', CURDATE() + INTERVAL 40 DAY, 1, NULL, 1),
        (@r2, fnJobID('ENGB', 'WF'), '2025-03-01', CURDATE() + INTERVAL 2 YEAR, 1, NULL, 1);
 
+INSERT INTO Incidents (IncidentNumber, IncidentName, StartDate, HazardTypeID)
+VALUES ('MT-KAL-000789', 'Report Ridge', '2025-06-20', fnCode('HazardType', 'WF'));
+
 INSERT INTO Experiences (PersonID, ExperienceTypeID, JobID, IncidentID, ExperienceDate, OperationalPeriods, EvaluationID, CreatedBy)
 SELECT p.PersonID, fnCode('ExperienceType', 'JOB'), fnJobID(p.JobCode, 'WF'), i.IncidentID, i.StartDate + INTERVAL 1 DAY, 6,
        fnCode('ExperienceEvaluation', 'S'), 1
   FROM (SELECT @r1 AS PersonID, 'FFT1' AS JobCode UNION ALL SELECT @r2, 'FFT2') p
-  JOIN Incidents i ON i.IncidentNumber = 'ID-BOF-000123';
+  JOIN Incidents i ON i.IncidentNumber = 'MT-KAL-000789';
 
 INSERT INTO ScheduledCourses (CourseID, SessionNumber, StartDate, EndDate, StartTime, EndTime, LocationID, Size, AgencyID, Hours, Comments)
 VALUES (fnCourseID('S-230', 'WF'), 'RPT-1', CURDATE() + INTERVAL 100 DAY, CURDATE() + INTERVAL 102 DAY, '08:00', '17:00',

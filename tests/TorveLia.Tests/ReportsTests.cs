@@ -100,7 +100,7 @@ namespace TorveLia.Tests
         public void View3_PersonnelByIncident()
         {
             var web = Open(3, "PI");
-            AssertPersons(Run(web, Check(web, "gridIncidents", "Pine Creek")), "Pine Creek", A, B);
+            AssertPersons(Run(web, Check(web, "gridIncidents", "Report Ridge")), "Report Ridge", A, B);
         }
 
         [Fact]
