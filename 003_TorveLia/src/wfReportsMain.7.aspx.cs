@@ -126,13 +126,13 @@ namespace TorveLia
 
         private void populateJobs(GridView grid)
         {
-            grid.DataSource = new DataView(GetCacheList("Jobs").GetDataTable(), "", "JobHazardTitle ASC", DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(GetCacheList("Jobs").GetDataTable(), "JobId", "JobHazardTitle ASC");
             grid.DataBind();
         }
 
         private void populateCourses(GridView grid)
         {
-            grid.DataSource = new DataView(GetCacheList("Courses").GetDataTable(), "", "CourseCode ASC", DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(GetCacheList("Courses").GetDataTable(), "CourseId", "CourseCode ASC");
             grid.DataBind();
         }
 
@@ -150,15 +150,23 @@ namespace TorveLia
             ScheduledCourses courses = new ScheduledCourses();
             if (Session["ScheduledCourseHideDate"] != null)
                 courses.HideBeforeDate = Session["ScheduledCourseHideDate"].ToString();
-            grid.DataSource = new DataView(courses.GetDataTable(), "", "StartDate DESC", DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(courses.GetDataTable(), "ScheduledCourseId", "StartDate DESC");
             grid.DataBind();
         }
 
         private void populateAgencies(GridView grid)
         {
             string sort = string.IsNullOrEmpty(GridViewSortedExpression) ? "AgencyName ASC" : GridViewSortedExpression + " " + GridViewSortDirection;
-            grid.DataSource = new DataView(GetCacheList("Agencies").GetDataTable(), "", sort, DataViewRowState.CurrentRows);
+            grid.DataSource = keyedView(GetCacheList("Agencies").GetDataTable(), "AgencyId", sort);
             grid.DataBind();
+        }
+
+        // Mono's GridView keys DataKeys by the column's own spelling, so the key column is renamed to the one the code reads.
+        private static DataView keyedView(DataTable table, string keyName, string sort)
+        {
+            DataTable copy = table.Copy();
+            copy.Columns[keyName].ColumnName = keyName;
+            return new DataView(copy, "", sort, DataViewRowState.CurrentRows);
         }
 
         private void populateWorkforceOrgPaths(DropDownList ddl)
@@ -224,6 +232,41 @@ namespace TorveLia
                 ddlView8StateNWCG, ddlView8Org1, ddlView8Org2, ddlView8Org3, ddlView8Org4, ddlView8Org5);
             lblView8TotalPersons.Text = lbView8AvailablePersons.Items.Count.ToString(CultureInfo.InvariantCulture);
             lblView8SelectedPersons.Text = lbView8SelectedPersons.Items.Count.ToString(CultureInfo.InvariantCulture);
+        }
+
+        protected void addPersons(object sender, EventArgs e)
+        {
+            if (sender == (object)btnView8AddPerson)
+                movePersons(lbView8AvailablePersons, lbView8SelectedPersons, lblView8TotalPersons, lblView8SelectedPersons);
+            else
+                movePersons(lbPersons, lbSelectedPersons, lblTotalPersons, lblSelectedPersons);
+        }
+
+        protected void removePersons(object sender, EventArgs e)
+        {
+            if (sender == (object)btnView8RemovePerson)
+                movePersons(lbView8SelectedPersons, lbView8AvailablePersons, lblView8SelectedPersons, lblView8TotalPersons);
+            else
+                movePersons(lbSelectedPersons, lbPersons, lblSelectedPersons, lblTotalPersons);
+        }
+
+        private static void movePersons(ListBox from, ListBox to, Label fromCount, Label toCount)
+        {
+            foreach (ListItem item in from.Items.Cast<ListItem>().Where(i => i.Selected).ToList())
+            {
+                from.Items.Remove(item);
+                item.Selected = false;
+                to.Items.Add(item);
+            }
+            fromCount.Text = from.Items.Count.ToString(CultureInfo.InvariantCulture);
+            toCount.Text = to.Items.Count.ToString(CultureInfo.InvariantCulture);
+        }
+
+        protected void ddlView16Courses_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            int courseId;
+            if (int.TryParse(ddlView16Courses.SelectedValue, out courseId))
+                populateHistoricalClasses(courseId);
         }
 
         private void fillPersonList(ListBox available, ListBox selected, string search, bool rossOnly,
