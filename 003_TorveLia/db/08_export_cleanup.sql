@@ -728,8 +728,3 @@ BEGIN
 END//
 
 DELIMITER ;
-
--- The Person Master Record report (fetched by the transfer page and the reports pages).
-INSERT INTO Reports (ReportCode, ReportName, ClassName, Description)
-SELECT 'PMR', 'PersonMasterRecord.rpt', 'PersonsMasterRecord', 'Person Master Record'
- WHERE NOT EXISTS (SELECT 1 FROM Reports WHERE ReportCode = 'PMR');
