@@ -27,7 +27,7 @@ SET @r2 = LAST_INSERT_ID();
 INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID, HomeDispatchID,
                            ProviderUnitID, EmploymentStatusID, TeamCrewID, StationID, ReviewDate, JobTitle, FitnessLevelID,
                            EffectiveDate, ExpirationDate, Email, WorkPhone1, CreatedBy)
-SELECT p.ID, 8, 10, 13, 4, 5, 6, fnCode('Dispatch', 'MT-MDC'), fnCode('Provider', 'MT-NWS'), fnCode('EmploymentStatus', 'PFT'),
+SELECT p.ID, 8, 10, 13, 4, 5, 6, fnCode('Dispatch', 'MTMDC'), fnCode('Provider', 'MTNWS'), fnCode('EmploymentStatus', 'PFT'),
        fnCode('TeamCrew', 'E-341'), (SELECT s.StationID FROM Stations s WHERE s.StationName = 'Missoula Station 1'),
        CURDATE() - INTERVAL 30 DAY, p.JobTitle, fnCode('FitnessLevel', 'A'), p.Expires - INTERVAL 1 YEAR, p.Expires, p.Email, '4065550199', 1
   FROM (SELECT @r1 AS ID, 'Squad Boss' AS JobTitle, CURDATE() + INTERVAL 20 DAY AS Expires, 'astrid.lindgren@localhost' AS Email

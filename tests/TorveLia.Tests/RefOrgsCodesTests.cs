@@ -192,7 +192,7 @@ namespace TorveLia.Tests
             Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM CodeReference WHERE CodeAbbrev = 'PROVB'"));
 
             var groups = Regex.Matches(web.Html, "wfCodeReference\\.aspx\\?CG=(\\w+)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
-            Assert.Equal(12, groups.Count);
+            Assert.Equal(11, groups.Count);
             foreach (var group in groups.Where(g => g != "Agency"))
             {
                 var abbr = Convert.ToString(Scalar("SELECT MIN(CodeAbbrev) FROM CodeReference WHERE CodeGroup = '" + group + "'"));

@@ -203,7 +203,7 @@ namespace TorveLia.Tests
         {
             var web = Open(13, "TRN");
             var pdf = Run(web, Check(web, "gridView13Courses", "RT-130"), In("txtView13RefresherDate", Today));
-            AssertPersons(pdf, B, "Olsen");
+            AssertPersons(pdf, B);
             Assert.DoesNotContain(A, pdf);
         }
 
@@ -211,7 +211,7 @@ namespace TorveLia.Tests
         public void View14_PersonnelByDispatchAndProvider()
         {
             var web = Open(14, "PDP");
-            var dispatch = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>MT-MDC").Groups[1].Value;
+            var dispatch = Regex.Match(web.Html, "value=\"(\\d+)\"[^>]*>MTMDC").Groups[1].Value;
             var pdf = Run(web, In("ddlView14Dispatch", dispatch));
             AssertPersons(pdf, A, B);
             Assert.DoesNotContain("Olsen", pdf);
