@@ -167,7 +167,7 @@ END//
 CREATE PROCEDURE IRWINPendingRequest_Fetch(IN StartDate VARCHAR(40), IN EndDate VARCHAR(40), IN SearchText VARCHAR(200), IN RequestID VARCHAR(20))
 BEGIN
   DECLARE vSearch VARCHAR(202) DEFAULT CONCAT('%', NULLIF(TRIM(SearchText), ''), '%');
-  SELECT r.RequestID, r.RequestDate, u.Name AS UserName, r.RequestArea, r.RequestType, r.PersonID AS PId,
+  SELECT r.RequestID, r.RequestDate, u.Name AS UserName, r.RequestArea, r.RequestType, p.PersonID AS PId,
          CONCAT_WS(', ', p.LastName, p.FirstName) AS PersonName,
          CONCAT_WS(' / ', s.Abbreviation, o1.Abbreviation, o2.Abbreviation) AS Orgs, l.Exception AS Outcome,
          CONCAT_WS(' - ', j.JobCode, j.Title) AS JobInfo, r.QualificationID,
@@ -175,12 +175,12 @@ BEGIN
          r.ConflictParentIRWINRID, IF(r.IsError, 'True', 'False') AS IsError, r.LogID
     FROM IRWINPendingRequests r
     LEFT JOIN Users u ON u.UserID = r.UserID
-    LEFT JOIN Persons p ON p.PersonID = r.PersonID
-    LEFT JOIN PersonDetails d ON d.PersonID = r.PersonID
+    LEFT JOIN Qualifications q ON q.QualificationID = r.QualificationID
+    LEFT JOIN Persons p ON p.PersonID = IFNULL(r.PersonID, q.PersonID)
+    LEFT JOIN PersonDetails d ON d.PersonID = p.PersonID
     LEFT JOIN Orgs s ON s.OrgID = d.StateNWCGID
     LEFT JOIN Orgs o1 ON o1.OrgID = d.OrgLevel1ID
     LEFT JOIN Orgs o2 ON o2.OrgID = d.OrgLevel2ID
-    LEFT JOIN Qualifications q ON q.QualificationID = r.QualificationID
     LEFT JOIN Jobs j ON j.JobID = q.JobID
     LEFT JOIN IRWINLog l ON l.LogID = r.LogID
    WHERE (fnInt(RequestID) IS NOT NULL AND r.RequestID = fnInt(RequestID))

@@ -323,7 +323,7 @@ namespace TorveLia.IRWIN.Services
             parameters.Add(CreateParameter("@ConflictParentIRWINRID", parentRID.ToString(), DbType.String, ParameterDirection.Input));
             parameters.Add(CreateParameter("@IsError", isError, DbType.Boolean, ParameterDirection.Input));
             parameters.Add(CreateParameter("@LogID", logId.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@ManagerContactInfo", managerContactInfo.ToString(), DbType.String, ParameterDirection.Input));
+            parameters.Add(CreateParameter("@ManagerContactInfo", managerContactInfo, DbType.String, ParameterDirection.Input));
 
             int updRet = UpdateData("IRWINPendingRequest", parameters);
             return !(updRet == -1);

@@ -794,6 +794,7 @@ namespace TorveLia.IRWIN.Services
                 // Execute was told not to log, so the success row is written here under
                 // "Person"/"add".
                 int logId = repository.InsertLog(currentUserId, personId, recordId, "Person", "add", request.Url, request.FormContent);
+                response.addResults[0].LogId = logId;
                 return response;
             }
             catch (IRWINResponseException ex)
