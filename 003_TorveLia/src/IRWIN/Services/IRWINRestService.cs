@@ -890,6 +890,7 @@ namespace TorveLia.IRWIN.Services
 
                 Guid? recordId = null;
                 int logId = repository.InsertLog(currentUserId, qualId, recordId, "Qualification", "add", request.Url, request.FormContent);
+                response.addResults[0].LogId = logId;
                 return response;
             }
             catch (IRWINResponseException ex)
