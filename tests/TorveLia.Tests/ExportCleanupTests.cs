@@ -83,7 +83,7 @@ namespace TorveLia.Tests
             form["__EVENTTARGET"] = eventTarget;
             foreach (var v in values) form[v.Key] = v.Value;
             var action = Regex.Match(web.Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value;
-            var client = (HttpClient)typeof(Web).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(web);
+            var client = web.Client;
             return client.PostAsync(new Uri(web.Url, WebUtility.HtmlDecode(action)), new FormUrlEncodedContent(form)).Result.Content.ReadAsByteArrayAsync().Result;
         }
 

@@ -164,8 +164,7 @@ namespace TorveLia.Tests
             var form = logs.Fields();
             form["__EVENTTARGET"] = viewReport;
             form["__EVENTARGUMENT"] = "ViewReport$0";
-            var invoker = typeof(System.Net.Http.HttpMessageInvoker).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).First(f => f.FieldType == typeof(System.Net.Http.HttpMessageHandler));
-            var cookies = ((System.Net.Http.HttpClientHandler)invoker.GetValue(Client(logs))).CookieContainer;
+            var cookies = logs.Cookies;
             var noRedirect = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false });
             var shown = noRedirect.PostAsync(logs.Url, new System.Net.Http.FormUrlEncodedContent(form)).Result;
             Assert.Equal(System.Net.HttpStatusCode.Found, shown.StatusCode);
@@ -198,12 +197,12 @@ namespace TorveLia.Tests
             bytes.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("text/csv");
             content.Add(bytes, "\"ctl00$cph$fileImport\"", "\"" + file + "\"");
             var response = client.PostAsync(web.Url, content).Result;
-            typeof(Web).GetMethod("Read", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(web, new object[] { response });
+            web.Read(response);
         }
 
         static System.Net.Http.HttpClient Client(Web web)
         {
-            return (System.Net.Http.HttpClient)typeof(Web).GetField("client", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(web);
+            return web.Client;
         }
 
         /// <summary>The text of a grid's cells.</summary>

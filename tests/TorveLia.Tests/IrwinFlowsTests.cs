@@ -240,7 +240,7 @@ namespace TorveLia.Tests
 
         static string Call(Web web, string path, Json args)
         {
-            var client = (HttpClient)typeof(Web).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(web);
+            var client = web.Client;
             return client.PostAsync(Web.Root + path, new StringContent(Js.Serialize(args), Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
         }
 

@@ -235,7 +235,7 @@ namespace TorveLia.Tests
 
         static HttpClient Client(Web web)
         {
-            return (HttpClient)typeof(Web).GetField("client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(web);
+            return web.Client;
         }
 
         static string Label(string html, string id)

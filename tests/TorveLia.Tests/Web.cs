@@ -15,12 +15,15 @@ namespace TorveLia.Tests
     {
         public const string Root = "http://127.0.0.1:8080/";
         readonly HttpClient client;
+        public HttpClient Client { get { return client; } }
+        public CookieContainer Cookies { get; private set; }
         public string Html { get; private set; }
         public Uri Url { get; private set; }
 
         public Web()
         {
-            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(2) };
+            Cookies = new CookieContainer();
+            client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies }) { Timeout = TimeSpan.FromMinutes(2) };
         }
 
         public static Web LoggedIn(string user = "manager", string password = "Manager#2026")
@@ -81,7 +84,7 @@ namespace TorveLia.Tests
             return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
         }
 
-        Web Read(HttpResponseMessage response)
+        public Web Read(HttpResponseMessage response)
         {
             Url = response.RequestMessage.RequestUri;
             Html = response.Content.ReadAsStringAsync().Result;
