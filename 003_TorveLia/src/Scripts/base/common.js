@@ -12,12 +12,5 @@ var IQSUtility = {
 };
 function openPopup(url) { window.open(url, "_blank", "width=800,height=600,scrollbars=yes,resizable=yes"); }
 function closeWindow(id) { var el = document.getElementById(id); if (el) el.style.display = "none"; }
-var jkmegamenu = {
-    definemenu: function (anchorId, menuId, how) {
-        var a = document.getElementById(anchorId), m = document.getElementById(menuId);
-        if (!a || !m) return;
-        m.style.display = "none";
-        a.parentNode.onmouseenter = function () { m.style.display = "block"; };
-        a.parentNode.onmouseleave = function () { m.style.display = "none"; };
-    }
-};
+// The mega menus open on hover through site.css.
+var jkmegamenu = { definemenu: function () { } };
