@@ -1,50 +1,15 @@
-using System;
-
 namespace TorveLia.IRWIN.Models
 {
-    /// <summary>One entry of addResults; same shape as the update results, each numbered type binding its own error shape.</summary>
-    public class IRWINAddResult
+    /// <summary>One entry of addResults; the same shape as the update results, each numbered type binding its own error shape.</summary>
+    public class IRWINAddResult : IRWINUpdateResult
     {
-        public int LogId { get; set; }
-        public long objectId { get; set; }
-        public Guid? GlobalID { get; set; }
-        public Guid? IrwinRID { get; set; }
-        public bool success { get; set; }
-
-        public IRWINError error { get; set; }
-
-        public IRWINAttribute attributes { get; set; }
-
-        public IRWINConflictResult[] conflicts { get; set; }
     }
 
-    public class IRWINAddResult1
+    public class IRWINAddResult1 : IRWINUpdateResult1
     {
-        public int LogId { get; set; }
-        public long objectId { get; set; }
-        public Guid? GlobalID { get; set; }
-        public Guid? IrwinRID { get; set; }
-        public bool success { get; set; }
-
-        public IRWINError1 error { get; set; }
-
-        public IRWINAttribute attributes { get; set; }
-
-        public IRWINConflictResult[] conflicts { get; set; }
     }
 
-    public class IRWINAddResult2
+    public class IRWINAddResult2 : IRWINUpdateResult2
     {
-        public int LogId { get; set; }
-        public long objectId { get; set; }
-        public Guid? GlobalID { get; set; }
-        public Guid? IrwinRID { get; set; }
-        public bool success { get; set; }
-
-        public IRWINError2 error { get; set; }
-
-        public IRWINAttribute attributes { get; set; }
-
-        public IRWINConflictResult[] conflicts { get; set; }
     }
 }
