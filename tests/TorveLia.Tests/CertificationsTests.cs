@@ -203,9 +203,7 @@ namespace TorveLia.Tests
             for (int i = 0; i < args.Length; i += 2)
                 json.Append(i == 0 ? "" : ",").Append('"').Append(args[i]).Append("\":")
                     .Append(args[i + 1] is bool ? ((bool)args[i + 1] ? "true" : "false") : "\"" + ((string)args[i + 1]).Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
-            var client = web.Client;
-            var response = client.PostAsync(Web.Root + "wfn/wfCertifications.aspx/" + method,
-                new StringContent(json.Append('}').ToString(), Encoding.UTF8, "application/json")).Result;
+            var response = web.PostJson("wfn/wfCertifications.aspx/" + method, json.Append('}').ToString());
             string body = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, method + ": " + body);
             var d = Regex.Match(body, "^\\{\"d\":(null|\"(.*)\")\\}$", RegexOptions.Singleline);

@@ -112,9 +112,7 @@ namespace TorveLia.Tests
         /// <summary>Calls a page method of the post-experience page with a JSON body and returns its answer.</summary>
         static string Method(Web web, string method, string json)
         {
-            var client = Client(web);
-            var body = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
-            var answer = client.PostAsync(Web.Root + "wfn/wf35PostExperience.aspx/" + method, body).Result.Content.ReadAsStringAsync().Result;
+            var answer = web.PostJson("wfn/wf35PostExperience.aspx/" + method, json).Content.ReadAsStringAsync().Result;
             var d = Regex.Match(answer, "^\\{\"d\":(null|\"(.*)\")\\}$", RegexOptions.Singleline);
             Assert.True(d.Success, answer);
             return Regex.Unescape(d.Groups[2].Value);
@@ -181,7 +179,7 @@ namespace TorveLia.Tests
         /// <summary>Posts the import page's form with a file of tests/TorveLia.Tests/data in its upload box, as the Upload button.</summary>
         static void Upload(Web web, string file)
         {
-            var client = Client(web);
+            var client = web.Client;
             var content = new System.Net.Http.MultipartFormDataContent();
             var form = web.Fields();
             form["__EVENTTARGET"] = "";
@@ -200,10 +198,6 @@ namespace TorveLia.Tests
             web.Read(response);
         }
 
-        static System.Net.Http.HttpClient Client(Web web)
-        {
-            return web.Client;
-        }
 
         /// <summary>The text of a grid's cells.</summary>
         static List<string> Cells(Web web, string grid)

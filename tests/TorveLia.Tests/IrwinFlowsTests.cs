@@ -240,8 +240,7 @@ namespace TorveLia.Tests
 
         static string Call(Web web, string path, Json args)
         {
-            var client = web.Client;
-            return client.PostAsync(Web.Root + path, new StringContent(Js.Serialize(args), Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
+            return web.PostJson(path, Js.Serialize(args)).Content.ReadAsStringAsync().Result;
         }
 
         /// <summary>Posts to the IRWIN stand-in with a fresh token, as IRWIN's own users do.</summary>

@@ -216,7 +216,7 @@ namespace TorveLia.Tests
             file.Headers.ContentType = new MediaTypeHeaderValue("text/plain");
             file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + fileField + "\"", FileName = "\"" + fileName + "\"" };
             body.Add(file);
-            return Client(web).PostAsync(Web.Root + page, body).Result.Content.ReadAsStringAsync().Result;
+            return web.Client.PostAsync(Web.Root + page, body).Result.Content.ReadAsStringAsync().Result;
         }
 
         /// <summary>Calls a page method the way ASP.NET AJAX does and returns its "d" value.</summary>
@@ -229,14 +229,9 @@ namespace TorveLia.Tests
 
         static Json Call(Web web, string page, string method, Json args)
         {
-            var content = new StringContent(Js.Serialize(args), Encoding.UTF8, "application/json");
-            return (Json)Js.DeserializeObject(Client(web).PostAsync(Web.Root + page + "/" + method, content).Result.Content.ReadAsStringAsync().Result);
+            return (Json)Js.DeserializeObject(web.PostJson(page + "/" + method, Js.Serialize(args)).Content.ReadAsStringAsync().Result);
         }
 
-        static HttpClient Client(Web web)
-        {
-            return web.Client;
-        }
 
         static string Label(string html, string id)
         {

@@ -269,11 +269,7 @@ namespace TorveLia.Tests
         /// <summary>Calls a page method the way the page's script does, with the session of the browser.</summary>
         static string PageMethod(Web web, string page, string method, string json)
         {
-            var client = web.Client;
-            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, Web.Root + "wfn/" + page + "/" + method)
-            { Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json") };
-            request.Headers.Referrer = new Uri(Web.Root + "wfn/" + page);
-            var response = client.SendAsync(request).Result;
+            var response = web.PostJson("wfn/" + page + "/" + method, json);
             string body = response.Content.ReadAsStringAsync().Result;
             Assert.True(response.IsSuccessStatusCode, body);
             var d = Regex.Match(body, "^\\{\"d\":\"(.*)\"\\}$", RegexOptions.Singleline);

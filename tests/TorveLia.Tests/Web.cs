@@ -54,6 +54,16 @@ namespace TorveLia.Tests
         }
 
         /// <summary>
+        /// Calls a page method as ASP.NET AJAX does: JSON posted to Page.aspx/Method, from that page.
+        /// </summary>
+        public HttpResponseMessage PostJson(string path, string json)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Post, Root + path) { Content = new StringContent(json, System.Text.Encoding.UTF8, "application/json") };
+            request.Headers.Referrer = new Uri(Root + path.Substring(0, path.LastIndexOf('/')));
+            return client.SendAsync(request).Result;
+        }
+
+        /// <summary>
         /// The named inputs of the page: hidden and text fields, checked boxes and selected options.
         /// </summary>
         public Dictionary<string, string> Fields()
