@@ -54,6 +54,17 @@ namespace TorveLia.Tests
         }
 
         [Fact]
+        public void Issuers_AnImpossibleDateIsRefusedAndTheListsStillOpen()
+        {
+            var web = Web.LoggedIn().Get("wfIssuers.aspx");
+            Save(web.Post(new Dictionary<string, string>(), "ctl00$cph$lnkAdd"), "txtName",
+                new Dictionary<string, string> { { "txtName", "Leap Day Office" }, { "txtInactiveDate", "2/30/2026" } }, "lnkInsert");
+            Assert.Equal("The inactive date is not a date (mm/dd/yyyy).", Alert(web));
+            Assert.Contains("Northwest Training Center", Text(web.Get("wfIssuers.aspx")));
+            Assert.EndsWith("/wfCertifications.aspx", web.Get("wfn/wfCertifications.aspx?T=0&I=2").Url.AbsolutePath);
+        }
+
+        [Fact]
         public void Stations_AreListedSearchedAddedEditedAndDeleted()
         {
             Run("wfStations.aspx", "txtStationName", "boise", "Boise Station 4", "Missoula Station 1",
