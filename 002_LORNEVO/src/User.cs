@@ -57,9 +57,10 @@ namespace LORNEVO
             {
                 List<Parameter> lstParam = new List<Parameter>();
                 lstParam.Add(setParam("@nDeletedUserID", DbType.Int32, ParameterDirection.Input, DeletedUserID.ToString()));
-                // The restoring user is sent only when UserID is positive; otherwise it goes as NULL
-                // rather than zero.
-                lstParam.Add(setParam("@nRestoringUserID", DbType.Int32, ParameterDirection.Input, UserID > 0 ? UserID.ToString() : null));
+                // The restoring user is sent only when UserID is positive; otherwise the parameter
+                // is left out entirely rather than sent as zero.
+                if (UserID > 0)
+                    lstParam.Add(setParam("@nRestoringUserID", DbType.Int32, ParameterDirection.Input, UserID.ToString()));
                 lstParam.Add(setParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
                 // RetMessage is an output parameter sized to 100 characters; a longer message from
                 // the server may not fit.
@@ -129,9 +130,10 @@ namespace LORNEVO
             {
                 List<Parameter> lstParam = new List<Parameter>();
                 lstParam.Add(setParam("@nDeletedUserID", DbType.Int32, ParameterDirection.Input, DeletedUserID.ToString()));
-                // As with restore, the acting user is sent only for a positive UserID, so a zero
-                // or negative value goes as NULL.
-                lstParam.Add(setParam("@nDeletingUserID", DbType.Int32, ParameterDirection.Input, UserID > 0 ? UserID.ToString() : null));
+                // As with restore, the acting user is added only for a positive UserID, so a zero
+                // or negative value omits it.
+                if (UserID > 0)
+                    lstParam.Add(setParam("@nDeletingUserID", DbType.Int32, ParameterDirection.Input, UserID.ToString()));
                 lstParam.Add(setParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
                 lstParam.Add(setParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
 

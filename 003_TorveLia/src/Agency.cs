@@ -12,8 +12,8 @@ namespace TorveLia
 	public class Agency: ItemEditor
 	{
 		/// <summary>
-		/// _IsActive holds the InactiveDate value. It and _Comments start null, are sent as null until
-		/// a non-empty assignment, and are written to the row only after one.
+		/// _IsActive holds the InactiveDate value. It and _Comments start null, so each is sent and
+		/// written only after a non-empty assignment.
 		/// </summary>
 		private string _AgencyName, _IsActive = null, _Comments = null;
 		/// <summary>
@@ -62,9 +62,9 @@ namespace TorveLia
 			List<Parameter> sp = new List<Parameter>();
 			sp.Add(this.SetParam("@AgencyID", DbType.Int32, ParameterDirection.Input, _ItemID));
 			sp.Add(this.SetParam("@AgencyName",DbType.String, ParameterDirection.Input, _AgencyName));
-			// Optional parameters go as null while their field is null.
-			sp.Add(this.SetParam("@InactiveDate",DbType.Boolean, ParameterDirection.Input, _IsActive));
-			sp.Add(this.SetParam("@Comments",DbType.String, ParameterDirection.Input, _Comments));
+			// Each optional parameter is omitted from the call while its field is null.
+			if(_IsActive != null) sp.Add(this.SetParam("@InactiveDate",DbType.Boolean, ParameterDirection.Input, _IsActive));
+			if(_Comments != null) sp.Add(this.SetParam("@Comments",DbType.String, ParameterDirection.Input, _Comments));
 			sp.Add(this.SetParam("@RetValue",DbType.Int32,ParameterDirection.Output,"0"));
 			sp.Add(this.SetParam("@RetMessage",DbType.String,ParameterDirection.Output,"", 100));
 			return sp;

@@ -30,8 +30,8 @@ namespace TorveLia
 
         public string CertifierName { get { return _CertifierName; } set { _CertifierName = value; } }
         /// <summary>
-        /// An empty string is ignored, so the field stays null: its parameter goes as null and its
-        /// column is left out of the row.
+        /// An empty string is ignored, so the field stays null and its parameter and column are
+        /// left out on save.
         /// </summary>
         public string InactiveDate { get { return _InactiveDate; } set { if (value != "") _InactiveDate = value; } }
         public string Comments { get { return _Comments; } set { if (value != "") _Comments = value; } }
@@ -41,9 +41,10 @@ namespace TorveLia
             var parms = new List<Parameter>();
             parms.Add(SetParam("@CertifierID", DbType.Int32, ParameterDirection.Input, _ItemID));
             parms.Add(SetParam("@CertifierName", DbType.String, ParameterDirection.Input, _CertifierName));
-            // Optional values go as null when not set.
-            parms.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
-            parms.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            // Optional values are only sent when set, which lets the stored procedure apply its
+            // own default for a missing parameter.
+            if (_InactiveDate != null) parms.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
+            if (_Comments != null) parms.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
 
             // Output parameters carry the stored procedure's result code and a message of at most
             // 100 characters.

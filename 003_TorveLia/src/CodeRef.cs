@@ -22,7 +22,7 @@ namespace TorveLia
 		protected override string MyIDParameter{ get{ return "@CodeID";}}
 
 		/// <summary>
-		/// _Comments starts null, so comments are sent as null and written to the row only after a
+		/// _Comments starts null, so comments are sent and written to the row only after a
 		/// non-empty value has been assigned.
 		/// </summary>
 		private string _CodeGroup, _Abbreviation, _Comments = null, _Description;
@@ -74,8 +74,11 @@ namespace TorveLia
 			sp.Add(this.SetParam("@CodeGroup",DbType.String,ParameterDirection.Input, _CodeGroup));
 			sp.Add(this.SetParam("@CodeAbbrev",DbType.String,ParameterDirection.Input, _Abbreviation));
 			sp.Add(this.SetParam("@CodeValue",DbType.String,ParameterDirection.Input, _Description));
-			// @Comments is sent as null while no comment has been assigned.
-			sp.Add(this.SetParam("@Comments",DbType.String,ParameterDirection.Input, _Comments));
+			// @Comments is left out of the call entirely while no comment has been assigned.
+			if(_Comments != null)
+			{
+				sp.Add(this.SetParam("@Comments",DbType.String,ParameterDirection.Input, _Comments));
+			}
 			sp.Add(this.SetParam("@RetValue",DbType.Int32,ParameterDirection.Output,"0"));
 			sp.Add(this.SetParam("@RetMessage",DbType.String,ParameterDirection.Output,"",100));
 			return sp;

@@ -107,12 +107,29 @@ namespace TorveLia
             myParams.Add(SetParam("@CourseCode", DbType.String, ParameterDirection.Input, _CourseCode));
             myParams.Add(SetParam("@HazardTypeID", DbType.Int32, ParameterDirection.Input, _HazardTypeID));
             myParams.Add(SetParam("@Title", DbType.String, ParameterDirection.Input, _Title));
+            // Optional values that are still null are left out of the list entirely rather than
+            // sent as null.
+            if (_Hours != null)
+            {
             myParams.Add(SetParam("@Hours", DbType.Double, ParameterDirection.Input, _Hours));
+            }
+            if (_CourseTypeID != null)
+            {
             myParams.Add(SetParam("@CourseTypeID", DbType.Int32, ParameterDirection.Input, _CourseTypeID));
+            }
             myParams.Add(SetParam("@IsRefresher", DbType.Boolean, ParameterDirection.Input, _IsRefresher));
+            if (_RefresherPeriod != null)
+            {
             myParams.Add(SetParam("@RefresherPeriod", DbType.String, ParameterDirection.Input, _RefresherPeriod));
+            }
+            if (_ActiveDate != null)
+            {
             myParams.Add(SetParam("@ActiveDate", DbType.DateTime, ParameterDirection.Input, _ActiveDate));
+            }
+            if (_InactiveDate != null)
+            {
             myParams.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
+            }
             myParams.Add(SetParam("@StandardLevelID", DbType.Int32, ParameterDirection.Input, _StandardLevelID));
             // The output parameters carry the result back; the message one is passed a size of
             // 100.

@@ -449,8 +449,11 @@ namespace TorveLia
                     lstParam.Add(SetParam("@ChangeType", DbType.String, ParameterDirection.Input, row["ChangeType"].ToString()));
                     lstParam.Add(SetParam("@TableID", DbType.String, ParameterDirection.Input, row["TableID"].ToString()));
                     lstParam.Add(SetParam("@ItemDescription", DbType.String, ParameterDirection.Input, row["ItemDescription"].ToString()));
-                    // The update description is null when absent. Add rows never set it.
-                    lstParam.Add(SetParam("@UpdateDescription", DbType.String, ParameterDirection.Input, row["UpdateDescription"].ToString() != "" ? row["UpdateDescription"].ToString() : null));
+                    // The update description is sent only when present. Add rows never set it.
+                    if (row["UpdateDescription"].ToString() != "")
+                    {
+                        lstParam.Add(SetParam("@UpdateDescription", DbType.String, ParameterDirection.Input, row["UpdateDescription"].ToString()));
+                    }
                     mPS.UpdateData("INSERT", "SyncHistory", lstParam);
                 }
             }
@@ -600,16 +603,17 @@ namespace TorveLia
             lstParam.Add(SetParam("@CourseCode", DbType.String, ParameterDirection.Input, row[0]));
             lstParam.Add(SetParam("@HazardCode", DbType.String, ParameterDirection.Input, row[1]));
             lstParam.Add(SetParam("@Title", DbType.String, ParameterDirection.Input, row[2]));
-            // Empty optional catalog values are sent as null, not as empty strings into typed
-            // parameters.
-            lstParam.Add(SetParam("@Hours", DbType.Decimal, ParameterDirection.Input, row[3] != "" ? row[3] : null));
+            // Empty optional catalog values leave their parameter out, so they are not sent as
+            // empty strings into typed parameters.
+            if (row[3] != "") { lstParam.Add(SetParam("@Hours", DbType.Decimal, ParameterDirection.Input, row[3])); }
             lstParam.Add(SetParam("@CourseTypeCode", DbType.String, ParameterDirection.Input, row[4]));
-            // IsRefresher is set only with a nonzero period. This matches the "Is Refresher to
+            // IsRefresher is sent only with a nonzero period. This matches the "Is Refresher to
             // No" reading used in HandleMatch.
-            lstParam.Add(SetParam("@IsRefresher", DbType.Int32, ParameterDirection.Input, row[5] != "" && row[5] != "0" ? "1" : null));
-            lstParam.Add(SetParam("@RefresherPeriod", DbType.Int32, ParameterDirection.Input, row[5] != "" && row[5] != "0" ? row[5] : null));
-            lstParam.Add(SetParam("@ActiveDate", DbType.DateTime, ParameterDirection.Input, row[6] != "" ? row[6] : null));
-            lstParam.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, row[7] != "" ? row[7] : null));
+            if (row[5] != "" && row[5] != "0")
+            { lstParam.Add(SetParam("@IsRefresher", DbType.Int32, ParameterDirection.Input, "1"));
+              lstParam.Add(SetParam("@RefresherPeriod", DbType.Int32, ParameterDirection.Input, row[5])); }
+            if (row[6] != "") { lstParam.Add(SetParam("@ActiveDate", DbType.DateTime, ParameterDirection.Input, row[6])); }
+            if (row[7] != "") { lstParam.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, row[7])); }
             lstParam.Add(SetParam("@StandardCode", DbType.String, ParameterDirection.Input, row[8]));
             return lstParam;
         }

@@ -58,20 +58,40 @@ namespace TorveLia
         {
             var parms = new List<Parameter>();
             parms.Add(SetParam("@ExperienceID", DbType.Int32, ParameterDirection.Input, _ItemID));
-            parms.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
+            if (_UserID != null) // If there is a value, then set active the attribute
+            {
+                parms.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
+            }
             parms.Add(SetParam("@PersonID", DbType.Int32, ParameterDirection.Input, _PersonID));
             parms.Add(SetParam("@ExperienceTypeID", DbType.Int32, ParameterDirection.Input, _ExperienceTypeID));
             parms.Add(SetParam("@JobID", DbType.Int32, ParameterDirection.Input, _JobID));
             parms.Add(SetParam("@IncidentID", DbType.Int32, ParameterDirection.Input, _IncidentID));
             parms.Add(SetParam("@ExperienceDate", DbType.DateTime, ParameterDirection.Input, _ExperienceDate));
-            parms.Add(SetParam("@OperationalPeriods", DbType.Int32, ParameterDirection.Input, _OperationalPeriods));
+            if (_OperationalPeriods != null)
+            {
+                parms.Add(SetParam("@OperationalPeriods", DbType.Int32, ParameterDirection.Input, _OperationalPeriods));
+            }
             parms.Add(SetParam("@EvaluationID", DbType.Int32, ParameterDirection.Input, _EvaluationID));
-            parms.Add(SetParam("@Quality", DbType.String, ParameterDirection.Input, _Quality));
-            parms.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if (_Quality != null)
+            {
+                parms.Add(SetParam("@Quality", DbType.String, ParameterDirection.Input, _Quality));
+            }
+            if (_Comments != null)
+            {
+                parms.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            }
 
-            parms.Add(SetParam("@RequestID", DbType.Int32, ParameterDirection.Input, _RequestID));
+            // Unlike the other optional fields, this is also checked for empty, because RequestID
+            // holds an empty string until a value is set.
+            if (!string.IsNullOrEmpty(_RequestID))
+            {
+                parms.Add(SetParam("@RequestID", DbType.Int32, ParameterDirection.Input, _RequestID));
+            }
 
-            parms.Add(SetParam("@IRWINGlobalID", DbType.Guid, ParameterDirection.Input, _IRWINGlobalID));
+            if (_IRWINGlobalID.HasValue)
+            {
+                parms.Add(SetParam("@IRWINGlobalID", DbType.Guid, ParameterDirection.Input, _IRWINGlobalID));
+            }
 
             parms.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             parms.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));

@@ -161,18 +161,48 @@ namespace TorveLia
         protected override List<Parameter> SetParameters()
         {
             List<Parameter> l = base.SetParameters();
-            // Every filter is sent; in dashboard mode the procedure ignores all but @IsDashboard.
-            l.Add(SetParam("@IsDashboard", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _IsDashboard.ToString()));
-            l.Add(SetParam("@StartDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _StartDate));
-            l.Add(SetParam("@EndDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _EndDate));
-            l.Add(SetParam("@SearchText", System.Data.DbType.String, System.Data.ParameterDirection.Input, _SearchText));
-            l.Add(SetParam("@ExcludeSuccess", System.Data.DbType.Boolean, System.Data.ParameterDirection.Input, _ExcludeSuccess));
+            // In dashboard mode only @IsDashboard is sent. The date, search, job, area, action and
+            // log id filters are all left out.
+            if (_IsDashboard == 1)
+            {
+                l.Add(SetParam("@IsDashboard", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _IsDashboard.ToString()));
+            }
+            else
+            {
+                if(_StartDate != null && _StartDate.Length > 0)
+                {
+                    l.Add(SetParam("@StartDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _StartDate));
+                }
+                if (_EndDate != null && _EndDate.Length > 0)
+                {
+                    l.Add(SetParam("@EndDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _EndDate));
+                }
+                if (_SearchText != null && _SearchText.Length > 0)
+                {
+                    l.Add(SetParam("@SearchText", System.Data.DbType.String, System.Data.ParameterDirection.Input, _SearchText));
+                }
+                // Always part of the list outside dashboard mode, whether or not ExcludeSuccess
+                // was set.
+                l.Add(SetParam("@ExcludeSuccess", System.Data.DbType.Boolean, System.Data.ParameterDirection.Input, _ExcludeSuccess));
 
-            l.Add(SetParam("@HFJobName", System.Data.DbType.String, System.Data.ParameterDirection.Input, _HFJobName));
-            l.Add(SetParam("@HFIRWINAction", System.Data.DbType.String, System.Data.ParameterDirection.Input, _HFIRWINAction));
-            l.Add(SetParam("@HFIRWINArea", System.Data.DbType.String, System.Data.ParameterDirection.Input, _HFIRWINArea));
-            // Zero or a negative value means no log id filter.
-            l.Add(SetParam("@HFLogID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _HFLogId > 0 ? _HFLogId.ToString() : null));
+                if (_HFJobName != null && _HFJobName.Length > 0)
+                {
+                    l.Add(SetParam("@HFJobName", System.Data.DbType.String, System.Data.ParameterDirection.Input, _HFJobName));
+                }
+                if (_HFIRWINAction != null && _HFIRWINAction.Length > 0)
+                {
+                    l.Add(SetParam("@HFIRWINAction", System.Data.DbType.String, System.Data.ParameterDirection.Input, _HFIRWINAction));
+                }
+                if (_HFIRWINArea != null && _HFIRWINArea.Length > 0)
+                {
+                    l.Add(SetParam("@HFIRWINArea", System.Data.DbType.String, System.Data.ParameterDirection.Input, _HFIRWINArea));
+                }
+                // Zero or a negative value means no log id filter.
+                if (_HFLogId > 0)
+                {
+                    l.Add(SetParam("@HFLogID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _HFLogId.ToString()));
+                }
+            }
             
             return l;
         }

@@ -96,15 +96,30 @@ namespace TorveLia
         protected override List<Parameter> SetParameters()
         {
             List<Parameter> l = base.SetParameters();
-            l.Add(SetParam("@StartDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _StartDate));
-            l.Add(SetParam("@EndDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _EndDate));
+            if(_StartDate != null && _StartDate.Length > 0)
+            {
+                l.Add(SetParam("@StartDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _StartDate));
+            }
+            if (_EndDate != null && _EndDate.Length > 0)
+            {
+                l.Add(SetParam("@EndDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _EndDate));
+            }
             // Sent on every call. If ExcludeSuccess was never set, the value is "False".
             l.Add(SetParam("@ExcludeSuccess", System.Data.DbType.Boolean, System.Data.ParameterDirection.Input, _ExcludeSuccess));
-            l.Add(SetParam("@SearchText", System.Data.DbType.String, System.Data.ParameterDirection.Input, _SearchText));
+            if (_SearchText != null && _SearchText.Length > 0)
+            {
+                l.Add(SetParam("@SearchText", System.Data.DbType.String, System.Data.ParameterDirection.Input, _SearchText));
+            }
             // Zero or a negative value leaves this filter out. The same rule holds for HFLogId
             // below.
-            l.Add(SetParam("@LogID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _LogId > 0 ? _LogId.ToString() : null));
-            l.Add(SetParam("@HFLogID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _HFLogId > 0 ? _HFLogId.ToString() : null));
+            if (_LogId > 0)
+            {
+                l.Add(SetParam("@LogID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _LogId.ToString()));
+            }
+            if (_HFLogId > 0)
+            {
+                l.Add(SetParam("@HFLogID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _HFLogId.ToString()));
+            }
             return l;
         }
 

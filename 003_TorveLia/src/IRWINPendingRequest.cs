@@ -84,11 +84,23 @@ namespace TorveLia
         protected override List<Parameter> SetParameters()
         {
             List<Parameter> l = base.SetParameters();
-            l.Add(SetParam("@StartDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _StartDate));
-            l.Add(SetParam("@EndDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _EndDate));
-            l.Add(SetParam("@SearchText", System.Data.DbType.String, System.Data.ParameterDirection.Input, _SearchText));
+            if(_StartDate != null && _StartDate.Length > 0)
+            {
+                l.Add(SetParam("@StartDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _StartDate));
+            }
+            if (_EndDate != null && _EndDate.Length > 0)
+            {
+                l.Add(SetParam("@EndDate", System.Data.DbType.DateTime, System.Data.ParameterDirection.Input, _EndDate));
+            }
+            if (_SearchText != null && _SearchText.Length > 0)
+            {
+                l.Add(SetParam("@SearchText", System.Data.DbType.String, System.Data.ParameterDirection.Input, _SearchText));
+            }
             // Zero or a negative value means no request id filter.
-            l.Add(SetParam("@RequestID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _RequestId > 0 ? _RequestId.ToString() : null));
+            if (_RequestId > 0)
+            {
+                l.Add(SetParam("@RequestID", System.Data.DbType.Int32, System.Data.ParameterDirection.Input, _RequestId.ToString()));
+            }
             return l;
         }
 

@@ -51,7 +51,7 @@ namespace TorveLia
         public Agencies AgenciesObj { set { _Agencies = value; } }
 
         /// <summary>
-        /// LastName is always sent, and optional fields as null when unset. The output parameters
+        /// LastName is always sent, and optional fields only when non-null. The output parameters
         /// return the procedure's code and a message of up to 100 characters.
         /// </summary>
         protected override List<Parameter> SetUpdateParameters()
@@ -59,14 +59,14 @@ namespace TorveLia
             var parms = new List<Parameter>();
             parms.Add(SetParam("@InstructorID", DbType.Int32, ParameterDirection.Input, _ItemID));
             parms.Add(SetParam("@LastName", DbType.String, ParameterDirection.Input, _LastName));
-            parms.Add(SetParam("@FirstName", DbType.String, ParameterDirection.Input, _FirstName));
-            parms.Add(SetParam("@MiddleInitial", DbType.String, ParameterDirection.Input, _MiddleInitial));
-            parms.Add(SetParam("@AgencyID", DbType.String, ParameterDirection.Input, _AgencyID));
-            parms.Add(SetParam("@WorkPhone", DbType.String, ParameterDirection.Input, _WorkPhone));
-            parms.Add(SetParam("@CellPhone", DbType.String, ParameterDirection.Input, _CellPhone));
-            parms.Add(SetParam("@Fax", DbType.String, ParameterDirection.Input, _Fax));
-            parms.Add(SetParam("@Email", DbType.String, ParameterDirection.Input, _Email));
-            parms.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
+            if (_FirstName != null) parms.Add(SetParam("@FirstName", DbType.String, ParameterDirection.Input, _FirstName));
+            if (_MiddleInitial != null) parms.Add(SetParam("@MiddleInitial", DbType.String, ParameterDirection.Input, _MiddleInitial));
+            if (_AgencyID != null) parms.Add(SetParam("@AgencyID", DbType.String, ParameterDirection.Input, _AgencyID));
+            if (_WorkPhone != null) parms.Add(SetParam("@WorkPhone", DbType.String, ParameterDirection.Input, _WorkPhone));
+            if (_CellPhone != null) parms.Add(SetParam("@CellPhone", DbType.String, ParameterDirection.Input, _CellPhone));
+            if (_Fax != null) parms.Add(SetParam("@Fax", DbType.String, ParameterDirection.Input, _Fax));
+            if (_Email != null) parms.Add(SetParam("@Email", DbType.String, ParameterDirection.Input, _Email));
+            if (_InactiveDate != null) parms.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
 
             parms.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             parms.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));

@@ -54,7 +54,7 @@ namespace TorveLia
             set { _DateTaught = value; }
         }
         /// <summary>
-        /// Optional fields stay null, and go as null, when the form value is empty.
+        /// Optional fields stay null and are left out of the call when the form value is empty.
         /// </summary>
         private string _HoursTaught = null;
         public string HoursTaught
@@ -88,9 +88,12 @@ namespace TorveLia
             Params.Add(SetParam("@CourseID", DbType.Int32, ParameterDirection.Input, _CourseID));
             // DateTaught is always sent and must convert to DateTime.
             Params.Add(SetParam("@DateTaught", DbType.DateTime, ParameterDirection.Input, _DateTaught));
-            Params.Add(SetParam("@HoursTaught", DbType.Double, ParameterDirection.Input, _HoursTaught));
-            Params.Add(SetParam("@InstructorLevelID", DbType.Int32, ParameterDirection.Input, _InstructorLevelID));
-            Params.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if (_HoursTaught != null)
+                Params.Add(SetParam("@HoursTaught", DbType.Double, ParameterDirection.Input, _HoursTaught));
+            if (_InstructorLevelID != null)
+                Params.Add(SetParam("@InstructorLevelID", DbType.Int32, ParameterDirection.Input, _InstructorLevelID));
+            if (_Comments != null)
+                Params.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
 
             Params.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             // RetMessage holds at most 100 characters, less than the 255 allowed in

@@ -5,8 +5,8 @@ using System.Data;
 namespace TorveLia
 {
     /// <summary>
-    /// Editor for one row of the Issuers source; the two optional fields go as null and are not
-    /// written to the row until a non-empty value has been set.
+    /// Editor for one row of the Issuers source; the two optional fields are sent and written only
+    /// once a non-empty value has been set.
     /// </summary>
     public class Issuer : ItemEditor
     {
@@ -39,8 +39,8 @@ namespace TorveLia
         public string InactiveDate
         {
             get { return _InactiveDate; }
-            // An empty string is ignored, so the field stays null (sent as null, left out of the
-            // row); a field once set cannot be cleared back to null here.
+            // An empty string is ignored, so the field stays null and is left out of the update
+            // and the row; a field once set cannot be cleared back to null here.
             set { if (value != "") _InactiveDate = value; }
         }
 
@@ -60,9 +60,9 @@ namespace TorveLia
 
             parms.Add(SetParam("@IssuerID", DbType.Int32, ParameterDirection.Input, _ItemID));
             parms.Add(SetParam("@IssuerName", DbType.String, ParameterDirection.Input, _IssuerName));
-            // Parameters that are null are sent as null.
-            parms.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
-            parms.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            // Parameters that are null are omitted entirely rather than sent as null.
+            if (_InactiveDate != null) parms.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, _InactiveDate));
+            if (_Comments != null) parms.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
             // RetValue and RetMessage are output parameters; RetMessage is sized at 100
             // characters.
             parms.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));

@@ -415,8 +415,12 @@ namespace TorveLia
             parms.Add(SetParam("@OrgCode", DbType.String, ParameterDirection.Input, OrgCode(_OrgLevel)));
             parms.Add(SetParam("@Abbreviation", DbType.String, ParameterDirection.Input, _Abbreviation));
             parms.Add(SetParam("@Description", DbType.String, ParameterDirection.Input, _Description));
-            // GeographicArea is stored only for level 0; at other levels it is sent as null.
-            parms.Add(SetParam("@GeographicArea", DbType.String, ParameterDirection.Input, _OrgLevel == "0" ? _GeographicArea : null));
+            // GeographicArea is sent and stored only for level 0; at other levels the parameter is
+            // absent and the column untouched.
+            if (_OrgLevel == "0")
+            {
+                parms.Add(SetParam("@GeographicArea", DbType.String, ParameterDirection.Input, _GeographicArea));
+            }
             // Unlike Issuer, these contact fields are always sent, as null when never set to a
             // non-empty value.
             parms.Add(SetParam("@ContactName", DbType.String, ParameterDirection.Input, _ContactName));

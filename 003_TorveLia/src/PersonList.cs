@@ -412,7 +412,10 @@ namespace TorveLia
         protected override List<SelraLin.Parameter> SetParameters()
         {
             List<SelraLin.Parameter> parms = base.SetParameters();
-            parms.Add(SetParam("@PersonId", DbType.Int32, ParameterDirection.Input, _PersonId > 0 ? _PersonId.ToString() : null));
+            if (_PersonId > 0)
+            {
+                parms.Add(SetParam("@PersonId", DbType.Int32, ParameterDirection.Input, _PersonId.ToString()));
+            }
             return parms;
         }
  

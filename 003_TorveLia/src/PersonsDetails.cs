@@ -371,7 +371,10 @@ namespace TorveLia
 			List<SelraLin.Parameter> Params = new List<SelraLin.Parameter>();
 			Params.Add(SetParam("@PersonID", DbType.Int32
 				, ParameterDirection.Input, _ItemID));
-			// Optional values the setters did not keep go as null, so an empty form field clears it.
+			// Optional values are only added when the setters kept them, so an empty form field is
+			// left out of the call; the procedure's own default applies instead of an empty
+			// string.
+			if (_UserID != null)
 			{
 				Params.Add(SetParam("@UserID", DbType.Int32
 					, ParameterDirection.Input, _UserID));
@@ -380,30 +383,37 @@ namespace TorveLia
 				, ParameterDirection.Input, _LastName));
 			Params.Add(SetParam("@FirstName", DbType.String
 				, ParameterDirection.Input, _FirstName));
+			if (_MiddleName != null)
 			{
 				Params.Add(SetParam("@MiddleName", DbType.String
 					, ParameterDirection.Input, _MiddleName));
 			}
+			if (_Tag != null)
 			{
 				Params.Add(SetParam("@Tag", DbType.String
 					, ParameterDirection.Input, _Tag));
 			}
+			if (_IqsID != null) // if not set in Business Layer
 			{
 				Params.Add(SetParam("@IqsID", DbType.String
 					, ParameterDirection.Input, _IqsID));
 			}
+			if (_IsRossPerson != null)
 			{
 				Params.Add(SetParam("@IsRossPerson", DbType.Boolean
 					, ParameterDirection.Input, _IsRossPerson));
 			}
+			if (_DispatchID != null)
 			{
 				Params.Add(SetParam("@DispatchID", DbType.Int32
 					, ParameterDirection.Input, _DispatchID));
 			}
+			if (_ProviderID != null)
 			{
 				Params.Add(SetParam("@ProviderID", DbType.Int32
 					, ParameterDirection.Input, _ProviderID));
 			}
+			if (_HomeUnitID != null)
 			{
 				Params.Add(SetParam("@HomeUnitID", DbType.Int32
 					, ParameterDirection.Input, _HomeUnitID));
@@ -412,34 +422,42 @@ namespace TorveLia
 			// only when that ran above.
 			Params.Add(SetParam("@NeedsRossUpdate", DbType.Boolean
 				, ParameterDirection.Input, _NeedsRossUpdate));
+			if (_GUID != null) // value set by Business Layer from the same in Users
 			{
 				Params.Add(SetParam("@Guid", DbType.String 
 				    , ParameterDirection.Input, _GUID));
 			}
+			if (_IQCSEmplID != null)
 			{
 				Params.Add(SetParam("@IQCSEmplID", DbType.String
 					, ParameterDirection.Input, _IQCSEmplID));
 			}
+			if (_IRWINGlobalID != null)
 			{
 				Params.Add(SetParam("@IRWINGlobalID", DbType.String
 					, ParameterDirection.Input, _IRWINGlobalID));
 			}
+			if (_QualsUpdated != null) // QualsUpdated may be a null
 			{
 				Params.Add(SetParam("@QualsUpdated", DbType.DateTime
 					, ParameterDirection.Input, _QualsUpdated));
 			}
+			if (_ReviewDate != null)
 			{
 				Params.Add(SetParam("@ReviewDate", DbType.DateTime
 					, ParameterDirection.Input, _ReviewDate));
 			}
+			if (_JobTitle != null)
 			{
 				Params.Add(SetParam("@JobTitle", DbType.String
 					, ParameterDirection.Input, _JobTitle));
 			}
+			if (_EmploymentStatusID != null)
 			{
 				Params.Add(SetParam("@EmploymentStatusID", DbType.Int32
 					, ParameterDirection.Input, _EmploymentStatusID));
 			}
+			if (_AntSeparationDate != null)
 			{
 				Params.Add(SetParam("@AntSeparationDate", DbType.DateTime
 					, ParameterDirection.Input, _AntSeparationDate));
@@ -450,20 +468,25 @@ namespace TorveLia
             Params.Add(SetParam("@FitnessLevelID", DbType.Int32
                 , ParameterDirection.Input, _FitnessLevelID));
             // None leaves certifier, effDate, and expDate null
-            if (_FitnessLevelID == _FitnessLevels.NoneID) _CertifierID = _EffectiveDate = _ExpirationDate = _FitnessComments = null;
+            // so they can't be included unless FitnessLevelID is not None
+            if (_FitnessLevelID != _FitnessLevels.NoneID)
             {
+				if (_CertifierID != null)
 				{
 					Params.Add(SetParam("@CertifierID", DbType.Int32
 						, ParameterDirection.Input, _CertifierID));
 				}
+				if (_EffectiveDate != null)
 				{
 					Params.Add(SetParam("@EffectiveDate", DbType.DateTime
 						, ParameterDirection.Input, _EffectiveDate));
 				}
+				if (_ExpirationDate != null)
 				{
 					Params.Add(SetParam("@ExpirationDate", DbType.DateTime
 						, ParameterDirection.Input, _ExpirationDate));
 				}
+				if (_FitnessComments != null)
 				{
 					Params.Add(SetParam("@FitnessComments", DbType.String
 						, ParameterDirection.Input, _FitnessComments));
@@ -482,106 +505,131 @@ namespace TorveLia
                 , ParameterDirection.Input, _OrgLevel4ID));
 			Params.Add(SetParam("@OrgLevel5ID", DbType.Int32
 				, ParameterDirection.Input, _OrgLevel5ID));
+			if (_StationID != null)
 			{
 				Params.Add(SetParam("@StationID", DbType.Int32
 					, ParameterDirection.Input, _StationID));
 			}
+			if (_HomeAddressLine1 != null)
 			{
 				Params.Add(SetParam("@HomeAddressLine1", DbType.String
 					, ParameterDirection.Input, _HomeAddressLine1));
 			}
+			if (_HomeCity != null)
 			{
 				Params.Add(SetParam("@HomeCity", DbType.String
 					, ParameterDirection.Input, _HomeCity));
 			}
+			if (_HomeState != null)
 			{
 				Params.Add(SetParam("@HomeState", DbType.String
 					, ParameterDirection.Input, _HomeState));
 			}
+			if (_HomeZip != null)
 			{
 				Params.Add(SetParam("@HomeZip", DbType.String
 					, ParameterDirection.Input, _HomeZip));
 			}
+			if (_Email != null)
 			{
 				Params.Add(SetParam("@Email", DbType.String
 					, ParameterDirection.Input, _Email));
 			}
+			if (_WorkPhone1 != null)
 			{
 				Params.Add(SetParam("@WorkPhone1", DbType.String
 					, ParameterDirection.Input, _WorkPhone1));
 			}
+			if(_WorkPhone2 != null)
 			{
 				Params.Add(SetParam("@WorkPhone2", DbType.String
 					, ParameterDirection.Input, _WorkPhone2));
 			}
+			if(_CellPhone != null)
 			{
 				Params.Add(SetParam("@CellPhone", DbType.String
 					, ParameterDirection.Input, _CellPhone));
 			}
+			if(_Pager != null)
 			{
 				Params.Add(SetParam("@Pager", DbType.String
 					, ParameterDirection.Input, _Pager));
 			}
+			if (_Fax != null)
 			{
 				Params.Add(SetParam("@Fax", DbType.String
 					, ParameterDirection.Input, _Fax));
 			}
+			if (_HomePhone != null)
 			{
 				Params.Add(SetParam("@HomePhone", DbType.String
 					, ParameterDirection.Input, _HomePhone));
 			}
+			if (_BmdFormatted != null) 
 			{
 				Params.Add(SetParam("@BmdFormatted", DbType.String
 					, ParameterDirection.Input, _BmdFormatted));
 			}
 			// The setter has already removed every slash, so a value like "07/04" is sent as
 			// "0704".
+			if (_BirthMonthDay != null)
 			{
 				Params.Add(SetParam("@BirthMonthDay", DbType.String
 					, ParameterDirection.Input, _BirthMonthDay));
 			}
+			if (_Sex != null)
 			{
 				Params.Add(SetParam("@Sex", DbType.String
 					, ParameterDirection.Input, _Sex));
 			}
+			if (_PersonHeight != null)
 			{
 				Params.Add(SetParam("@PersonHeight", DbType.String
 					, ParameterDirection.Input, _PersonHeight));
 			}
 			// The value is passed as a string and must parse as a whole number, or setting the
 			// parameter or running the call fails.
+			if (_PersonWeight != null) // works as DB Int32
 			{
 				Params.Add(SetParam("@PersonWeight", DbType.Int32
 					, ParameterDirection.Input, _PersonWeight));
 			}
+			if (_Allergies != null)
 			{
 				Params.Add(SetParam("@Allergies", DbType.String
 					, ParameterDirection.Input, _Allergies));
 			}
+			if (_Medications != null)
 			{
 				Params.Add(SetParam("@Medications", DbType.String
 					, ParameterDirection.Input, _Medications));
 			}
+			if (_ClothingSize != null)
 			{
 				Params.Add(SetParam("@ClothingSize", DbType.String
 					, ParameterDirection.Input, _ClothingSize));
 			}
+			if (_EmergencyContact != null)
 			{
 				Params.Add(SetParam("@EmergencyContact", DbType.String
 					, ParameterDirection.Input, _EmergencyContact));
 			}
+			if (_TeamCrewID != null)
 			{
 				Params.Add(SetParam("@TeamCrewID", DbType.Int32
 					, ParameterDirection.Input, _TeamCrewID));
 			}
+			if (_JetPort1ID != null)
 			{
 				Params.Add(SetParam("@PrimaryJetPortID", DbType.Int32
 					, ParameterDirection.Input, _JetPort1ID));
 			}
+			if (_JetPort2ID != null)
 			{
 				Params.Add(SetParam("@SecondaryJetPortID", DbType.Int32
 					, ParameterDirection.Input, _JetPort2ID));
 			}
+			if (_AvailabilityComment != null)
 			{
 				Params.Add(SetParam("@AvailabilityComment", DbType.String
 					, ParameterDirection.Input, _AvailabilityComment));

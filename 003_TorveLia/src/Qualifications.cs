@@ -75,8 +75,8 @@ namespace TorveLia
         {
             set
             {
-                // An empty string leaves the field null, and SetUpdateParameters then sends null.
-                // A null value is stored as null.
+                // An empty string leaves the field null, and SetUpdateParameters then omits the
+                // parameter so the procedure uses its own default. A null value is stored as null.
                 // Assigning "" does not clear a value that is already set.
                 if (value != "")
                     _CertifierID = value;
@@ -152,8 +152,8 @@ namespace TorveLia
         {
             set
             {
-                // Null, empty and whitespace IDs are all ignored, so the parameter is sent as null
-                // unless the ID has content.
+                // Null, empty and whitespace IDs are all ignored, so the parameter is sent only
+                // when the ID has content.
                 if (!String.IsNullOrWhiteSpace(value))
                     _IRWINGlobalID = value;
             }
@@ -196,18 +196,27 @@ namespace TorveLia
         {
             List<SelraLin.Parameter> parm = new List<SelraLin.Parameter>();
             parm.Add(SetParam("@QualificationID", DbType.Int32, ParameterDirection.Input, _ItemID));
-            parm.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
+            // @UserID is sent only when it is set, so the procedure must accept the parameter
+            // being absent.
+            if (_UserID != null)
+                parm.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
             parm.Add(SetParam("@PersonID", DbType.Int32, ParameterDirection.Input, _PersonID));
             parm.Add(SetParam("@JobID", DbType.Int32, ParameterDirection.Input, _JobID));
             parm.Add(SetParam("@QualTypeID", DbType.Int32, ParameterDirection.Input, _QualTypeID));
             parm.Add(SetParam("@EffectiveDate", DbType.DateTime, ParameterDirection.Input, _EffectiveDate));
             parm.Add(SetParam("@ExpirationDate", DbType.DateTime, ParameterDirection.Input, _ExpirationDate));
-            parm.Add(SetParam("@CertifierID", DbType.Int32, ParameterDirection.Input, _CertifierID));
-            parm.Add(SetParam("@PositionPriority", DbType.Byte, ParameterDirection.Input, _PositionPriority));
-            parm.Add(SetParam("@DispatchLevelID", DbType.Int32, ParameterDirection.Input, _DispatchLevelID));
-            parm.Add(SetParam("@IsRossQual", DbType.Boolean, ParameterDirection.Input, _IsRossQual));
-            parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
-            parm.Add(SetParam("@IRWINGlobalID", DbType.String, ParameterDirection.Input, _IRWINGlobalID));
+            if (_CertifierID != null)
+                parm.Add(SetParam("@CertifierID", DbType.Int32, ParameterDirection.Input, _CertifierID));
+            if (_PositionPriority != null)
+                parm.Add(SetParam("@PositionPriority", DbType.Byte, ParameterDirection.Input, _PositionPriority));
+            if (_DispatchLevelID != null)
+                parm.Add(SetParam("@DispatchLevelID", DbType.Int32, ParameterDirection.Input, _DispatchLevelID));
+            if (_IsRossQual != null)
+                parm.Add(SetParam("@IsRossQual", DbType.Boolean, ParameterDirection.Input, _IsRossQual));
+            if (_Comments != null)
+                parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if (_IRWINGlobalID != null)
+                parm.Add(SetParam("@IRWINGlobalID", DbType.String, ParameterDirection.Input, _IRWINGlobalID));
 
             // Every save passes @RetValue and @RetMessage as output parameters. The message is
             // limited to 100 characters.
@@ -410,9 +419,11 @@ namespace TorveLia
             parm.Add(SetParam("@UserID", DbType.Int32, ParameterDirection.Input, _UserID));
             parm.Add(SetParam("@PersonID", DbType.Int32, ParameterDirection.Input, _PersonID));
             parm.Add(SetParam("@JobID", DbType.Int32, ParameterDirection.Input, _JobID));
-            parm.Add(SetParam("@TargetPriority", DbType.Byte, ParameterDirection.Input, _TargetPriority));
+            if ((_TargetPriority != null))
+                parm.Add(SetParam("@TargetPriority", DbType.Byte, ParameterDirection.Input, _TargetPriority));
             parm.Add(SetParam("@TargetCreatedDate", DbType.DateTime, ParameterDirection.Input, _TargetCreatedDate));
-            parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if ((_Comments != null))
+                parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
 
             parm.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             parm.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
@@ -806,20 +817,50 @@ namespace TorveLia
             parm.Add(SetParam("@OutsideStudentID", DbType.Int32, ParameterDirection.Input, _ItemID));
             parm.Add(SetParam("@ScheduledCourseID", DbType.Int32, ParameterDirection.Input, _ScheduledCourseID));
             parm.Add(SetParam("@LastName", DbType.String, ParameterDirection.Input, _LastName));
-            parm.Add(SetParam("@FirstName", DbType.String, ParameterDirection.Input, _FirstName));
-            parm.Add(SetParam("@MiddleName", DbType.String, ParameterDirection.Input, _MiddleName));
-            parm.Add(SetParam("@Email", DbType.String, ParameterDirection.Input, _Email));
-            parm.Add(SetParam("@Phone", DbType.String, ParameterDirection.Input, _Phone));
-            parm.Add(SetParam("@JobTitle", DbType.String, ParameterDirection.Input, _JobTitle));
-            parm.Add(SetParam("@Priority", DbType.Int32, ParameterDirection.Input, _Priority));
-            parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
-            parm.Add(SetParam("@PlannedDate", DbType.DateTime, ParameterDirection.Input, _PlannedDate));
-            parm.Add(SetParam("@CompletedDate", DbType.DateTime, ParameterDirection.Input, _CompletedDate));
-            parm.Add(SetParam("@Score", DbType.String, ParameterDirection.Input, _Score));
-            parm.Add(SetParam("@LocationID", DbType.String, ParameterDirection.Input, _LocationID));
-            parm.Add(SetParam("@AgencyID", DbType.String, ParameterDirection.Input, _AgencyID));
-            parm.Add(SetParam("@InstructorID", DbType.String, ParameterDirection.Input, _InstructorID));
-            parm.Add(SetParam("@UpdateType", DbType.String, ParameterDirection.Input, _UpdateType));
+            if ((_FirstName != null))
+                parm.Add(SetParam("@FirstName", DbType.String, ParameterDirection.Input, _FirstName));
+            if ((_MiddleName != null))
+                parm.Add(SetParam("@MiddleName", DbType.String, ParameterDirection.Input, _MiddleName));
+            if ((_Email != null))
+                parm.Add(SetParam("@Email", DbType.String, ParameterDirection.Input, _Email));
+            if ((_Phone != null))
+                parm.Add(SetParam("@Phone", DbType.String, ParameterDirection.Input, _Phone));
+             if ((_JobTitle != null))
+                parm.Add(SetParam("@JobTitle", DbType.String, ParameterDirection.Input, _JobTitle));
+           if ((_Priority != null))
+                parm.Add(SetParam("@Priority", DbType.Int32, ParameterDirection.Input, _Priority));
+           if ((_Comments != null))
+                parm.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if ((_PlannedDate != null))
+            {
+                parm.Add(SetParam("@PlannedDate", DbType.DateTime, ParameterDirection.Input, _PlannedDate));
+            }
+            if ((_CompletedDate != null))
+            {
+                parm.Add(SetParam("@CompletedDate", DbType.DateTime, ParameterDirection.Input, _CompletedDate));
+            }
+            if ((_Score != null))
+            {
+                parm.Add(SetParam("@Score", DbType.String, ParameterDirection.Input, _Score));
+            }
+
+            if ((_LocationID != null))
+            {
+                parm.Add(SetParam("@LocationID", DbType.String, ParameterDirection.Input, _LocationID));
+            }
+            if ((_AgencyID != null))
+            {
+                parm.Add(SetParam("@AgencyID", DbType.String, ParameterDirection.Input, _AgencyID));
+            }
+            if ((_InstructorID != null))
+            {
+                parm.Add(SetParam("@InstructorID", DbType.String, ParameterDirection.Input, _InstructorID));
+            }
+            if ((_UpdateType != null))
+            {
+                parm.Add(SetParam("@UpdateType", DbType.String, ParameterDirection.Input, _UpdateType));
+            }
+            
             parm.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             parm.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
 

@@ -216,14 +216,18 @@ namespace TorveLia
 
 
         /// <summary>
-        /// Unset string fields are passed as null for the procedure to handle.
+        /// Unset string fields are passed as null for the procedure to handle. Only ClearinghouseID
+        /// is left out altogether when unset.
         /// </summary>
         protected override List<Parameter> SetUpdateParameters()
         {
             List<Parameter> myParams = new List<Parameter>();
 
             myParams.Add(SetParam("@PersonID", DbType.Int32, ParameterDirection.Input, _ItemID));
-            myParams.Add(SetParam("@ClearinghouseID", DbType.String, ParameterDirection.Input, _ClearinghouseID));
+            if (_ClearinghouseID != null)
+            {
+                myParams.Add(SetParam("@ClearinghouseID", DbType.String, ParameterDirection.Input, _ClearinghouseID));
+            }
             myParams.Add(SetParam("@GUID", DbType.String, ParameterDirection.Input, this._GUID));
             myParams.Add(SetParam("@RossLastName", DbType.String, ParameterDirection.Input, _RossLastName));
             myParams.Add(SetParam("@RossFirstName", DbType.String, ParameterDirection.Input, _RossFirstName));

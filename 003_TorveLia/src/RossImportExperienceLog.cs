@@ -37,6 +37,8 @@ namespace TorveLia
 
         public string ExperienceList
         {
+            // An empty string is ignored and the earlier value kept (null by default), so the
+            // parameter and column are left out.
             set { if (value != "") _ExperienceList = value; }
         }
 
@@ -50,8 +52,9 @@ namespace TorveLia
             List<Parameter> myParams = new List<Parameter>();
             myParams.Add(SetParam("@LogID", DbType.Int32, ParameterDirection.Input, _ItemID));
             myParams.Add(SetParam("@ImportedUserID", DbType.Int32, ParameterDirection.Input, _ImportedBy));
-            myParams.Add(SetParam("@ExperienceList", DbType.String, ParameterDirection.Input, _ExperienceList));
-            myParams.Add(SetParam("@CountList", DbType.String, ParameterDirection.Input, _CountList));
+            // A null list omits the parameter, leaving the stored procedure's default.
+            if (_ExperienceList != null) myParams.Add(SetParam("@ExperienceList", DbType.String, ParameterDirection.Input, _ExperienceList));
+            if (_CountList != null) myParams.Add(SetParam("@CountList", DbType.String, ParameterDirection.Input, _CountList));
             myParams.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             myParams.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
 

@@ -126,24 +126,34 @@ namespace TorveLia
             List<Parameter> Params = new List<Parameter>();
             Params.Add(SetParam("@ScheduledCourseID", DbType.Int32, ParameterDirection.Input, _ItemID));
             Params.Add(SetParam("@CourseID", DbType.Int32, ParameterDirection.Input, _CourseID));
-            Params.Add(SetParam("@SessionNumber", DbType.String, ParameterDirection.Input, _SessionNumber));
+            // SessionNumber is sent only when set; unlike the fields below, an empty string is
+            // still sent.
+            if (_SessionNumber != null)
+                Params.Add(SetParam("@SessionNumber", DbType.String, ParameterDirection.Input, _SessionNumber));
             // Dates arrive as text and are sent as DateTime, so they must parse in the format
             // SetParam expects.
             Params.Add(SetParam("@StartDate", DbType.DateTime, ParameterDirection.Input, _StartDate));
             Params.Add(SetParam("@EndDate", DbType.DateTime, ParameterDirection.Input, _EndDate));
             Params.Add(SetParam("@LocationID", DbType.Int32, ParameterDirection.Input, _LocationID));
-            // Optional parameters go as null when unset.
-            Params.Add(SetParam("@Size", DbType.Int32, ParameterDirection.Input, _Size));
-            Params.Add(SetParam("@AgencyID", DbType.Int32, ParameterDirection.Input, _AgencyID));
-            Params.Add(SetParam("@StartTime", DbType.String, ParameterDirection.Input, _StartTime));
-            Params.Add(SetParam("@EndTime", DbType.String, ParameterDirection.Input, _EndTime));
-            Params.Add(SetParam("@Hours", DbType.Double, ParameterDirection.Input, _Hours));
-            Params.Add(SetParam("@Tuition", DbType.Double, ParameterDirection.Input, _Tuition));
-            Params.Add(SetParam("@Priority", DbType.Int32, ParameterDirection.Input, _Priority));
-            Params.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
-            Params.Add(SetParam("@NominationDueDate", DbType.DateTime, ParameterDirection.Input, _NominationDueDate));
-            // Sent as Decimal, while Hours and Tuition go as Double.
-            Params.Add(SetParam("@TotalTrainingCosts", DbType.Decimal, ParameterDirection.Input, _TotalTrainingCosts));
+            // Optional parameters are left out when unset, so the procedure uses its own defaults
+            // for them.
+            if (_Size != null) Params.Add(SetParam("@Size", DbType.Int32, ParameterDirection.Input, _Size));
+            if (_AgencyID != null) Params.Add(SetParam("@AgencyID", DbType.Int32, ParameterDirection.Input, _AgencyID));
+            if (_StartTime != null) Params.Add(SetParam("@StartTime", DbType.String, ParameterDirection.Input, _StartTime));
+            if (_EndTime != null) Params.Add(SetParam("@EndTime", DbType.String, ParameterDirection.Input, _EndTime));
+            if (_Hours != null) Params.Add(SetParam("@Hours", DbType.Double, ParameterDirection.Input, _Hours));
+            if (_Tuition != null) Params.Add(SetParam("@Tuition", DbType.Double, ParameterDirection.Input, _Tuition));
+            if (_Priority != null) Params.Add(SetParam("@Priority", DbType.Int32, ParameterDirection.Input, _Priority));
+            if (_Comments != null) Params.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if (_NominationDueDate != null)
+            {
+                Params.Add(SetParam("@NominationDueDate", DbType.DateTime, ParameterDirection.Input, _NominationDueDate));
+            }
+            if (_TotalTrainingCosts != null)
+            {
+                // Sent as Decimal, while Hours and Tuition go as Double.
+                Params.Add(SetParam("@TotalTrainingCosts", DbType.Decimal, ParameterDirection.Input, _TotalTrainingCosts));
+            }
 
             // RetValue and RetMessage are outputs the procedure fills; RetMessage holds at most
             // 100 characters.

@@ -123,7 +123,9 @@ namespace TorveLia
             Params.Add(SetParam("@InstructorID", DbType.Int32, ParameterDirection.Input, _InstructorID));
             // IsCoordinator has no empty guard, so the text given must convert to Boolean.
             Params.Add(SetParam("@IsCoordinator", DbType.Boolean, ParameterDirection.Input, _IsCoordinator));
-            Params.Add(SetParam("@InstructorLevelID", DbType.Int32, ParameterDirection.Input, _InstructorLevelID));
+            // Sent only when set, so the procedure's default level applies otherwise.
+            if (_InstructorLevelID != null) 
+                Params.Add(SetParam("@InstructorLevelID", DbType.Int32, ParameterDirection.Input, _InstructorLevelID));
 
             Params.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             Params.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));
@@ -212,9 +214,12 @@ namespace TorveLia
             Params.Add(SetParam("@InstructorID", DbType.Int32, ParameterDirection.Input, _InstructorID));
             Params.Add(SetParam("@CourseID", DbType.Int32, ParameterDirection.Input, _CourseID));
             Params.Add(SetParam("@DateTaught", DbType.DateTime, ParameterDirection.Input, _DateTaught));
-            Params.Add(SetParam("@HoursTaught", DbType.Double, ParameterDirection.Input, _HoursTaught));
-            Params.Add(SetParam("@InstructorLevelID", DbType.Int32, ParameterDirection.Input, _InstructorLevelID));
-            Params.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
+            if (_HoursTaught != null) 
+                Params.Add(SetParam("@HoursTaught", DbType.Double, ParameterDirection.Input, _HoursTaught));
+            if (_InstructorLevelID != null)
+                Params.Add(SetParam("@InstructorLevelID", DbType.Int32, ParameterDirection.Input, _InstructorLevelID));
+            if (_Comments != null)
+                Params.Add(SetParam("@Comments", DbType.String, ParameterDirection.Input, _Comments));
 
             Params.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             // RetMessage here allows 255 characters, against 100 in the other editors.

@@ -157,7 +157,6 @@ namespace TorveLia
             param.Add(SetParam("@ChangeType", DbType.String, ParameterDirection.Input, "Delete"));
             param.Add(SetParam("@TableID", DbType.String, ParameterDirection.Input, _TableID));
             param.Add(SetParam("@ItemDescription", DbType.String, ParameterDirection.Input, _ItemDescription));
-            param.Add(SetParam("@UpdateDescription", DbType.String, ParameterDirection.Input, null));
 
             PassData pd = new PassData();
             pd.UpdateData("INSERT", "SyncHistory", param);

@@ -202,12 +202,12 @@ namespace TorveLia
             param.Add(SetParam("@HazardCode", DbType.String, ParameterDirection.Input, row[1]));
             param.Add(SetParam("@Title", DbType.String, ParameterDirection.Input, row[2]));
             param.Add(SetParam("@FitnessCode", DbType.String, ParameterDirection.Input, row[3]));
-            // Empty certification period and dates are sent as null, not as empty strings, so the
-            // procedure does not fail a conversion.
-            param.Add(SetParam("@CertPeriod", DbType.Int32, ParameterDirection.Input, row[4] != "" ? row[4] : null));
+            // Empty certification period and dates are left out, not sent as empty strings, so the
+            // procedure gets its defaults instead of failing a conversion.
+            if (row[4] != "") param.Add(SetParam("@CertPeriod", DbType.Int32, ParameterDirection.Input, row[4]));
             param.Add(SetParam("@FunctionCode", DbType.String, ParameterDirection.Input, row[5]));
-            param.Add(SetParam("@ActiveDate", DbType.DateTime, ParameterDirection.Input, row[6] != "" ? row[6] : null));
-            param.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, row[7] != "" ? row[7] : null));
+            if (row[6] != "") param.Add(SetParam("@ActiveDate", DbType.DateTime, ParameterDirection.Input, row[6]));
+            if (row[7] != "") param.Add(SetParam("@InactiveDate", DbType.DateTime, ParameterDirection.Input, row[7]));
             param.Add(SetParam("@StandardCode", DbType.String, ParameterDirection.Input, row[8]));
             param.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
             param.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));

@@ -16,8 +16,8 @@ namespace TorveLia
 		protected string _InitiatedDate;
 
 		/// <summary>
-		/// Optional fields start null, and SetUpdateParameters sends them as null unless a
-		/// non-empty value was assigned.
+		/// Optional fields start null so that SetUpdateParameters leaves out their parameters
+		/// unless a non-empty value was assigned.
 		/// </summary>
 		protected string _IssuerID = null;
 		protected string _ExpirationDate = null;
@@ -75,7 +75,7 @@ namespace TorveLia
 			set
 			{
 				// An empty string is ignored rather than stored, so a blank form field leaves the
-				// field null (or at an earlier value) and its parameter is sent as null.
+				// field null (or at an earlier value) and its parameter is omitted.
 				if (value != "")
 					_IssuerID = value;
 			}
@@ -129,7 +129,8 @@ namespace TorveLia
 		#endregion
 
 		/// <summary>
-		/// Every value is always sent; an optional value that was never set goes as null.
+		/// Required values are always sent; each optional value is sent only when non-null, so the
+		/// stored procedure sees it as not supplied otherwise.
 		/// </summary>
 		protected override List<SelraLin.Parameter> SetUpdateParameters()
 		{
@@ -143,12 +144,18 @@ namespace TorveLia
 			// layer can convert.
 			parms.Add(SetParam("@InitiatedDate", System.Data.DbType.DateTime, ParameterDirection.Input, _InitiatedDate));
 
-			parms.Add(SetParam("@IssuerID", System.Data.DbType.Int32, ParameterDirection.Input, _IssuerID));
-			parms.Add(SetParam("@ExpirationDate", System.Data.DbType.DateTime, ParameterDirection.Input, _ExpirationDate));
-			parms.Add(SetParam("@CompletedDate", System.Data.DbType.DateTime, ParameterDirection.Input, _CompletedDate));
-			parms.Add(SetParam("@CertifierID", System.Data.DbType.Int32, ParameterDirection.Input, _CertifierID));
-			parms.Add(SetParam("@CertificationDate", System.Data.DbType.DateTime, ParameterDirection.Input, _CertificationDate));
-			parms.Add(SetParam("@Comments", System.Data.DbType.String, ParameterDirection.Input, _Comments));
+			if (_IssuerID != null)
+				parms.Add(SetParam("@IssuerID", System.Data.DbType.Int32, ParameterDirection.Input, _IssuerID));
+			if (_ExpirationDate != null)
+				parms.Add(SetParam("@ExpirationDate", System.Data.DbType.DateTime, ParameterDirection.Input, _ExpirationDate));
+			if (_CompletedDate != null)
+				parms.Add(SetParam("@CompletedDate", System.Data.DbType.DateTime, ParameterDirection.Input, _CompletedDate));
+			if (_CertifierID != null)
+				parms.Add(SetParam("@CertifierID", System.Data.DbType.Int32, ParameterDirection.Input, _CertifierID));
+			if (_CertificationDate != null)
+				parms.Add(SetParam("@CertificationDate", System.Data.DbType.DateTime, ParameterDirection.Input, _CertificationDate));
+			if (_Comments != null)
+				parms.Add(SetParam("@Comments", System.Data.DbType.String, ParameterDirection.Input, _Comments));
 
 			// Output parameters carry the procedure's status code and a message of up to 100
 			// characters back to the caller.

@@ -34,7 +34,8 @@ namespace TorveLia
         protected string _ScheduledCourseID;
         protected string _PlannedDate;
         /// <summary>
-        /// Optional fields stay null until given a non-empty value, and are then sent as null.
+        /// Optional fields stay null until given a non-empty value, and only non-null ones become
+        /// parameters, so left-out ones can take the procedure's defaults.
         /// </summary>
         protected string _Priority = null;
         protected string _CompletedDate = null;
@@ -113,45 +114,74 @@ namespace TorveLia
             paramList.Add(SetParam("@TrainingID",
                 DbType.Int32, ParameterDirection.Input, _ItemID));
 
-            paramList.Add(SetParam("@UserID",
-                DbType.Int32, ParameterDirection.Input, _UserID));
+            // @UserID is sent only when it has been set.
+            if (_UserID != null)
+            {
+                paramList.Add(SetParam("@UserID",
+                    DbType.Int32, ParameterDirection.Input, _UserID));
+            }
 
-            // Every parameter is always sent, as null if never set.
+            // PersonID, CourseID and PlannedDate are always sent, as null if never set.
             paramList.Add(SetParam("@PersonID",
                 DbType.Int32, ParameterDirection.Input, _PersonID));
             paramList.Add(SetParam("@CourseID",
                 DbType.Int32, ParameterDirection.Input, _CourseID));
 
-            paramList.Add(SetParam("@ScheduledCourseID",
-                DbType.Int32, ParameterDirection.Input, _ScheduledCourseID));
+            if (_ScheduledCourseID != null)
+            {
+                paramList.Add(SetParam("@ScheduledCourseID",
+                    DbType.Int32, ParameterDirection.Input, _ScheduledCourseID));
+            }
 
             paramList.Add(SetParam("@PlannedDate",
                 DbType.DateTime, ParameterDirection.Input, _PlannedDate));
 
-            paramList.Add(SetParam("@Priority",
-                DbType.Int32, ParameterDirection.Input, _Priority));
+            if (_Priority != null)
+                paramList.Add(SetParam("@Priority",
+                    DbType.Int32, ParameterDirection.Input, _Priority));
 
-            paramList.Add(SetParam("@CompletedDate",
-                DbType.DateTime, ParameterDirection.Input, _CompletedDate));
+            if (_CompletedDate != null)
+            {
+                paramList.Add(SetParam("@CompletedDate",
+                    DbType.DateTime, ParameterDirection.Input, _CompletedDate));
+            }
 
-            paramList.Add(SetParam("@Score",
-                DbType.String, ParameterDirection.Input, _Score));
+            if (_Score != null)
+            {
+                paramList.Add(SetParam("@Score",
+                    DbType.String, ParameterDirection.Input, _Score));
+            }
 
-            paramList.Add(SetParam("@InstructorID",
-                DbType.Int32, ParameterDirection.Input, _InstructorID));
+            if (_InstructorID != null)
+            {
+                paramList.Add(SetParam("@InstructorID",
+                    DbType.Int32, ParameterDirection.Input, _InstructorID));
+            }
 
-            // LocationID goes out as a string, while other ids use Int32.
-            paramList.Add(SetParam("@LocationID",
-                DbType.String, ParameterDirection.Input, _LocationID));
+            if (_LocationID != null)
+            {
+                // LocationID goes out as a string, while other ids use Int32.
+                paramList.Add(SetParam("@LocationID",
+                    DbType.String, ParameterDirection.Input, _LocationID));
+            }
 
-            paramList.Add(SetParam("@Hours",
-                DbType.Double, ParameterDirection.Input, _Hours));
+            if (_Hours != null)
+            {
+                paramList.Add(SetParam("@Hours",
+                    DbType.Double, ParameterDirection.Input, _Hours));
+            }
 
-            paramList.Add(SetParam("@AgencyID",
-                DbType.Int32, ParameterDirection.Input, _AgencyID));
+            if (_AgencyID != null)
+            {
+                paramList.Add(SetParam("@AgencyID",
+                    DbType.Int32, ParameterDirection.Input, _AgencyID));
+            }
 
-            paramList.Add(SetParam("@Comments",
-                DbType.String, ParameterDirection.Input, _Comments));
+            if (_Comments != null)
+            {
+                paramList.Add(SetParam("@Comments",
+                    DbType.String, ParameterDirection.Input, _Comments));
+            }
 
             paramList.Add(SetParam("@RetValue",
                 DbType.Int32, ParameterDirection.Output, "0"));

@@ -6,13 +6,14 @@ using SelraLin;
 namespace TorveLia
 {
 	/// <summary>
-	/// Editor for a training location; every field is sent, those not given as null.
+	/// Editor for a training location; the facility name is always sent, other fields only when
+	/// given.
 	/// </summary>
 	public class TrainingLocation : ItemEditor 
 	{
 		private string _FacilityName;
 		/// <summary>
-		/// Optional fields start null so their parameters go as null unless a non-empty value was
+		/// Optional fields start null so their parameters are left out unless a non-empty value was
 		/// assigned.
 		/// </summary>
 		private string _Address = null;
@@ -110,7 +111,8 @@ namespace TorveLia
 		#endregion
 		
 		/// <summary>
-		/// Every parameter is sent; unset optional values go as null.
+		/// Required ID and facility name are always sent; each optional value is added only when
+		/// non-null, so unset values are not passed to the stored procedure.
 		/// </summary>
 		protected override List<SelraLin.Parameter> SetUpdateParameters()
 		{
@@ -118,13 +120,20 @@ namespace TorveLia
 			List<SelraLin.Parameter> parms = new List<SelraLin.Parameter>();
 			parms.Add(SetParam("@LocationID", DbType.Int32, ParameterDirection.Input, _ItemID));
 			parms.Add(SetParam("@FacilityName", DbType.String, ParameterDirection.Input, _FacilityName));
-			parms.Add(SetParam("@Address", DbType.String, ParameterDirection.Input, _Address));
-			parms.Add(SetParam("@AgencyID", DbType.Int32, ParameterDirection.Input, _AgencyID));
-			parms.Add(SetParam("@FacilityInformation", DbType.String, ParameterDirection.Input, _FacilityInfo));
-			parms.Add(SetParam("@ContactName", DbType.String, ParameterDirection.Input, _ContactName));
-			parms.Add(SetParam("@ContactPhone", DbType.String, ParameterDirection.Input, _ContactPhone));
-			parms.Add(SetParam("@ContactFax", DbType.String, ParameterDirection.Input, _ContactFax));
-			parms.Add(SetParam("@ContactEmail", DbType.String, ParameterDirection.Input, _ContactEmail));
+			if (_Address != null)
+				parms.Add(SetParam("@Address", DbType.String, ParameterDirection.Input, _Address));
+			if (_AgencyID != null)
+				parms.Add(SetParam("@AgencyID", DbType.Int32, ParameterDirection.Input, _AgencyID));
+			if (_FacilityInfo != null)
+				parms.Add(SetParam("@FacilityInformation", DbType.String, ParameterDirection.Input, _FacilityInfo));
+			if (_ContactName != null)
+				parms.Add(SetParam("@ContactName", DbType.String, ParameterDirection.Input, _ContactName));
+			if (_ContactPhone != null)
+				parms.Add(SetParam("@ContactPhone", DbType.String, ParameterDirection.Input, _ContactPhone));
+			if (_ContactFax != null)
+				parms.Add(SetParam("@ContactFax", DbType.String, ParameterDirection.Input, _ContactFax));
+			if (_ContactEmail != null)
+				parms.Add(SetParam("@ContactEmail", DbType.String, ParameterDirection.Input, _ContactEmail));
 				
 			parms.Add(SetParam("@RetValue", DbType.Int32, ParameterDirection.Output, "0"));
 			parms.Add(SetParam("@RetMessage", DbType.String, ParameterDirection.Output, "", 100));

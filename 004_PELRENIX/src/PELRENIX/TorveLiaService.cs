@@ -74,6 +74,7 @@ namespace PELRENIX
                     objParameter.Value = p.ParameterValue;
                     objCmd.Parameters.Add(objParameter);
                 }
+                AddLeftOutParameters(objCmd);
 
                 // The timeout is in seconds, so 3600 allows one hour per call.
                 objCmd.CommandTimeout = 3600;
@@ -165,6 +166,20 @@ namespace PELRENIX
 
 
         /// <summary>
+        /// Sends DBNull for each input parameter of the procedure that the command leaves out, as
+        /// SQL Server's parameter defaults did; MySqlConnector keeps the procedure's parameters cached.
+        /// </summary>
+        private static void AddLeftOutParameters(SqlCommand objCmd)
+        {
+            SqlCommand objProc = new SqlCommand(objCmd.CommandText, objCmd.Connection);
+            objProc.CommandType = CommandType.StoredProcedure;
+            MySqlConnector.MySqlCommandBuilder.DeriveParameters(objProc);
+            foreach (SqlParameter sp in objProc.Parameters)
+                if (sp.Direction == ParameterDirection.Input && !objCmd.Parameters.Contains(sp.ParameterName))
+                    objCmd.Parameters.AddWithValue(sp.ParameterName, DBNull.Value);
+        }
+
+        /// <summary>
         /// Returns one key/value pair per Output parameter, in the order the parameters were added,
         /// with "@" removed from each key.
         /// </summary>
@@ -208,6 +223,7 @@ namespace PELRENIX
                    
 
                 }
+                AddLeftOutParameters(objCmd);
 
                 objCmd.CommandTimeout = 3600;
                 objCmd.ExecuteNonQuery();
@@ -296,13 +312,15 @@ namespace PELRENIX
             mimeTypeParam.Direction = ParameterDirection.Input;
             mimeTypeParam.Value = mimeType;
 
-            // Always sent, as DBNull when there is no folder, since the procedure declares it.
+            // An empty string is not null, so it is still sent, and an Int parameter cannot
+            // convert it.
+            if (folderID != null)
             {
                SqlParameter folderIDParam = new SqlParameter();
                folderIDParam.DbType = DbType.Int32;
                folderIDParam.ParameterName = "@FolderID";
                folderIDParam.Direction = ParameterDirection.Input;
-               folderIDParam.Value = (object)folderID ?? DBNull.Value;
+               folderIDParam.Value = folderID;
                // This is added before the others, so it comes first in the parameter collection;
                // stored procedure parameters are matched by name, so the order does not matter to
                // the call.
@@ -343,7 +361,7 @@ namespace PELRENIX
             objCmd.Parameters.Add(RetValueParam);
             objCmd.Parameters.Add(RetMsgParam);
 
-
+            AddLeftOutParameters(objCmd);
             objCmd.CommandTimeout = 3600;
             objCmd.ExecuteNonQuery();
 

@@ -156,12 +156,18 @@ namespace TorveLia.IRWIN.Services
         public virtual bool UpdateIRWINPersonUpdateDate(int personId, Guid? globalId, IRWINAction irwinAction, int? IsQuarantined = 0)
         {
             var parameters = new List<Parameter>() { CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input), CreateParameter("@UpdatedDate", DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString(), DbType.DateTime, ParameterDirection.Input) };
-            // A null or all-zero globalId is sent as null.
-            parameters.Add(CreateParameter("@GlobalID", globalId.HasValue && globalId != Guid.Empty ? globalId.ToString() : null, DbType.String, ParameterDirection.Input));
+            // A null or all-zero globalId leaves @GlobalID out of the call entirely instead of
+            // sending an empty value.
+            if (globalId.HasValue && globalId != Guid.Empty)
+            {
+                parameters.Add(CreateParameter("@GlobalID", globalId.ToString(), DbType.String, ParameterDirection.Input));
+            }
 
             parameters.Add(CreateParameter("@IrwinAction", irwinAction.ToString(), DbType.String, ParameterDirection.Input));
-            // IsQuarantined defaults to 0; a null is sent as null.
-            parameters.Add(CreateParameter("@isQuarantined", IsQuarantined.ToString(), DbType.Int32, ParameterDirection.Input));
+            // IsQuarantined defaults to 0, so @isQuarantined is sent unless the caller passes null
+            // explicitly.
+            if (IsQuarantined.HasValue)
+                parameters.Add(CreateParameter("@isQuarantined", IsQuarantined.ToString(), DbType.Int32, ParameterDirection.Input));
 
             int updRet = UpdateData("IRWINResource", parameters);
 
@@ -172,25 +178,35 @@ namespace TorveLia.IRWIN.Services
         #region IRWIN Capabilities
 
         /// <summary>
-        /// Both filters are always sent, as null when they have no value.
+        /// Each filter is added only when it has a value, so passing both as null calls the same
+        /// data object with no parameters.
         /// </summary>
         public virtual DataSet GetIRWINCapabilities(int? personId, int? qualificationId)
         {
             var parameters = new List<Parameter>();
-            parameters.Add(CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (personId.HasValue)
+            {
+                parameters.Add(CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (qualificationId.HasValue)
+            {
+                parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
 
             return FetchDataRowCollection("IRWINQualification", parameters);
         }
 
         /// <summary>
-        /// The person filter is sent as null. The first row of whatever comes back is returned.
+        /// When qualificationId is null no filter is sent. The first row of whatever comes back is
+        /// then returned.
         /// </summary>
         public virtual DataRow GetIRWINCapability(int? qualificationId)
         {
             var parameters = new List<Parameter>();
-            parameters.Add(CreateParameter("@PersonID", null, DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (qualificationId.HasValue)
+            {
+                parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
 
             return FetchDataRow("IRWINQualification", parameters);
         }
@@ -201,7 +217,10 @@ namespace TorveLia.IRWIN.Services
             // UpdateIRWINPersonUpdateDate. Whatever string conversion the parameter layer applies
             // to it decides the stored text.
             var parameters = new List<Parameter>() { CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input), CreateParameter("@UpdatedDate", DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToShortTimeString(), DbType.DateTime, ParameterDirection.Input), CreateParameter("@IrwinAction", (object)action, DbType.String, ParameterDirection.Input) };
-            parameters.Add(CreateParameter("@GlobalID", globalId.HasValue && globalId != Guid.Empty ? globalId.ToString() : null, DbType.String, ParameterDirection.Input));
+            if (globalId.HasValue && globalId != Guid.Empty)
+            {
+                parameters.Add(CreateParameter("@GlobalID", globalId.ToString(), DbType.String, ParameterDirection.Input));
+            }
 
             int updRet = UpdateData("IRWINQualification", parameters);
 
@@ -287,13 +306,31 @@ namespace TorveLia.IRWIN.Services
             // [{"Key":"id","Value":"5"}].
             string data = JsonConvert.SerializeObject(payload);
 
-            // Every value is sent, as null when absent.
+            // @Code is always sent, even when code is null. The optional values below are added
+            // only when present.
             List<Parameter> parameters = new List<Parameter>() { CreateParameter("@IRWINArea", areaName, DbType.String, ParameterDirection.Input), CreateParameter("@IRWINAction", actionType, DbType.String, ParameterDirection.Input), CreateParameter("@Url", url, DbType.String, ParameterDirection.Input), CreateParameter("@Payload", data, DbType.String, ParameterDirection.Input), CreateParameter("@Code", code, DbType.Int32, ParameterDirection.Input) };
-            parameters.Add(CreateParameter("@GlobalID", globalId.ToString(), DbType.String, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@UserID", userId.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@Exception", exception, DbType.String, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@StackTrace", stackTrace, DbType.String, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@IdForLog", idForLog.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (globalId.HasValue)
+            {
+                parameters.Add(CreateParameter("@GlobalID", globalId.ToString(), DbType.String, ParameterDirection.Input));
+            }
+            if (userId.HasValue)
+            {
+                parameters.Add(CreateParameter("@UserID", userId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            // Null, empty and whitespace-only text all count as absent and leave the parameter
+            // out.
+            if (!string.IsNullOrWhiteSpace(exception))
+            {
+                parameters.Add(CreateParameter("@Exception", exception, DbType.String, ParameterDirection.Input));
+            }
+            if (!string.IsNullOrWhiteSpace(stackTrace))
+            {
+                parameters.Add(CreateParameter("@StackTrace", stackTrace, DbType.String, ParameterDirection.Input));
+            }
+            if (idForLog.HasValue)
+            {
+                parameters.Add(CreateParameter("@IdForLog", idForLog.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
 
             parameters.Add(CreateParameter("@RetValue", 0, DbType.Int32, ParameterDirection.Output));
             parameters.Add(CreateParameter("@RetMessage", "", DbType.String, ParameterDirection.Output));
@@ -307,39 +344,76 @@ namespace TorveLia.IRWIN.Services
 
         /// <summary>
         /// type and area are required, because ToString is called on them directly. Every nullable
-        /// argument is sent, as null when it has no value.
+        /// argument is sent only when it has a value.
         /// </summary>
         public virtual bool InsertPendingRequest(int? userId, string type, string area, int? personId = null, int? qualificationId = null, bool? isQuarantined = null, bool? isValid = null, Guid? parentRID = null, bool? isError = null, int? logId = null, string managerContactInfo = null)
         {
             var parameters = new List<Parameter>();
-            parameters.Add(CreateParameter("@UserID", userId.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (userId.HasValue)
+            {
+                parameters.Add(CreateParameter("@UserID", userId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
             parameters.Add(CreateParameter("@RequestType", type.ToString(), DbType.String, ParameterDirection.Input));
             parameters.Add(CreateParameter("@RequestArea", area.ToString(), DbType.String, ParameterDirection.Input));
 
-            parameters.Add(CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@IsQuarantined", isQuarantined, DbType.Boolean, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@IsValid", isValid, DbType.Boolean, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@ConflictParentIRWINRID", parentRID.ToString(), DbType.String, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@IsError", isError, DbType.Boolean, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@LogID", logId.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@ManagerContactInfo", managerContactInfo, DbType.String, ParameterDirection.Input));
+            if (personId.HasValue)
+            {
+                parameters.Add(CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (qualificationId.HasValue)
+            {
+                parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (isQuarantined.HasValue)
+            {
+                parameters.Add(CreateParameter("@IsQuarantined", isQuarantined, DbType.Boolean, ParameterDirection.Input));
+            }
+            if (isValid.HasValue)
+            {
+                parameters.Add(CreateParameter("@IsValid", isValid, DbType.Boolean, ParameterDirection.Input));
+            }
+            if (parentRID.HasValue)
+            {
+                parameters.Add(CreateParameter("@ConflictParentIRWINRID", parentRID.ToString(), DbType.String, ParameterDirection.Input));
+            }
+            if (isError.HasValue)
+            {
+                parameters.Add(CreateParameter("@IsError", isError, DbType.Boolean, ParameterDirection.Input));
+            }
+            if (logId.HasValue)
+            {
+                parameters.Add(CreateParameter("@LogID", logId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            // managerContactInfo is checked against null only, so an empty string is still sent.
+            if (managerContactInfo != null) parameters.Add(CreateParameter("@ManagerContactInfo", managerContactInfo.ToString(), DbType.String, ParameterDirection.Input));
 
             int updRet = UpdateData("IRWINPendingRequest", parameters);
             return !(updRet == -1);
         }
 
         /// <summary>
-        /// A null or empty type is not used as a filter. Every parameter is sent, as null when not
-        /// given; with every argument null the scope is decided by the data object.
+        /// A null or empty type is not used as a filter. With every argument left null, the delete
+        /// is issued with no parameters at all, and the scope is then decided by the data object.
         /// </summary>
         public virtual bool DeletePendingRequest(string type = null, int? personId = null, int? qualificationId = null, int? requestId = null)
         {
             var parameters = new List<Parameter>();
-            parameters.Add(CreateParameter("@RequestType", string.IsNullOrEmpty(type) ? null : type, DbType.String, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@PersonID", personId?.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@QualificationID", qualificationId?.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@RequestId", requestId?.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (!(type == null || type.Length == 0))
+            {
+                parameters.Add(CreateParameter("@RequestType", type.ToString(), DbType.String, ParameterDirection.Input));
+            }
+            if (personId.HasValue)
+            {
+                parameters.Add(CreateParameter("@PersonID", personId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (qualificationId.HasValue)
+            {
+                parameters.Add(CreateParameter("@QualificationID", qualificationId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (requestId.HasValue)
+            {
+                parameters.Add(CreateParameter("@RequestId", requestId.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
 
             int result = DeleteData("IRWINPendingRequest", parameters);
             return !(result == -1);
@@ -349,14 +423,15 @@ namespace TorveLia.IRWIN.Services
         #region HF Log
 
         /// <summary>
-        /// Every argument is optional. Every value is always sent, even as null. A HFLogID is passed when an existing log entry is
+        /// Every argument is optional. The four text values are always sent, even as null, while
+        /// the rest are added only when present. A HFLogID is passed when an existing log entry is
         /// referenced.
         /// </summary>
         public virtual int InsertHFLog(int? HFLogID = null, DateTime? startDateTime = null, DateTime? endDateTime = null, int? HFJobID = null, string HFJobName = null, string areaName = null, string actionType = null, int? totalRecords = null, int? totalSuccessRecords = null, int? totalErrorRecords = null, string url = null, List<KeyValuePair<string, string>> payload = null, string exception = null, string stackTrace = null, List<int> logIds = null)
         {
             List<Parameter> parameters = new List<Parameter>() { CreateParameter("@HFJobName", HFJobName, DbType.String, ParameterDirection.Input), CreateParameter("@IRWINArea", areaName, DbType.String, ParameterDirection.Input), CreateParameter("@IRWINAction", actionType, DbType.String, ParameterDirection.Input), CreateParameter("@Url", url, DbType.String, ParameterDirection.Input) };
 
-            // A null or empty payload is sent as null. When a payload is present, it uses
+            // A null or empty payload sends no @Payload at all. When a payload is present, it uses
             // the same key filter as InsertLog.
             if (payload != null && payload.Count > 0)
             {
@@ -368,23 +443,49 @@ namespace TorveLia.IRWIN.Services
 
                 parameters.Add(CreateParameter("@Payload", data, DbType.String, ParameterDirection.Input));
             }
-            else parameters.Add(CreateParameter("@Payload", null, DbType.String, ParameterDirection.Input));
 
-            parameters.Add(CreateParameter("@HFLogID", HFLogID.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@StartDateTime", startDateTime, DbType.DateTime, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@EndDateTime", endDateTime, DbType.DateTime, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@HFJobID", HFJobID.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (HFLogID.HasValue)
+            {
+                parameters.Add(CreateParameter("@HFLogID", HFLogID.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (startDateTime.HasValue)
+            {
+                parameters.Add(CreateParameter("@StartDateTime", startDateTime, DbType.DateTime, ParameterDirection.Input));
+            }
+            if (endDateTime.HasValue)
+            {
+                parameters.Add(CreateParameter("@EndDateTime", endDateTime, DbType.DateTime, ParameterDirection.Input));
+            }
+            if (HFJobID.HasValue)
+            {
+                parameters.Add(CreateParameter("@HFJobID", HFJobID.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
 
-            parameters.Add(CreateParameter("@TotalRecords", totalRecords.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@TotalSuccessRecords", totalSuccessRecords.ToString(), DbType.Int32, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@TotalErrorRecords", totalErrorRecords.ToString(), DbType.Int32, ParameterDirection.Input));
+            if (totalRecords.HasValue)
+            {
+                parameters.Add(CreateParameter("@TotalRecords", totalRecords.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (totalSuccessRecords.HasValue)
+            {
+                parameters.Add(CreateParameter("@TotalSuccessRecords", totalSuccessRecords.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
+            if (totalErrorRecords.HasValue)
+            {
+                parameters.Add(CreateParameter("@TotalErrorRecords", totalErrorRecords.ToString(), DbType.Int32, ParameterDirection.Input));
+            }
 
-            parameters.Add(CreateParameter("@Exception", exception, DbType.String, ParameterDirection.Input));
-            parameters.Add(CreateParameter("@StackTrace", stackTrace, DbType.String, ParameterDirection.Input));
+            if (!string.IsNullOrWhiteSpace(exception))
+            {
+                parameters.Add(CreateParameter("@Exception", exception, DbType.String, ParameterDirection.Input));
+            }
+            if (!string.IsNullOrWhiteSpace(stackTrace))
+            {
+                parameters.Add(CreateParameter("@StackTrace", stackTrace, DbType.String, ParameterDirection.Input));
+            }
 
             // The ids are sent as one XML parameter. For example, [3, 7] becomes
-            // <IRWINLOGS><LOGID>3</LOGID><LOGID>7</LOGID></IRWINLOGS>. A null or empty list is sent
-            // as null. Integers need no escaping, so plain string building is enough here.
+            // <IRWINLOGS><LOGID>3</LOGID><LOGID>7</LOGID></IRWINLOGS>. A null or empty list sends
+            // nothing. Integers need no escaping, so plain string building is enough here.
             if (logIds != null && logIds.Count > 0)
             {
                 StringBuilder strSQL = new StringBuilder();
@@ -398,7 +499,6 @@ namespace TorveLia.IRWIN.Services
                 strSQL.Append("</IRWINLOGS>");
                 parameters.Add(CreateParameter("@logIdsXMLIn", strSQL.ToString(), DbType.Xml, ParameterDirection.Input));
             }
-            else parameters.Add(CreateParameter("@logIdsXMLIn", null, DbType.Xml, ParameterDirection.Input));
 
             parameters.Add(CreateParameter("@RetValue", 0, DbType.Int32, ParameterDirection.Output));
             parameters.Add(CreateParameter("@RetMessage", "", DbType.String, ParameterDirection.Output));
