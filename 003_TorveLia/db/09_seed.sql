@@ -16,7 +16,7 @@ INSERT INTO IqsProperties (PropertyName, PropertyValue) VALUES
   ('FitnessOverride', 'N'),
   ('IqsCatalogUrl', 'http://127.0.0.1:8080/'),
   ('IqsCatalogPath', 'catalog/IqsCatalog.txt'),
-  ('HelpUrl', 'http://127.0.0.1:8080/Help.html'),
+  ('HelpUrl', 'http://127.0.0.1:8080/help/Help.html'),
   ('ROSS Expiration', '2030-12-31'),
   ('Email Configured', 'True'),
   ('SMTP Server', '127.0.0.1'),

@@ -10,7 +10,3 @@ var IQSUtility = {
         setTimeout(function () { div.parentNode.removeChild(div); }, 5000);
     }
 };
-function openPopup(url) { window.open(url, "_blank", "width=800,height=600,scrollbars=yes,resizable=yes"); }
-function closeWindow(id) { var el = document.getElementById(id); if (el) el.style.display = "none"; }
-// The mega menus open on hover through site.css.
-var jkmegamenu = { definemenu: function () { } };
