@@ -1447,7 +1447,7 @@ namespace TorveLia
         {
             foreach (AttachmentJSON folder in folders)
             {
-                if (folder.id.Equals(folderID))
+                if (folder.id.Equals("F_" + folderID))
                 {
                     return folder;
                 }

@@ -7,7 +7,7 @@
     <asp:HiddenField ID="hfPersonID" runat="server" />
     <asp:HiddenField ID="hfUserID" runat="server" />
     <p>Folder: <asp:DropDownList ID="ddlAttachmentFolder" runat="server" /></p>
-    <p><asp:FileUpload ID="upldFile" runat="server" AllowMultiple="true" /></p>
+    <p><asp:FileUpload ID="upldFile" runat="server" /></p>
     <asp:Button ID="btnUploadAttachment" runat="server" Text="Upload" OnClick="btnUploadAttachment_Clicked" />
 </form>
 <script type="text/javascript">

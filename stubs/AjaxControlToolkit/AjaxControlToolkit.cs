@@ -165,11 +165,16 @@ namespace AjaxControlToolkit
             return control is IButtonControl && (form[control.UniqueID] != null || form[control.UniqueID + ".x"] != null);
         }
 
+        // The popup stays in the page, hidden until shown, so page scripts can also show it.
         private void SetPopupVisible(bool visible)
         {
-            Control popup = FindRelatedControl(PopupControlID);
-            if (popup != null)
-                popup.Visible = visible;
+            WebControl popup = FindRelatedControl(PopupControlID) as WebControl;
+            if (popup == null)
+                return;
+            if (visible)
+                popup.Style.Remove("display");
+            else
+                popup.Style["display"] = "none";
         }
     }
 

@@ -192,7 +192,7 @@ namespace TorveLia.Tests
         static string Open(Web web, string button, string text)
         {
             web.Post(new Dictionary<string, string> { { "ctl00$cph$" + button, text } });
-            Assert.Contains("class=\"popup\"", web.Html);
+            Assert.Contains("class=\"popup\">", web.Html);
             return web.Html;
         }
 

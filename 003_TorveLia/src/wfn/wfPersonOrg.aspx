@@ -272,16 +272,34 @@
         function attachmentsShow() {
             el('<%= pnlAttachments.ClientID %>').style.display = '';
             PageMethods.LoadAttachments(el(personIdField).value, function (json) {
-                function list(nodes) {
-                    var html = '<ul>';
-                    for (var i = 0; i < nodes.length; i++) {
-                        var n = nodes[i], href = n.a_attr && n.a_attr.href;
-                        html += '<li>' + (href ? '<a href="' + href + '">' + n.text + '</a>' : n.text) + (n.children ? list(n.children) : '') + '</li>';
-                    }
-                    return html + '</ul>';
-                }
-                el('attachmentList').innerHTML = list(JSON.parse(json));
+                // Files (the nodes without a folderId) are renamed and deleted from their menu and dragged into a folder or to the top.
+                function isFile(n) { return n.original && !n.original.folderId; }
+                var box = $('#attachmentList');
+                box.jstree('destroy');
+                box.jstree({
+                    core: { data: JSON.parse(json), force_text: true, themes: { url: $('script[src*=jstree]').attr('src').replace('jstree.min.js', 'themes/default/style.min.css') },
+                        check_callback: function (op, n, parent) { return op != 'move_node' || parent.id == '#' || !isFile(parent); } },
+                    plugins: ['dnd', 'contextmenu'],
+                    dnd: { is_draggable: function (nodes) { return isFile(nodes[0]); } },
+                    contextmenu: { select_node: false, items: function (n) {
+                        return isFile(n) && {
+                            rename: { label: 'Rename', action: function () { box.jstree(true).edit(n); } },
+                            remove: { label: 'Delete', action: function () { if (confirm('Delete ' + n.text + '?')) PageMethods.DeleteFile(n.id, attachmentsSaved, attachmentsFailed); } }
+                        };
+                    } }
+                }).on('rename_node.jstree move_node.jstree', function (e, d) {
+                    var folder = d.node.parent == '#' ? '#' : box.jstree(true).get_node(d.node.parent).original.folderId;
+                    PageMethods.UpdateFile(d.node.id, d.node.text, folder, attachmentsSaved, attachmentsFailed);
+                }).on('activate_node.jstree', function (e, d) { if (isFile(d.node)) location.href = d.node.a_attr.href; });
             });
+        }
+        function attachmentsSaved(code) {
+            if (code < 0) IQSUtility.alert('The attachment could not be saved.');
+            attachmentsShow();
+        }
+        function attachmentsFailed(err) {
+            IQSUtility.alert(err.get_message());
+            attachmentsShow();
         }
     </script>
 </asp:Content>
