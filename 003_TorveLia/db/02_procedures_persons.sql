@@ -12,6 +12,12 @@ BEGIN
   DECLARE v5 INT DEFAULT IFNULL(fnInt(OrgLevel5ID), 1);
   DECLARE vFitWarn INT DEFAULT IFNULL((SELECT fnInt(PropertyValue) FROM IqsProperties
                                         WHERE PropertyName = 'FitExpWarningMM'), 0);
+  DECLARE vQualWarn INT DEFAULT IFNULL((SELECT fnInt(PropertyValue) FROM IqsProperties
+                                         WHERE PropertyName = 'QualExpWarningMM'), 0);
+  DECLARE vRTWarn INT DEFAULT IFNULL((SELECT fnInt(PropertyValue) FROM IqsProperties
+                                       WHERE PropertyName = 'RTExpWarningMM'), 0);
+  DECLARE vAnnualRTWarn INT DEFAULT IFNULL((SELECT fnInt(PropertyValue) FROM IqsProperties
+                                             WHERE PropertyName = 'AnnualRTExpWarningMM'), 0);
 
   SELECT p.PersonID, p.LastName, p.FirstName, p.MiddleName, p.Tag,
          p.IsRossPerson, p.IsIRWINActive, p.IsQuarantined, p.IsErrorPR, p.QualsUpdatedDate,
@@ -28,8 +34,11 @@ BEGIN
               WHEN d.ExpirationDate <= CURDATE() THEN 'A'
               WHEN d.ExpirationDate <= CURDATE() + INTERVAL vFitWarn MONTH THEN 'W'
               ELSE '' END AS AlertF,
-         '' AS AlertRT,
-         '' AS AlertQ
+         IFNULL(ELT(rt.AlertLevel, 'W', 'A'), '') AS AlertRT,
+         CASE WHEN qx.ExpirationDate IS NULL THEN ''
+              WHEN qx.ExpirationDate <= CURDATE() THEN 'A'
+              WHEN qx.ExpirationDate <= CURDATE() + INTERVAL vQualWarn MONTH THEN 'W'
+              ELSE '' END AS AlertQ
     FROM Persons p
     JOIN PersonDetails d ON d.PersonID = p.PersonID
     JOIN Orgs o0 ON o0.OrgID = d.StateNWCGID
@@ -40,6 +49,19 @@ BEGIN
     JOIN Orgs o5 ON o5.OrgID = d.OrgLevel5ID
     LEFT JOIN CodeReference tc ON tc.CodeID = d.TeamCrewID
     LEFT JOIN CodeReference fl ON fl.CodeID = d.FitnessLevelID
+    -- Each refresher course falls due its period after the person's last completion of it (warning: the
+    -- annual period for periods under 20 months, else the refresher one); 2 expired, 1 warning.
+    LEFT JOIN (SELECT r.PersonID, MAX(CASE WHEN r.DueDate <= CURDATE() THEN 2
+                                           WHEN r.DueDate <= CURDATE() + INTERVAL IF(r.RefresherPeriod < 20, vAnnualRTWarn, vRTWarn) MONTH THEN 1
+                                           ELSE 0 END) AS AlertLevel
+                 FROM (SELECT tr.PersonID, c.RefresherPeriod, MAX(tr.CompletedDate) + INTERVAL c.RefresherPeriod MONTH AS DueDate
+                         FROM Training tr JOIN Courses c ON c.CourseID = tr.CourseID AND c.IsRefresher = 1
+                        WHERE tr.CompletedDate IS NOT NULL
+                        GROUP BY tr.PersonID, c.CourseID, c.RefresherPeriod) r
+                GROUP BY r.PersonID) rt ON rt.PersonID = p.PersonID
+    -- The person's first qualification to expire.
+    LEFT JOIN (SELECT q.PersonID, MIN(q.ExpirationDate) AS ExpirationDate FROM Qualifications q GROUP BY q.PersonID) qx
+           ON qx.PersonID = p.PersonID
    WHERE (v0 = 1 OR d.StateNWCGID = v0)
      AND (v1 = 1 OR d.OrgLevel1ID = v1)
      AND (v2 = 1 OR d.OrgLevel2ID = v2)

@@ -1,5 +1,6 @@
 <%@ Control Language="C#" Inherits="TorveLia.EmailPopup" %>
 <%@ Register TagPrefix="uc" TagName="PopupHeader" Src="~/CommonObj/PopupHeader.ascx" %>
+<asp:UpdatePanel ID="upEmail" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:Button ID="btnShowEmailPopup" runat="server" Text="E-mail" CausesValidation="false" style="display:none" />
 <asp:Panel ID="pnlEmails" runat="server" CssClass="popup">
     <asp:Panel ID="pnlEmailTitlebar" runat="server"><uc:PopupHeader ID="mpeEmailHeader" runat="server" /></asp:Panel>
@@ -12,6 +13,7 @@
         <input type="hidden" id="hfEmailId" runat="server" />
         <iframe id="ifrEmailAttachments" src="about:blank" style="width:100%;height:70px;border:0"></iframe>
         <asp:Button ID="btnSendEmail" runat="server" Text="Send" CausesValidation="false" OnClientClick="emailPopupSend(); return false;" />
+        <button type="button" onclick="closeWindow('<%= pnlEmails.ClientID %>');">Cancel</button>
     </asp:Panel>
     <asp:Panel ID="pnlNotConfigured" runat="server">
         <p>E-mail is not configured. Copy these addresses into your own mail program:</p>
@@ -20,23 +22,45 @@
     <asp:Panel ID="pnlNoEmails" runat="server" style="display:none"><asp:Label ID="lblNoEmails" runat="server" Text="These persons have no e-mail address:" /></asp:Panel>
 </asp:Panel>
 <ajaxToolkit:ModalPopupExtender ID="mpxEmail" runat="server" TargetControlID="btnShowEmailPopup" PopupControlID="pnlEmails" />
+</ContentTemplate></asp:UpdatePanel>
 <script type="text/javascript">
-    // Fills the popup from the host page's SetupSingleEmail page method and sends through its SendEmail.
+    // A postback of btnShowEmailPopup shows the popup; it is then filled from the host page's page method:
+    // SetupSingleEmail (the persons in To) or SetupEmail (an address in To, the persons in Bcc). Send calls its SendEmail.
+    var emailPopupSetup = null;
     function emailPopupShow(personIds, heading, subject, body) {
-        PageMethods.SetupSingleEmail(personIds, heading, subject, body, function (json) {
-            var e = JSON.parse(json), to = [], none = [];
-            for (var i = 0; i < e.Persons.length; i++) { if (e.Persons[i].EmailAddress) to.push(e.Persons[i].EmailAddress); else none.push(e.Persons[i].PersonName); }
-            document.getElementById('<%= txtToAddress.ClientID %>').value = to.join('; ');
-            document.getElementById('<%= txtEmails.ClientID %>').value = to.join('; ');
-            document.getElementById('<%= txtSubject.ClientID %>').value = e.Subject || '';
-            document.getElementById('<%= txtBody.ClientID %>').value = e.Body || '';
-            document.getElementById('<%= hfEmailId.ClientID %>').value = e.EmailID;
+        emailPopupOpen(function (done) { PageMethods.SetupSingleEmail(personIds, heading, subject, body, done); });
+    }
+    function emailPopupShowBcc(toAddress, bccPersonIds, heading, subject, body) {
+        emailPopupOpen(function (done) { PageMethods.SetupEmail(toAddress, bccPersonIds, heading, subject, body, done); });
+    }
+    function emailPopupOpen(setup) {
+        emailPopupSetup = setup;
+        __doPostBack('<%= btnShowEmailPopup.UniqueID %>', '');
+    }
+    function emailPopupFill() {
+        var setup = emailPopupSetup;
+        if (!setup || !document.getElementById('<%= pnlEmails.ClientID %>')) return;
+        emailPopupSetup = null;
+        setup(function (json) {
+            if (json.indexOf('false: ') == 0) return IQSUtility.toastNotficationError('You do not have permission to send email.');
+            var e = JSON.parse(json), to = [], bcc = [], none = [];
+            function add(list, persons) { for (var i = 0; persons && i < persons.length; i++) { if (persons[i].EmailAddress) list.push(persons[i].EmailAddress); else if (persons[i].PersonName) none.push(persons[i].PersonName); } }
+            function set(id, value) { var el = document.getElementById(id); if (el) el.value = value; }
+            add(to, e.Persons); add(bcc, e.BccPersons);
+            set('<%= txtToAddress.ClientID %>', to.join('; '));
+            set('<%= txtBccAddress.ClientID %>', bcc.join('; '));
+            set('<%= txtEmails.ClientID %>', to.concat(bcc).join('; '));
+            set('<%= txtSubject.ClientID %>', e.Subject || '');
+            set('<%= txtBody.ClientID %>', e.Body || '');
+            set('<%= hfEmailId.ClientID %>', e.EmailID);
+            if (e.Heading) document.getElementById('<%= mpeEmailHeader.lblTitleID %>').textContent = e.Heading;
             document.getElementById('<%= lblNoEmails.ClientID %>').textContent = 'These persons have no e-mail address: ' + none.join(', ');
             document.getElementById('<%= pnlNoEmails.ClientID %>').style.display = none.length ? '' : 'none';
-            document.getElementById('ifrEmailAttachments').src = '<%= ResolveUrl("~/EmailAttachments.aspx") %>?EmailID=' + e.EmailID;
-            document.getElementById('<%= pnlEmails.ClientID %>').style.display = '';
+            var frame = document.getElementById('ifrEmailAttachments');
+            if (frame) frame.src = '<%= ResolveUrl("~/EmailAttachments.aspx") %>?EmailID=' + e.EmailID;
         });
     }
+    if (window.Sys && Sys.WebForms) Sys.WebForms.PageRequestManager.getInstance().add_endRequest(emailPopupFill);
     function emailPopupSend() {
         function v(id) { return document.getElementById(id).value; }
         PageMethods.SendEmail(v('<%= txtToAddress.ClientID %>'), v('<%= txtCcAddress.ClientID %>'), v('<%= txtBccAddress.ClientID %>'),

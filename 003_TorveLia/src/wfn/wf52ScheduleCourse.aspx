@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/web.Master" Inherits="TorveLia.wfScheduleCourse" Title="Schedule a Course" %>
+<%@ Register TagPrefix="uc" TagName="EmailPopup" Src="~/EmailPopup.ascx" %>
 <asp:Content ContentPlaceHolderID="cph" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
     <asp:ObjectDataSource ID="srcCourses" runat="server" TypeName="TorveLia.Courses" SelectMethod="SortedDataView" />
@@ -30,6 +31,7 @@
             <asp:LinkButton ID="lnkEdit" runat="server" CommandName="Edit" Text="Edit" CausesValidation="false" />
             <asp:LinkButton ID="lnkDelete" runat="server" CommandName="Delete" Text="Delete" CausesValidation="false" OnClientClick="return confirm('Delete this scheduled course?');" />
             <asp:LinkButton ID="lnkNew" runat="server" CommandName="New" Text="New" CausesValidation="false" />
+            <a href="#" onclick="return emailInstructors(<%# Server.HtmlEncode(Newtonsoft.Json.JsonConvert.SerializeObject(Eval("CourseHazardTitle") + " " + Eval("SessionNumber"))) %>);">E-mail instructors</a>
         </ItemTemplate>
         <EditItemTemplate>
             <table class="form">
@@ -144,4 +146,14 @@
             </asp:DropDownList></asp:Panel>
     </asp:Panel>
 </ContentTemplate></asp:UpdatePanel>
+<uc:EmailPopup ID="mpeEmailPopup" runat="server" PopupTitle="E-mail instructors" />
+<script type="text/javascript">
+    // The course's instructors, by the e-mail addresses of the grid, go in To through the page's SetupEmail.
+    function emailInstructors(subject) {
+        var to = [], labels = document.querySelectorAll('#<%= GridView1.ClientID %> span[id*="_lblEmail"]');
+        for (var i = 0; i < labels.length; i++) if (labels[i].textContent) to.push(labels[i].textContent);
+        emailPopupShowBcc(to.join('; ') || null, [], 'E-mail instructors', subject, '');
+        return false;
+    }
+</script>
 </asp:Content>

@@ -1,16 +1,17 @@
 <%@ Page Language="C#" MasterPageFile="~/web.Master" Inherits="TorveLia.wfAttachmentFolders" Title="Attachment Folders" %>
 <asp:Content ContentPlaceHolderID="cph" runat="server">
     <div id="folderTree"></div>
-    <p>Folder: <select id="selFolder"></select> Name: <input type="text" id="txtFolderName" />
-        <button type="button" onclick="folderSave(true)">Add under</button>
-        <button type="button" onclick="folderSave(false)">Rename</button>
+    <p>Folder: <select id="selFolder" onchange="folderPick()"></select> Name: <input type="text" id="txtFolderName" />
+        Parent: <select id="selParent"></select>
+        <button type="button" onclick="folderSave(true)">Add under parent</button>
+        <button type="button" onclick="folderSave(false)">Rename or move</button>
         <button type="button" onclick="folderDelete()">Delete</button></p>
     <script type="text/javascript">
-        // Shows the folder tree and adds, renames and deletes folders through the page methods.
+        // Shows the folder tree and adds, renames, moves and deletes folders through the page methods.
         var folders = {};
         function folderLoad() {
             PageMethods.LoadAttachments(function (json) {
-                var sel = document.getElementById('selFolder'), opts = '';
+                var opts = '';
                 folders = {};
                 function list(nodes, depth, parent) {
                     var html = '<ul>';
@@ -22,13 +23,21 @@
                     }
                     return html + '</ul>';
                 }
-                document.getElementById('folderTree').innerHTML = list(JSON.parse(json), 0, '0');
-                sel.innerHTML = opts;
+                document.getElementById('folderTree').innerHTML = list(JSON.parse(json), 0, null);
+                document.getElementById('selFolder').innerHTML = document.getElementById('selParent').innerHTML = opts;
+                folderPick();
             });
+        }
+        // Root (id 0) only stands for the top level: it can take new folders but is not renamed or moved.
+        function folderPick() {
+            var f = folders[document.getElementById('selFolder').value];
+            document.getElementById('txtFolderName').value = f.parent ? f.name : '';
+            document.getElementById('selParent').value = f.parent || '0';
         }
         function folderSave(isNew) {
             var id = document.getElementById('selFolder').value, name = document.getElementById('txtFolderName').value;
-            PageMethods.UpdateFolder(isNew ? 'new' : id, name, isNew ? id : folders[id].parent, folderLoad, function (err) { IQSUtility.alert(err.get_message()); });
+            if (!isNew && !folders[id].parent) return IQSUtility.alert('Choose the folder to rename or move.');
+            PageMethods.UpdateFolder(isNew ? 'new' : id, name, document.getElementById('selParent').value, folderLoad, function (err) { IQSUtility.alert(err.get_message()); });
         }
         function folderDelete() {
             PageMethods.DeleteFolder(document.getElementById('selFolder').value, folderLoad, function (err) { IQSUtility.alert(err.get_message()); });
