@@ -12,6 +12,7 @@
         <input type="hidden" id="hfEmailId" runat="server" />
         <iframe id="ifrEmailAttachments" src="about:blank" style="width:100%;height:70px;border:0"></iframe>
         <asp:Button ID="btnSendEmail" runat="server" Text="Send" CausesValidation="false" OnClientClick="emailPopupSend(); return false;" />
+        <button type="button" onclick="closeWindow('<%= pnlEmails.ClientID %>');">Cancel</button>
     </asp:Panel>
     <asp:Panel ID="pnlNotConfigured" runat="server">
         <p>E-mail is not configured. Copy these addresses into your own mail program:</p>
@@ -21,21 +22,34 @@
 </asp:Panel>
 <ajaxToolkit:ModalPopupExtender ID="mpxEmail" runat="server" TargetControlID="btnShowEmailPopup" PopupControlID="pnlEmails" />
 <script type="text/javascript">
-    // Fills the popup from the host page's SetupSingleEmail page method and sends through its SendEmail.
+    // Fills the popup from the host page's page method: SetupSingleEmail (the persons in To) or SetupEmail
+    // (an address in To, the persons in Bcc). Send calls its SendEmail.
     function emailPopupShow(personIds, heading, subject, body) {
-        PageMethods.SetupSingleEmail(personIds, heading, subject, body, function (json) {
-            var e = JSON.parse(json), to = [], none = [];
-            for (var i = 0; i < e.Persons.length; i++) { if (e.Persons[i].EmailAddress) to.push(e.Persons[i].EmailAddress); else none.push(e.Persons[i].PersonName); }
-            document.getElementById('<%= txtToAddress.ClientID %>').value = to.join('; ');
-            document.getElementById('<%= txtEmails.ClientID %>').value = to.join('; ');
-            document.getElementById('<%= txtSubject.ClientID %>').value = e.Subject || '';
-            document.getElementById('<%= txtBody.ClientID %>').value = e.Body || '';
-            document.getElementById('<%= hfEmailId.ClientID %>').value = e.EmailID;
-            document.getElementById('<%= lblNoEmails.ClientID %>').textContent = 'These persons have no e-mail address: ' + none.join(', ');
-            document.getElementById('<%= pnlNoEmails.ClientID %>').style.display = none.length ? '' : 'none';
-            document.getElementById('ifrEmailAttachments').src = '<%= ResolveUrl("~/EmailAttachments.aspx") %>?EmailID=' + e.EmailID;
-            document.getElementById('<%= pnlEmails.ClientID %>').style.display = '';
+        PageMethods.SetupSingleEmail(personIds, heading, subject, body, emailPopupFill);
+    }
+    function emailPopupShowBcc(toAddress, bccPersonIds, heading, subject, body) {
+        PageMethods.SetupEmail(toAddress, bccPersonIds, heading, subject, body, function (json) {
+            if (json.indexOf('false: ') == 0) IQSUtility.toastNotficationError('You do not have permission to send email.'); else emailPopupFill(json);
         });
+    }
+    function emailPopupFill(json) {
+        var e = JSON.parse(json), to = [], bcc = [], none = [];
+        function add(list, persons) { for (var i = 0; persons && i < persons.length; i++) { if (persons[i].EmailAddress) list.push(persons[i].EmailAddress); else if (persons[i].PersonName) none.push(persons[i].PersonName); } }
+        // Only one of the configured and not-configured panels is rendered.
+        function set(id, value) { var el = document.getElementById(id); if (el) el.value = value; }
+        add(to, e.Persons); add(bcc, e.BccPersons);
+        set('<%= txtToAddress.ClientID %>', to.join('; '));
+        set('<%= txtBccAddress.ClientID %>', bcc.join('; '));
+        set('<%= txtEmails.ClientID %>', to.concat(bcc).join('; '));
+        set('<%= txtSubject.ClientID %>', e.Subject || '');
+        set('<%= txtBody.ClientID %>', e.Body || '');
+        set('<%= hfEmailId.ClientID %>', e.EmailID);
+        if (e.Heading) document.getElementById('<%= mpeEmailHeader.lblTitleID %>').textContent = e.Heading;
+        document.getElementById('<%= lblNoEmails.ClientID %>').textContent = 'These persons have no e-mail address: ' + none.join(', ');
+        document.getElementById('<%= pnlNoEmails.ClientID %>').style.display = none.length ? '' : 'none';
+        var frame = document.getElementById('ifrEmailAttachments');
+        if (frame) frame.src = '<%= ResolveUrl("~/EmailAttachments.aspx") %>?EmailID=' + e.EmailID;
+        document.getElementById('<%= pnlEmails.ClientID %>').style.display = '';
     }
     function emailPopupSend() {
         function v(id) { return document.getElementById(id).value; }

@@ -171,6 +171,8 @@ namespace AjaxControlToolkit
             WebControl popup = FindRelatedControl(PopupControlID) as WebControl;
             if (popup == null)
                 return;
+            // PopupHeader's close button names the extender: closeWindow (popup.js) finds the popup by it.
+            popup.Attributes["data-extender"] = ClientID;
             if (visible)
                 popup.Style.Remove("display");
             else
