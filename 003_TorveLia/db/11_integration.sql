@@ -258,7 +258,7 @@ BEGIN
   CREATE TEMPORARY TABLE tHFQuals (IsExpired TINYINT(1), IsRossQual TINYINT(1))
   SELECT c.* FROM vIRWINCapabilities c
    WHERE c.PersonGlobalID IS NOT NULL AND c.JobGlobalID IS NOT NULL
-     AND ((JobName = 'AddQualificationsToIRWIN' AND c.QualGlobalID IS NULL AND c.IsExpired = 0 AND c.IsIntegration = 1)
+     AND ((JobName = 'AddQualificationsToIRWIN' AND c.QualGlobalID IS NULL AND c.IsExpired = 0 AND c.IsIntegration = 1 AND c.IsRossQual = 1)
        OR (JobName = 'UpdateQualificationsToIRWIN' AND c.QualGlobalID IS NOT NULL
            AND (c.ReplaceIRWINQuals = 1 OR IFNULL(c.UpdatedDate, c.CreatedDate) > IFNULL(c.IRWINUpdatedDate, '2000-01-01')))
        OR (JobName = 'DeleteQualificationsFromIRWIN' AND c.QualGlobalID IS NOT NULL AND (c.IsExpired = 1 OR c.IsIntegration = 0)))

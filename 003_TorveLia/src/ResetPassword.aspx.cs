@@ -44,7 +44,7 @@ namespace TorveLia
             this.Page.Header.DataBind();
             if (Session["OldPassword"] != null && Session["ResetUserID"] == null && Session["ExpireUserID"] == null)
             {
-                Response.Redirect("login.aspx");
+                Response.Redirect("~/Login.aspx");
             }
             if (Session["ResetUserID"] != null)
             {

@@ -156,8 +156,8 @@
                         <asp:ListItem>10</asp:ListItem><asp:ListItem Selected="True">25</asp:ListItem><asp:ListItem>50</asp:ListItem><asp:ListItem>100</asp:ListItem>
                     </asp:DropDownList></asp:Panel>
             </asp:Panel>
-            <asp:Button ID="btnSelectAll" runat="server" Text="Select all" UseSubmitBehavior="false" OnClientClick="this.form.querySelectorAll('input[id*=GridView3][id$=chkSelected]').forEach(function (c) { c.checked = true; }); return false;" />
-            <asp:Button ID="btnClearAll" runat="server" Text="Clear all" UseSubmitBehavior="false" OnClientClick="this.form.querySelectorAll('input[id*=GridView3][id$=chkSelected]').forEach(function (c) { c.checked = false; }); return false;" />
+            <asp:Button ID="btnSelectAll" runat="server" Text="Select all" UseSubmitBehavior="false" OnClientClick="this.form.querySelectorAll('input[name*=GridView3][name$=chkSelected]').forEach(function (c) { c.checked = true; }); return false;" />
+            <asp:Button ID="btnClearAll" runat="server" Text="Clear all" UseSubmitBehavior="false" OnClientClick="this.form.querySelectorAll('input[name*=GridView3][name$=chkSelected]').forEach(function (c) { c.checked = false; }); return false;" />
             <asp:Button ID="btnArchive" runat="server" Text="Archive the selected" Enabled="false" OnClick="btnArchive_Click" />
             <div class="filters">
                 Reassign to

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/web.Master" Inherits="TorveLia.wfDefaultOla" Title="My Default OLA" %>
+<%@ Page Language="C#" MasterPageFile="~/web.Master" Inherits="TorveLia.wfDefaultOla" Title="My Default OLA" EnableEventValidation="false" %>
 <asp:Content ContentPlaceHolderID="cph" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
     <p>Choose the organizational level access that the lists start with.</p>

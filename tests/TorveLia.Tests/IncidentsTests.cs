@@ -11,7 +11,7 @@ namespace TorveLia.Tests
     /// Jobs 26 to 28: incidents, experience posted on an incident to many persons, and the import of
     /// an experience export file with its logs and results report.
     /// </summary>
-    public class IncidentsTests
+    public partial class IncidentsTests
     {
         const string Grid = "ctl00$cph$GridView1";
 

@@ -18,7 +18,7 @@ namespace TorveLia.Tests
     /// Jobs 13, 18, 29, 51 and 54 with IRWIN set up: what a user saves reaches the IRWIN stand-in, experience comes
     /// back from it, refusals queue pending requests and background jobs log their runs. Each test takes IRWIN away at its end.
     /// </summary>
-    public class IrwinFlowsTests
+    public partial class IrwinFlowsTests
     {
         const string Irwin = "http://127.0.0.1:8091/arcgis/";
         const string Resource = Irwin + "rest/services/Resource/FeatureServer/";

@@ -12,7 +12,7 @@ namespace TorveLia.Tests
     /// <summary>
     /// Jobs 7, 45, 46 and 48: default OLA, organisation names, code tables and users' OLAs, driven as a user drives them.
     /// </summary>
-    public class RefOrgsCodesTests
+    public partial class RefOrgsCodesTests
     {
         static object Scalar(string sql)
         {

@@ -131,7 +131,7 @@
             <asp:ImageButton ID="imgBtnExperienceDate" runat="server" ImageUrl="~/Images/Calendar.gif" AlternateText="Calendar" OnClientClick="return false;" />
             <ajaxToolkit:CalendarExtender ID="cexExperienceDate" runat="server" TargetControlID="txtExperienceDate" PopupButtonID="imgBtnExperienceDate" />
             Operational periods: <asp:TextBox ID="txtPeriods" runat="server" Columns="4" /></p>
-        <p>Evaluation: <asp:DropDownList ID="ddlEvaluation" runat="server" DataSourceID="srcEvaluationTypes" DataTextField="AbbrDesc" DataValueField="CodeID" AppendDataBoundItems="true"><asp:ListItem Value="" /></asp:DropDownList>
+        <p>Evaluation: <asp:DropDownList ID="ddlEvaluation" runat="server" DataSourceID="srcEvaluationTypes" DataTextField="AbbrDesc" DataValueField="CodeID" />
             Quality: <asp:TextBox ID="txtQuality" runat="server" MaxLength="100" /></p>
         <p>Comments: <asp:TextBox ID="txtComments" runat="server" TextMode="MultiLine" Rows="3" Columns="60" /></p>
         <p><asp:Button ID="btnOK" runat="server" Text="Save" OnClientClick="return saveExperience(false);" />
