@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MySqlConnector;
 using System.Web.Script.Serialization;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using Xunit;
@@ -27,16 +26,16 @@ namespace TorveLia.Tests
             Assert.Contains("PageMethods.DeleteFile(n.id,", html);
 
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            string parent = Db("INSERT INTO AttachmentFolders (FolderName) VALUES ('Certificates " + tag + "'); SELECT LAST_INSERT_ID()").ToString();
-            string child = Db("INSERT INTO AttachmentFolders (FolderName, ParentFolderID) VALUES ('Medical " + tag + "', " + parent + "); SELECT LAST_INSERT_ID()").ToString();
-            Db("INSERT INTO PersonFiles (PersonID, FolderID, FileName, MimeType, FileContents) VALUES (5, " + parent + ", 'cert.txt', 'text/plain', 'S-130')");
-            string exam = Db("INSERT INTO PersonFiles (PersonID, FolderID, FileName, MimeType, FileContents) VALUES (5, " + child + ", 'exam.txt', 'text/plain', 'Fit'); SELECT LAST_INSERT_ID()").ToString();
+            string parent = Web.Scalar("INSERT INTO AttachmentFolders (FolderName) VALUES ('Certificates " + tag + "'); SELECT LAST_INSERT_ID()").ToString();
+            string child = Web.Scalar("INSERT INTO AttachmentFolders (FolderName, ParentFolderID) VALUES ('Medical " + tag + "', " + parent + "); SELECT LAST_INSERT_ID()").ToString();
+            Web.Scalar("INSERT INTO PersonFiles (PersonID, FolderID, FileName, MimeType, FileContents) VALUES (5, " + parent + ", 'cert.txt', 'text/plain', 'S-130')");
+            string exam = Web.Scalar("INSERT INTO PersonFiles (PersonID, FolderID, FileName, MimeType, FileContents) VALUES (5, " + child + ", 'exam.txt', 'text/plain', 'Fit'); SELECT LAST_INSERT_ID()").ToString();
 
             var top = Tree(web).First(n => (string)n["id"] == "F_" + parent);
             Assert.Equal("Certificates " + tag + " (2)", top["text"]);
             Assert.Equal("Medical " + tag + " (1)", Children(top).First(n => (string)n["id"] == "F_" + child)["text"]);
 
-            Assert.Equal(exam, Method(web, "UpdateFile", new Json { ["fileId"] = exam, ["newFileName"] = "exam-2026.txt", ["folderId"] = "#" }));
+            Assert.Equal(exam, web.Method(Page, "UpdateFile", new Json { ["fileId"] = exam, ["newFileName"] = "exam-2026.txt", ["folderId"] = "#" }));
             var tree = Tree(web);
             top = tree.First(n => (string)n["id"] == "F_" + parent);
             Assert.Equal("Certificates " + tag + " (1)", top["text"]);
@@ -46,7 +45,7 @@ namespace TorveLia.Tests
 
         static List<Json> Tree(Web web)
         {
-            return ((object[])Js.DeserializeObject((string)Method(web, "LoadAttachments", new Json { ["personId"] = "5" }))).Cast<Json>().ToList();
+            return ((object[])Js.DeserializeObject((string)web.Method(Page, "LoadAttachments", new Json { ["personId"] = "5" }))).Cast<Json>().ToList();
         }
 
         static List<Json> Children(Json node)
@@ -54,20 +53,5 @@ namespace TorveLia.Tests
             return ((object[])node["children"]).Cast<Json>().ToList();
         }
 
-        static object Method(Web web, string method, Json args)
-        {
-            var answer = (Json)Js.DeserializeObject(web.PostJson(Page + "/" + method, Js.Serialize(args)).Content.ReadAsStringAsync().Result);
-            Assert.True(answer.ContainsKey("d"), string.Join(", ", answer.Values));
-            return answer["d"];
-        }
-
-        static object Db(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
     }
 }

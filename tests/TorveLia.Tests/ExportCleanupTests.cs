@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -23,18 +22,9 @@ namespace TorveLia.Tests
     {
         const string Cph = "ctl00$cph$";
 
-        static object Sql(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
-
         static int Id(string insert)
         {
-            return Convert.ToInt32(Sql(insert + "; SELECT LAST_INSERT_ID();"));
+            return Convert.ToInt32(Web.Scalar(insert + "; SELECT LAST_INSERT_ID();"));
         }
 
         /// <summary>A new org at a level (0 = State-NWCG) and a person in it, the lower levels on their placeholders.</summary>
@@ -47,7 +37,7 @@ namespace TorveLia.Tests
         static int Person(string last, string first, int nwcg, int l1 = 2, int l2 = 3, int l3 = 4, int l4 = 5, int l5 = 6)
         {
             int id = Id("INSERT INTO Persons (LastName, FirstName) VALUES ('" + last + "', '" + first + "')");
-            Sql("INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID, JobTitle, Email) VALUES ("
+            Web.Scalar("INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID, JobTitle, Email) VALUES ("
                 + id + ", " + nwcg + ", " + l1 + ", " + l2 + ", " + l3 + ", " + l4 + ", " + l5 + ", 'Crew Member', '" + first.ToLower() + "@localhost')");
             return id;
         }
@@ -110,10 +100,10 @@ namespace TorveLia.Tests
             int id = Person("Transferman", "Tessa", nwcg);
             int local = Id("INSERT INTO Courses (CourseCode, HazardTypeID, Title, Hours, StandardLevelID) SELECT 'TX-101', h.CodeID, 'Local firefighter course', 30, l.CodeID "
                 + "FROM CodeReference h JOIN CodeReference l ON l.CodeGroup = 'StandardLevel' AND l.CodeAbbrev = 'Agency' WHERE h.CodeGroup = 'HazardType' AND h.CodeAbbrev = 'WF'");
-            Sql("INSERT INTO CourseEquivalencies (CourseID, EquivalentCourseID, StandardLevelID) SELECT " + local + ", c.CourseID, c.StandardLevelID FROM Courses c WHERE c.CourseCode = 'S-130'");
-            Sql("INSERT INTO Training (PersonID, CourseID, CompletedDate, Score) VALUES (" + id + ", " + local + ", '2025-05-02', '92')");
-            Sql("INSERT INTO Qualifications (PersonID, JobID, QualTypeID) SELECT " + id + ", j.JobID, q.CodeID FROM Jobs j JOIN CodeReference q ON q.CodeGroup = 'QualificationType' AND q.CodeAbbrev = 'JOB' WHERE j.JobCode = 'FFT2'");
-            Sql("INSERT INTO PersonFiles (PersonID, FileName, MimeType, FileContents) VALUES (" + id + ", 'card.txt', 'text/plain', 'fitness card of Tessa')");
+            Web.Scalar("INSERT INTO CourseEquivalencies (CourseID, EquivalentCourseID, StandardLevelID) SELECT " + local + ", c.CourseID, c.StandardLevelID FROM Courses c WHERE c.CourseCode = 'S-130'");
+            Web.Scalar("INSERT INTO Training (PersonID, CourseID, CompletedDate, Score) VALUES (" + id + ", " + local + ", '2025-05-02', '92')");
+            Web.Scalar("INSERT INTO Qualifications (PersonID, JobID, QualTypeID) SELECT " + id + ", j.JobID, q.CodeID FROM Jobs j JOIN CodeReference q ON q.CodeGroup = 'QualificationType' AND q.CodeAbbrev = 'JOB' WHERE j.JobCode = 'FFT2'");
+            Web.Scalar("INSERT INTO PersonFiles (PersonID, FileName, MimeType, FileContents) VALUES (" + id + ", 'card.txt', 'text/plain', 'fitness card of Tessa')");
 
             var web = Web.LoggedIn().Get("wfExportPersons.aspx");
             web.Post(new Dictionary<string, string> { { Cph + "ddlNWCGFilter", nwcg.ToString() } }, Cph + "ddlNWCGFilter");
@@ -121,7 +111,7 @@ namespace TorveLia.Tests
             Assert.Equal(id.ToString(), Option(web.Html, Cph + "ddlFilteredPersons", "Transferman, Tessa"));
 
             web.Post(new Dictionary<string, string> { { Cph + "ddlFilteredPersons", "" }, { Cph + "btnTransferPersons", "Transfer out" } });
-            Assert.Equal(1L, Sql("SELECT COUNT(*) FROM Persons WHERE PersonID = " + id));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM Persons WHERE PersonID = " + id));
 
             var files = Unzip(PostForFile(web, new Dictionary<string, string> { { Cph + "ddlFilteredPersons", id.ToString() }, { Cph + "btnTransferPersons", "Transfer out" } }));
             Assert.Equal(3, files.Count);
@@ -133,7 +123,7 @@ namespace TorveLia.Tests
             Assert.StartsWith("%PDF", files["Persons Master Record.pdf"]);
             Assert.Contains("Transferman, Tessa", files["Persons Master Record.pdf"]);
             Assert.Equal("fitness card of Tessa", files["card.txt"]);
-            Assert.Equal(0L, Sql("SELECT COUNT(*) FROM Persons WHERE PersonID = " + id));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM Persons WHERE PersonID = " + id));
         }
 
         [Fact]
@@ -142,7 +132,7 @@ namespace TorveLia.Tests
             int nwcg = Org(0, "CSV");
             int id = Person("Csvson", "Carla", nwcg);
             Person("Csvson", "Cody", nwcg);
-            Sql("INSERT INTO Training (PersonID, CourseID, CompletedDate, Hours) SELECT " + id + ", c.CourseID, '2024-03-15', 8 FROM Courses c WHERE c.CourseCode = 'S-190'");
+            Web.Scalar("INSERT INTO Training (PersonID, CourseID, CompletedDate, Hours) SELECT " + id + ", c.CourseID, '2024-03-15', 8 FROM Courses c WHERE c.CourseCode = 'S-190'");
 
             var web = Web.LoggedIn().Get("wfExportData.aspx");
             web.Post(new Dictionary<string, string> { { Cph + "lbExport", "Export" } });
@@ -170,8 +160,8 @@ namespace TorveLia.Tests
             Assert.Equal("Ashdown, Robin", web.Fields()[box]);
 
             web.Post(new Dictionary<string, string> { { RowInput(web.Html, "gvRevA", "Robin Ashdown", "chkSelected"), "on" }, { Cph + "btnReverse", "Save the selected names" } });
-            Assert.Equal("Ashdown, Robin", Sql("SELECT CertifierName FROM Certifiers WHERE CertifierID = " + id));
-            Assert.Equal("Northwest Training Center", Sql("SELECT CertifierName FROM Certifiers WHERE CertifierName LIKE 'Northwest%'"));
+            Assert.Equal("Ashdown, Robin", Web.Scalar("SELECT CertifierName FROM Certifiers WHERE CertifierID = " + id));
+            Assert.Equal("Northwest Training Center", Web.Scalar("SELECT CertifierName FROM Certifiers WHERE CertifierName LIKE 'Northwest%'"));
         }
 
         [Fact]
@@ -189,11 +179,11 @@ namespace TorveLia.Tests
 
             web.Post(new Dictionary<string, string> { { replacement, dup.ToString() } }, update);
             Assert.Contains("An item cannot be merged into itself.", web.Html);
-            Assert.Equal(1L, Sql("SELECT COUNT(*) FROM Agencies WHERE AgencyID = " + dup));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM Agencies WHERE AgencyID = " + dup));
 
             web.Post(new Dictionary<string, string> { { replacement, keep.ToString() } }, update);
-            Assert.Equal(0L, Sql("SELECT COUNT(*) FROM Agencies WHERE AgencyID = " + dup));
-            Assert.Equal(keep, Convert.ToInt32(Sql("SELECT AgencyID FROM TrainingLocations WHERE LocationID = " + site)));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM Agencies WHERE AgencyID = " + dup));
+            Assert.Equal(keep, Convert.ToInt32(Web.Scalar("SELECT AgencyID FROM TrainingLocations WHERE LocationID = " + site)));
         }
 
         [Fact]
@@ -208,8 +198,8 @@ namespace TorveLia.Tests
             Assert.Contains("Shiftley, Sam", web.Html);
 
             web.Post(new Dictionary<string, string> { { Cph + "ddlTarget", to.ToString() }, { Cph + "btnShift", "Shift" } });
-            Assert.Equal(to, Convert.ToInt32(Sql("SELECT OrgLevel5ID FROM PersonDetails WHERE PersonID = " + id)));
-            Assert.Equal(0L, Sql("SELECT COUNT(*) FROM PersonDetails WHERE OrgLevel5ID = " + from));
+            Assert.Equal(to, Convert.ToInt32(Web.Scalar("SELECT OrgLevel5ID FROM PersonDetails WHERE PersonID = " + id)));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM PersonDetails WHERE OrgLevel5ID = " + from));
         }
 
         [Fact]
@@ -224,13 +214,13 @@ namespace TorveLia.Tests
             Assert.Contains("Orgmann, Bea", web.Html);
 
             web.Post(new Dictionary<string, string> { { RowInput(web.Html, "GridView3", "Orgmann, Abe", "chkSelected"), "on" }, { Cph + "btnArchive", "Archive the selected" } });
-            Assert.Equal("ARCHIV", Sql("SELECT o.Abbreviation FROM PersonDetails d JOIN Orgs o ON o.OrgID = d.StateNWCGID WHERE d.PersonID = " + archived));
+            Assert.Equal("ARCHIV", Web.Scalar("SELECT o.Abbreviation FROM PersonDetails d JOIN Orgs o ON o.OrgID = d.StateNWCGID WHERE d.PersonID = " + archived));
             Assert.DoesNotContain("Orgmann, Abe", web.Html);
 
             web.Post(new Dictionary<string, string> { { Cph + "ddlNWCGTarget", target.ToString() } }, Cph + "ddlNWCGTarget");
             web.Post(new Dictionary<string, string> { { Cph + "ddlOrgLevel1Target", "2" } }, Cph + "ddlOrgLevel1Target");
             web.Post(new Dictionary<string, string> { { RowInput(web.Html, "GridView3", "Orgmann, Bea", "chkSelected"), "on" }, { Cph + "btnReassign", "Reassign the selected" } });
-            Assert.Equal(target, Convert.ToInt32(Sql("SELECT StateNWCGID FROM PersonDetails WHERE PersonID = " + moved)));
+            Assert.Equal(target, Convert.ToInt32(Web.Scalar("SELECT StateNWCGID FROM PersonDetails WHERE PersonID = " + moved)));
             Assert.DoesNotContain("Orgmann, Bea", web.Html);
         }
     }

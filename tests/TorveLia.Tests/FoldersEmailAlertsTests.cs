@@ -6,7 +6,6 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web.Script.Serialization;
-using MySqlConnector;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using Xunit;
 
@@ -30,11 +29,11 @@ namespace TorveLia.Tests
             Assert.Matches("PageMethods\\.UpdateFolder\\([^;]*getElementById\\('selParent'\\)\\.value", web.Html);
 
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            string gear = Method(web, page, "UpdateFolder", new Json { ["folderId"] = "new", ["newFolderName"] = "Gear " + tag, ["parentFolderID"] = "0" }).Substring(4);
-            string radios = Method(web, page, "UpdateFolder", new Json { ["folderId"] = "new", ["newFolderName"] = "Radios " + tag, ["parentFolderID"] = "0" }).Substring(4);
-            Assert.Equal(radios, Method(web, page, "UpdateFolder", new Json { ["folderId"] = radios, ["newFolderName"] = "Radios " + tag, ["parentFolderID"] = gear }));
+            string gear = ((string)web.Method(page, "UpdateFolder", new Json { ["folderId"] = "new", ["newFolderName"] = "Gear " + tag, ["parentFolderID"] = "0" })).Substring(4);
+            string radios = ((string)web.Method(page, "UpdateFolder", new Json { ["folderId"] = "new", ["newFolderName"] = "Radios " + tag, ["parentFolderID"] = "0" })).Substring(4);
+            Assert.Equal(radios, (string)web.Method(page, "UpdateFolder", new Json { ["folderId"] = radios, ["newFolderName"] = "Radios " + tag, ["parentFolderID"] = gear }));
 
-            var top = Children(((object[])Js.DeserializeObject(Method(web, page, "LoadAttachments", new Json()))).Cast<Json>().Single());
+            var top = Children(((object[])Js.DeserializeObject((string)web.Method(page, "LoadAttachments", new Json()))).Cast<Json>().Single());
             Assert.DoesNotContain(top, f => (string)f["id"] == radios);
             Assert.Equal(new[] { "Radios " + tag }, Children(top.Single(f => (string)f["id"] == gear)).Select(f => (string)f["text"]).ToArray());
         }
@@ -52,31 +51,31 @@ namespace TorveLia.Tests
             string to = string.Join("; ", Regex.Matches(web.Html, "<span id=\"ctl00_cph_GridView1_ctl\\d+_lblEmail[^\"]*\">([^<]+)</span>").Cast<Match>().Select(m => m.Groups[1].Value));
             Assert.Contains("khalvorsen@example.org", to);
 
-            var prepared = (Json)Js.DeserializeObject(Method(web, "wfn/wf52ScheduleCourse.aspx", "SetupEmail",
+            var prepared = (Json)Js.DeserializeObject((string)web.Method("wfn/wf52ScheduleCourse.aspx", "SetupEmail",
                 new Json { ["toAddress"] = to, ["bccPersonIds"] = new string[0], ["heading"] = "E-mail instructors", ["subject"] = "S-130", ["body"] = "" }));
             Assert.Equal(to, ((Json)((object[])prepared["Persons"])[0])["EmailAddress"]);
             string subject = "Instructors " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Method(web, "wfn/wf52ScheduleCourse.aspx", "SendEmail", new Json { ["toAddresses"] = to, ["ccAddresses"] = "", ["bccAddresses"] = "",
+            web.Method("wfn/wf52ScheduleCourse.aspx", "SendEmail", new Json { ["toAddresses"] = to, ["ccAddresses"] = "", ["bccAddresses"] = "",
                 ["subject"] = subject, ["body"] = "The room has changed.", ["emailId"] = prepared["EmailID"] });
-            Assert.Contains("X-RcptTo: khalvorsen@example.org", Mail(subject));
+            Assert.Contains("X-RcptTo: khalvorsen@example.org", Web.Mail(subject));
         }
 
         [Fact]
         public void HomePage_ShowsRefresherTrainingAndQualificationAlertsFromTheData()
         {
             string last = "Alertby" + new string(Guid.NewGuid().ToString("N").Where(char.IsLetter).Take(6).ToArray());
-            int id = Convert.ToInt32(Sql("INSERT INTO Persons (LastName, FirstName) VALUES ('" + last + "', 'Rita'); SELECT LAST_INSERT_ID();"));
-            Sql("INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID) SELECT " + id
+            int id = Convert.ToInt32(Web.Scalar("INSERT INTO Persons (LastName, FirstName) VALUES ('" + last + "', 'Rita'); SELECT LAST_INSERT_ID();"));
+            Web.Scalar("INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID) SELECT " + id
                 + ", StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID FROM PersonDetails WHERE PersonID = 1");
             const string refresher = "INSERT INTO Training (PersonID, CourseID, CompletedDate) SELECT {0}, CourseID, CURDATE() - INTERVAL {1} MONTH FROM Courses WHERE CourseCode = 'RT-130' LIMIT 1";
-            Sql(string.Format(refresher, id, 13));
-            Sql("INSERT INTO Qualifications (PersonID, JobID, QualTypeID, ExpirationDate) SELECT " + id + ", j.JobID, q.CodeID, CURDATE() + INTERVAL 1 MONTH"
+            Web.Scalar(string.Format(refresher, id, 13));
+            Web.Scalar("INSERT INTO Qualifications (PersonID, JobID, QualTypeID, ExpirationDate) SELECT " + id + ", j.JobID, q.CodeID, CURDATE() + INTERVAL 1 MONTH"
                 + " FROM Jobs j JOIN CodeReference q ON q.CodeGroup = 'QualificationType' AND q.CodeAbbrev = 'JOB' WHERE j.JobCode = 'FFT2' LIMIT 1");
             Assert.Equal("Refresher Training Expired", AlertOf(last, "imgAlertRT"));
             Assert.Equal("Qualification Warning", AlertOf(last, "imgAlertQ"));
 
             // The last completion of the refresher course counts.
-            Sql(string.Format(refresher, id, 1));
+            Web.Scalar(string.Format(refresher, id, 1));
             Assert.Equal("Empty", AlertOf(last, "imgAlertRT"));
         }
 
@@ -95,36 +94,5 @@ namespace TorveLia.Tests
             return ((object[])node["children"]).Cast<Json>().ToList();
         }
 
-        /// <summary>Calls a page method as the page's script does and returns its "d" value.</summary>
-        static string Method(Web web, string page, string method, Json args)
-        {
-            var answer = (Json)Js.DeserializeObject(web.PostJson(page + "/" + method, Js.Serialize(args)).Content.ReadAsStringAsync().Result);
-            Assert.True(answer.ContainsKey("d"), string.Join(", ", answer.Values));
-            return (string)answer["d"];
-        }
-
-        /// <summary>Waits for the catcher to write the message with this subject (the site sends in the background).</summary>
-        static string Mail(string subject)
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "run", ".state"))) dir = dir.Parent;
-            string log = Path.Combine(dir.FullName, "run", ".state", "mail.log");
-            for (int i = 0; i < 60; i++, Thread.Sleep(250))
-            {
-                var message = File.Exists(log) ? File.ReadAllText(log).Split(new[] { "---------- MESSAGE FOLLOWS ----------" }, StringSplitOptions.None)
-                    .FirstOrDefault(m => m.Contains("Subject: " + subject)) : null;
-                if (message != null) return message;
-            }
-            throw new Exception("No message with subject " + subject + " in " + log);
-        }
-
-        static object Sql(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
     }
 }

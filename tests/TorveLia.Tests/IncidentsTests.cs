@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -14,15 +13,6 @@ namespace TorveLia.Tests
     public partial class IncidentsTests
     {
         const string Grid = "ctl00$cph$GridView1";
-
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
 
         [Fact]
         public void Incidents_AreListedSearchedAddedEditedAndDeleted()
@@ -36,8 +26,8 @@ namespace TorveLia.Tests
             Assert.DoesNotContain("Lolo Peak", Text(web));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtSearch", "" }, { "ctl00$cph$btnSearch", "Search" } });
 
-            string hazard = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'HazardType' AND CodeAbbrev = 'AH'").ToString();
-            string fuel = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'FuelType' AND CodeAbbrev = 'GR'").ToString();
+            string hazard = Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'HazardType' AND CodeAbbrev = 'AH'").ToString();
+            string fuel = Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'FuelType' AND CodeAbbrev = 'GR'").ToString();
             Add(web, "CA-SQF-001122", "Cedar Flat", "6/1/2026", hazard, fuel);
             Assert.Null(Alert(web));
             Add(web, "CA-SQF-001133", "Bear Ridge", "6/9/2026", hazard, "");
@@ -58,7 +48,7 @@ namespace TorveLia.Tests
             var rows = Rows(web.Get("wfn/wf34Incidents.aspx"));
             Assert.Contains("Bear Ridge Complex", rows);
             Assert.DoesNotContain("Cedar Flat", rows);
-            Assert.Equal("GR", Scalar("SELECT f.CodeAbbrev FROM Incidents i JOIN CodeReference f ON f.CodeID = i.FuelTypeID WHERE i.IncidentNumber = 'CA-SQF-001133'"));
+            Assert.Equal("GR", Web.Scalar("SELECT f.CodeAbbrev FROM Incidents i JOIN CodeReference f ON f.CodeID = i.FuelTypeID WHERE i.IncidentNumber = 'CA-SQF-001133'"));
         }
 
         [Fact]
@@ -68,10 +58,10 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string>(), RowOf(web, "Pine Creek") + "$lnkExperience");
             Assert.EndsWith("/wfn/wf35PostExperience.aspx", web.Url.AbsolutePath);
             Assert.Matches("<option selected=\"selected\" value=\"\\d+\"[^>]*>ID-BOF-000123  Pine Creek", web.Html);
-            string incident = Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'ID-BOF-000123'").ToString();
-            string job = Scalar("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'").ToString();
-            string type = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceType' AND CodeAbbrev = 'JOB'").ToString();
-            string eval = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceEvaluation' AND CodeAbbrev = 'S'").ToString();
+            string incident = Web.Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'ID-BOF-000123'").ToString();
+            string job = Web.Scalar("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'").ToString();
+            string type = Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceType' AND CodeAbbrev = 'JOB'").ToString();
+            string eval = Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceEvaluation' AND CodeAbbrev = 'S'").ToString();
 
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnEdit", "Edit" } });
             Assert.Matches("name=\"ctl00\\$cph\\$ddlPerson\"[^>]*>.*Olsen, Marta Jean", web.Html.Replace("\n", " "));
@@ -90,8 +80,8 @@ namespace TorveLia.Tests
             Assert.Contains("07/16/2025", rows);
             Assert.DoesNotContain("Missing date", rows);
 
-            string olsen = Scalar("SELECT ExperienceID FROM Experiences WHERE PersonID = 3 AND IncidentID = " + incident).ToString();
-            string ramirez = Scalar("SELECT ExperienceID FROM Experiences WHERE PersonID = 4 AND IncidentID = " + incident).ToString();
+            string olsen = Web.Scalar("SELECT ExperienceID FROM Experiences WHERE PersonID = 3 AND IncidentID = " + incident).ToString();
+            string ramirez = Web.Scalar("SELECT ExperienceID FROM Experiences WHERE PersonID = 4 AND IncidentID = " + incident).ToString();
             Assert.StartsWith("Success", save(olsen, "3", "7/17/2025", "Excellent"));
             Assert.Equal("Success", Method(web, "DeleteExperience", "{\"expid\":\"" + ramirez + "\"}"));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnRefresh", "Refresh" } });
@@ -121,13 +111,13 @@ namespace TorveLia.Tests
         [Fact]
         public void ExperienceFile_IsImportedAndItsLogAndReportShown()
         {
-            Scalar("UPDATE Persons SET ClearinghouseID = CONCAT('CH-I1-0', PersonID) WHERE PersonID IN (5, 6)");
+            Web.Scalar("UPDATE Persons SET ClearinghouseID = CONCAT('CH-I1-0', PersonID) WHERE PersonID IN (5, 6)");
             var web = Web.LoggedIn().Get("wf63ImportExperience.aspx");
             Upload(web, "NotAnExport.csv");
             Assert.Equal("The file is not a valid ROSS Experience export file.", Alert(web));
 
             Upload(web, "ExperienceExport.csv");
-            string pine = Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'ID-BOF-000123'").ToString();
+            string pine = Web.Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'ID-BOF-000123'").ToString();
             var incidents = Cells(web, "gridIncidents");
             Assert.Contains("ID-BOF-000123 Pine Creek", incidents);
             Assert.Contains("WY-BTF-000789 Sage Hollow", incidents);
@@ -138,7 +128,7 @@ namespace TorveLia.Tests
             Assert.Contains("Becker, Hannah", records);
             Assert.Contains("Whitehorse, James", records);
             Assert.DoesNotContain("Unknown", records);
-            string eval = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceEvaluation' AND CodeAbbrev = 'S'").ToString();
+            string eval = Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceEvaluation' AND CodeAbbrev = 'S'").ToString();
             var values = new Dictionary<string, string>();
             foreach (Match row in Regex.Matches(web.Html, "name=\"(ctl00\\$cph\\$gridExperience\\$ctl\\d+)\\$chkInclude\""))
             {
@@ -150,9 +140,9 @@ namespace TorveLia.Tests
             values["ctl00$cph$btnPerformImport"] = "Import";
             web.Post(values);
             Assert.Contains("2 records were successfully imported. 2 records were not imported.", web.Html);
-            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM Experiences WHERE RequestID IN (70001, 70002) AND Quality = 'Imported well'")));
-            Assert.Equal("Sage Hollow", Scalar("SELECT i.IncidentName FROM Experiences e JOIN Incidents i ON i.IncidentID = e.IncidentID WHERE e.RequestID = 70002"));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM Incidents WHERE IncidentNumber = 'WY-BTF-000789'")));
+            Assert.Equal(2L, Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM Experiences WHERE RequestID IN (70001, 70002) AND Quality = 'Imported well'")));
+            Assert.Equal("Sage Hollow", Web.Scalar("SELECT i.IncidentName FROM Experiences e JOIN Incidents i ON i.IncidentID = e.IncidentID WHERE e.RequestID = 70002"));
+            Assert.Equal(1L, Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM Incidents WHERE IncidentNumber = 'WY-BTF-000789'")));
 
             var logs = Web.LoggedIn().Get("wf63ImportExperience.aspx");
             logs.Post(new Dictionary<string, string> { { "ctl00$cph$txtStartDate", DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy") }, { "ctl00$cph$btnViewLogs", "View logs" } });
@@ -197,7 +187,6 @@ namespace TorveLia.Tests
             var response = client.PostAsync(web.Url, content).Result;
             web.Read(response);
         }
-
 
         /// <summary>The text of a grid's cells.</summary>
         static List<string> Cells(Web web, string grid)

@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -17,15 +16,6 @@ namespace TorveLia.Tests
     public class IntegrationTests
     {
         const string Irwin = "http://127.0.0.1:8091/arcgis/";
-
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
 
         static string Alert(Web web)
         {
@@ -81,7 +71,7 @@ namespace TorveLia.Tests
             Assert.Contains("V7.0.1", web.Html);
             Assert.Matches("id=\"lblDatabaseSize\">[0-9.]+ MB<", web.Html);
             Assert.Contains("MariaDB", web.Html);
-            Assert.Equal(Scalar("SELECT COUNT(*) FROM PersonDetails d JOIN Orgs s ON s.OrgID = d.StateNWCGID WHERE s.Abbreviation <> 'ARCHIV'").ToString(),
+            Assert.Equal(Web.Scalar("SELECT COUNT(*) FROM PersonDetails d JOIN Orgs s ON s.OrgID = d.StateNWCGID WHERE s.Abbreviation <> 'ARCHIV'").ToString(),
                 Regex.Match(web.Html, "id=\"lblPersonsCount\">([0-9]+)<").Groups[1].Value);
             Assert.Contains("id=\"lblIRWINEnvironment\">Production<", web.Html);
             Assert.Contains("id=\"lblROSSConnection\" style=\"color:Green;\">Successful<", web.Html);
@@ -105,13 +95,13 @@ namespace TorveLia.Tests
             web.Get("wfParameters.aspx");
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtQualExp", "4" }, { "ctl00$cph$btnSaveSettings", "Save settings" } });
             Assert.Equal("Settings successfully updated.", Alert(web));
-            Assert.Equal("4", Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'QualExpWarningMM'"));
+            Assert.Equal("4", Web.Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'QualExpWarningMM'"));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtQualExp", "3" }, { "ctl00$cph$btnSaveSettings", "Save settings" } });
 
-            string news = Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'Login Screen Message'").ToString();
+            string news = Web.Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'Login Screen Message'").ToString();
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtIQSnews", "Sign in to keep your crew's records." }, { "ctl00$cph$btnSaveNews", "Save message" } });
             Assert.Equal("TorveLia News was successfully updated.", Alert(web));
-            Assert.Equal("Sign in to keep your crew's records.", Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'Login Screen Message'"));
+            Assert.Equal("Sign in to keep your crew's records.", Web.Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'Login Screen Message'"));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtIQSnews", news }, { "ctl00$cph$btnSaveNews", "Save message" } });
 
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnSaveEmailSettings", "Save e-mail settings" } });
@@ -130,15 +120,15 @@ namespace TorveLia.Tests
             Assert.NotEqual("Successful", SaveIrwin(web, "not the key"));
             Assert.Equal("There was an error updating the Integration Authentication settings.", Alert(web));
             SetUpIrwin(web);
-            Assert.Equal("Dana Fox", Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'IRWIN Contact Name'"));
+            Assert.Equal("Dana Fox", Web.Scalar("SELECT PropertyValue FROM IqsProperties WHERE PropertyName = 'IRWIN Contact Name'"));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnUpdateJobsFromIRWIN", "Import jobs" } });
             Assert.Equal("The Integration Jobs were successfully updated.", Alert(web));
-            Assert.Equal("3f2a1b0c-4d5e-4f60-8172-93a4b5c6d7e1", Scalar("SELECT GlobalID FROM Jobs WHERE JobCode = 'FFT2'").ToString());
+            Assert.Equal("3f2a1b0c-4d5e-4f60-8172-93a4b5c6d7e1", Web.Scalar("SELECT GlobalID FROM Jobs WHERE JobCode = 'FFT2'").ToString());
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnAddPersonsToIRWIN", "Add persons" } });
             Assert.Matches("^Total [0-9]+ out of [0-9]+ Integration Persons were successfully added\\.$", Alert(web));
-            Assert.NotNull(Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 1"));
+            Assert.NotNull(Web.Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 1"));
             TakeIrwinAway(web);
-            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM IRWINCredentials WHERE Username IS NOT NULL")));
+            Assert.Equal(0L, Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM IRWINCredentials WHERE Username IS NOT NULL")));
         }
 
         [Fact]
@@ -177,20 +167,20 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string> { { "ctl00$cph$ddlPerson", "5" } }, "ctl00$cph$ddlPerson");
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtClearinghouseID", "700123" }, { "ctl00$cph$cbNeedsRossUpdate", "on" }, { "ctl00$cph$btnUpdateRossFields", "Save" } });
             Assert.Equal("The Integration information has been successfully updated.", Alert(web));
-            Assert.Equal("700123", Scalar("SELECT ClearinghouseID FROM Persons WHERE PersonID = 5"));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT NeedsRossUpdate FROM Persons WHERE PersonID = 5")));
+            Assert.Equal("700123", Web.Scalar("SELECT ClearinghouseID FROM Persons WHERE PersonID = 5"));
+            Assert.Equal(1, Convert.ToInt32(Web.Scalar("SELECT NeedsRossUpdate FROM Persons WHERE PersonID = 5")));
 
             // An unreachable ROSS tried first shows on About; deleting it brings the stand-in back.
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtRossUrl", "http://127.0.0.1:8099/ross" }, { "ctl00$cph$ddlSecurityProtocol", "TLS1.2" },
                 { "ctl00$cph$txtCertificateSerial", "5EED20265EED2026" }, { "ctl00$cph$txtSequence", "0" }, { "ctl00$cph$cbCertificateIsActive", "on" },
                 { "ctl00$cph$btnSaveCertificate", "Save certificate" } });
             Assert.Equal("The certificate metadata set was successfully saved.", Alert(web));
-            string id = Scalar("SELECT ConnectionID FROM ROSSConnections WHERE Uri = 'http://127.0.0.1:8099/ross'").ToString();
+            string id = Web.Scalar("SELECT ConnectionID FROM ROSSConnections WHERE Uri = 'http://127.0.0.1:8099/ross'").ToString();
             var about = Web.LoggedIn().Get("About.aspx");
             Assert.Contains("ROSS cannot be reached", about.Html);
             web.Post(new Dictionary<string, string> { { "ctl00$cph$ddlCertificate", id }, { "ctl00$cph$btnDeleteCertificateHidden", "Delete" } });
             Assert.Equal("The certificate metadata set was successfully deleted.", Alert(web));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM ROSSConnections WHERE ConnectionID = " + id)));
+            Assert.Equal(0L, Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM ROSSConnections WHERE ConnectionID = " + id)));
             about.Get("About.aspx");
             Assert.Contains(">Successful<", about.Html);
         }
@@ -200,9 +190,9 @@ namespace TorveLia.Tests
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
-            long before = Convert.ToInt64(Scalar("SELECT COUNT(*) FROM HFLog WHERE HFJobName = 'ImportIRWINJobs'"));
+            long before = Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM HFLog WHERE HFJobName = 'ImportIRWINJobs'"));
             var admin = RossAdmin();
-            for (int i = 0; i < 240 && Convert.ToInt64(Scalar("SELECT COUNT(*) FROM HFLog WHERE HFJobName = 'ImportIRWINJobs'")) == before; i++)
+            for (int i = 0; i < 240 && Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM HFLog WHERE HFJobName = 'ImportIRWINJobs'")) == before; i++)
             {
                 if (i % 40 == 0)
                 {
@@ -212,7 +202,7 @@ namespace TorveLia.Tests
                 Thread.Sleep(250);
             }
             TakeIrwinAway(web);
-            Assert.True(Convert.ToInt64(Scalar("SELECT COUNT(*) FROM HFLog WHERE HFJobName = 'ImportIRWINJobs'")) > before, "the triggered job wrote no run");
+            Assert.True(Convert.ToInt64(Web.Scalar("SELECT COUNT(*) FROM HFLog WHERE HFJobName = 'ImportIRWINJobs'")) > before, "the triggered job wrote no run");
             web.Get("wft/wfIrwinManagement.aspx?T=2");
             Assert.Contains("Import Jobs from IRWIN", web.Html);
 
@@ -226,8 +216,8 @@ namespace TorveLia.Tests
             var web = Web.LoggedIn();
             SetUpIrwin(web);
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnAddPersonsToIRWIN", "Add persons" } });
-            string child = Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 3").ToString();
-            string parent = Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 4").ToString();
+            string child = Web.Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 3").ToString();
+            string parent = Web.Scalar("SELECT IRWINGlobalID FROM Persons WHERE PersonID = 4").ToString();
 
             // IRWIN records that person 3 duplicates person 4; the support console marks person 3 quarantined.
             var irwin = new HttpClient();

@@ -8,7 +8,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web.Script.Serialization;
-using MySqlConnector;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using Xunit;
 
@@ -272,11 +271,7 @@ namespace TorveLia.Tests
 
         static string Db(string sql)
         {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return Convert.ToString(new MySqlCommand(sql, c).ExecuteScalar());
-            }
+            return Convert.ToString(Web.Scalar(sql));
         }
     }
 }

@@ -10,7 +10,7 @@ namespace TorveLia.Tests
         [Fact]
         public void DefaultOla_WithThreeOlas_SortsAndTakesTheChosenDefault()
         {
-            Scalar("INSERT INTO Users (UserName, Password, FirstName, LastName, RoleID, PasswordExpires) SELECT 'olathree', Password, 'Tess', 'Trio', RoleID, PasswordExpires FROM Users WHERE UserName = 'olauser';"
+            Web.Scalar("INSERT INTO Users (UserName, Password, FirstName, LastName, RoleID, PasswordExpires) SELECT 'olathree', Password, 'Tess', 'Trio', RoleID, PasswordExpires FROM Users WHERE UserName = 'olauser';"
                 + " INSERT INTO UserOlas (UserID, IsDefault, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID)"
                 + " SELECT u.UserID, v.IsDefault, v.NWCG, v.Level1, 1, 1, 1, 1 FROM Users u, (SELECT 1 AS IsDefault, 8 AS NWCG, 10 AS Level1 UNION ALL SELECT 0, 8, 11 UNION ALL SELECT 0, 9, 12) v"
                 + " WHERE u.UserName = 'olathree'");
@@ -21,7 +21,7 @@ namespace TorveLia.Tests
             Assert.True(web.Html.IndexOf(">BOD<") > web.Html.IndexOf(">SWLO<"), "not the list sorted by State-NWCG down");
             string row = Row(web, "SWLO");
             web.Post(Values(row + "$Default", "optDefault"), row + "$optDefault");
-            Assert.Equal("SWLO", Scalar("SELECT o.Abbreviation FROM UserOlas u JOIN Orgs o ON o.OrgID = u.OrgLevel1ID JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = 'olathree' AND u.IsDefault = 1"));
+            Assert.Equal("SWLO", Web.Scalar("SELECT o.Abbreviation FROM UserOlas u JOIN Orgs o ON o.OrgID = u.OrgLevel1ID JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = 'olathree' AND u.IsDefault = 1"));
         }
     }
 
@@ -38,11 +38,11 @@ namespace TorveLia.Tests
             string first = Regex.Match(evaluations, "<option[^>]*value=\"([^\"]*)\"").Groups[1].Value;
 
             string saved = Method(web, "UpdateExperience", "{\"uid\":\"1\",\"pid\":\"4\",\"expid\":\"0\",\"incid\":\""
-                + Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'MT-LNF-000456'") + "\",\"typid\":\""
-                + Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceType' AND CodeAbbrev = 'JOB'") + "\",\"jobid\":\""
-                + Scalar("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'") + "\",\"dat\":\"8/3/2025\",\"op\":\"2\",\"evalid\":\"" + first + "\",\"qual\":\"\",\"cmt\":\"\"}");
+                + Web.Scalar("SELECT IncidentID FROM Incidents WHERE IncidentNumber = 'MT-LNF-000456'") + "\",\"typid\":\""
+                + Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'ExperienceType' AND CodeAbbrev = 'JOB'") + "\",\"jobid\":\""
+                + Web.Scalar("SELECT JobID FROM Jobs WHERE JobCode = 'FFT2'") + "\",\"dat\":\"8/3/2025\",\"op\":\"2\",\"evalid\":\"" + first + "\",\"qual\":\"\",\"cmt\":\"\"}");
             Assert.StartsWith("Success", saved);
-            Assert.Equal(first, Scalar("SELECT e.EvaluationID FROM Experiences e JOIN Incidents i ON i.IncidentID = e.IncidentID WHERE e.PersonID = 4 AND i.IncidentNumber = 'MT-LNF-000456'").ToString());
+            Assert.Equal(first, Web.Scalar("SELECT e.EvaluationID FROM Experiences e JOIN Incidents i ON i.IncidentID = e.IncidentID WHERE e.PersonID = 4 AND i.IncidentNumber = 'MT-LNF-000456'").ToString());
         }
     }
 

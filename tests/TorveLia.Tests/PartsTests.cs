@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using CustomControls;
 using LORNEVO;
-using MySqlConnector;
 using PELRENIX;
 using SelraLin;
 using Parameter = SelraLin.Parameter;
@@ -28,15 +27,6 @@ namespace TorveLia.Tests
         static Parameter P(string name, DbType type, string value, ParameterDirection dir = ParameterDirection.Input, int size = 0)
         {
             return new Parameter { ParameterName = name, ParameterType = type, ParameterValue = value, ParamDirection = dir, ParameterSize = size };
-        }
-
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
         }
 
         [Fact]
@@ -81,7 +71,7 @@ namespace TorveLia.Tests
             var upd = new User { UserID = id, htUser = new Hashtable { { "LastName", "Long" } } };
             upd.Update();
             Assert.True(upd.ErrorCode > 0, upd.ErrorMessage);
-            Assert.Equal("Long", Scalar("select LastName from Users where UserID=" + id));
+            Assert.Equal("Long", Web.Scalar("select LastName from Users where UserID=" + id));
 
             var del = new User { DeletedUserID = id, UserID = 1 };
             del.Delete();
@@ -117,11 +107,11 @@ namespace TorveLia.Tests
             Assert.Contains(ds.Tables[0].Rows.Cast<DataRow>(), r => r["UserName"].ToString() == "manager");
             Assert.Contains("<UserName>manager</UserName>", svc.GetXMLData("FETCH", "User", new[] { P("@DeletedUsers", DbType.Boolean, "False") }));
 
-            int personId = Convert.ToInt32(Scalar("select min(PersonID) from Persons"));
+            int personId = Convert.ToInt32(Web.Scalar("select min(PersonID) from Persons"));
             var up = svc.UploadFile("a.txt", new byte[] { 1, 2, 3 }, "text/plain", null, personId, 1);
             Assert.Equal(new[] { "RetValue", "RetMessage" }, up.Select(v => v.RetKey).ToArray());
             Assert.True(int.Parse(up[0].RetValue) > 0, up[1].RetValue);
-            Assert.Equal(3L, Convert.ToInt64(Scalar("select length(FileContents) from PersonFiles where PersonFileID=" + up[0].RetValue)));
+            Assert.Equal(3L, Convert.ToInt64(Web.Scalar("select length(FileContents) from PersonFiles where PersonFileID=" + up[0].RetValue)));
         }
 
         [Fact]

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using MySqlConnector;
 using System.Web.Script.Serialization;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using Xunit;
@@ -48,7 +47,7 @@ namespace TorveLia.Tests
             string quillId = (string)quill["personid"], stoneId = (string)stone["personid"];
             Assert.Equal("Quill, Avery ", Label(web.Get(Page + "?I=" + quillId).Html, "lblName"));
             Assert.Equal("avery.quill@localhost", Label(web.Html, "lblEmail"));
-            Assert.Contains("\"id\":" + quillId, (string)Method(web, Page, "AutoCompletePerson", new Json { ["searchTerm"] = "Qui", ["pageSize"] = 10, ["pageNum"] = 1 }));
+            Assert.Contains("\"id\":" + quillId, (string)web.Method(Page, "AutoCompletePerson", new Json { ["searchTerm"] = "Qui", ["pageSize"] = 10, ["pageNum"] = 1 }));
 
             var mistake = Save(web, Person("0", "", "Nameless", ""));
             Assert.Equal(false, mistake["success"]);
@@ -71,9 +70,9 @@ namespace TorveLia.Tests
             Assert.Equal("ARCHIV", Label(web.Get(Page + "?I=" + stoneId).Html, "lblNWCG"));
             Assert.Equal("NWLO", Label(web.Html, "lblOrgLevel1"));
 
-            Assert.Contains("\"status\":\"Success\"", (string)Method(web, Page, "DeletePerson", new Json { ["pid"] = quillId }));
-            Assert.Equal(0L, Db("SELECT COUNT(*) FROM Persons WHERE PersonID = " + quillId));
-            Assert.Equal(1L, Db("SELECT COUNT(*) FROM Persons WHERE PersonID = " + stoneId));
+            Assert.Contains("\"status\":\"Success\"", (string)web.Method(Page, "DeletePerson", new Json { ["pid"] = quillId }));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM Persons WHERE PersonID = " + quillId));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM Persons WHERE PersonID = " + stoneId));
         }
 
         [Fact]
@@ -85,7 +84,7 @@ namespace TorveLia.Tests
             int card = Upload(web, pid, folder, "pack-test.txt", "Pack test passed");
             int letter = Upload(web, pid, "", "letter.txt", "Letter of reference");
             Upload(web, pid, "", "", "");
-            Assert.Equal(2L, Db("SELECT COUNT(*) FROM PersonFiles WHERE PersonID = " + pid));
+            Assert.Equal(2L, Web.Scalar("SELECT COUNT(*) FROM PersonFiles WHERE PersonID = " + pid));
             Assert.Contains("Attachments (2)", web.Get(Page + "?I=" + pid).Html);
 
             var tree = Attachments(web, pid);
@@ -94,8 +93,8 @@ namespace TorveLia.Tests
             Assert.Equal("../wfDownloadFile.aspx?PersonFileID=" + card, ((Json)inFolder["a_attr"])["href"]);
             Assert.Contains(tree, n => (string)n["text"] == "letter.txt");
 
-            Assert.Equal(letter.ToString(), Method(web, Page, "UpdateFile", new Json { ["fileId"] = letter.ToString(), ["newFileName"] = "reference.txt", ["folderId"] = folder }));
-            Assert.Equal("1", Method(web, Page, "DeleteFile", new Json { ["fileId"] = card.ToString() }));
+            Assert.Equal(letter.ToString(), web.Method(Page, "UpdateFile", new Json { ["fileId"] = letter.ToString(), ["newFileName"] = "reference.txt", ["folderId"] = folder }));
+            Assert.Equal("1", web.Method(Page, "DeleteFile", new Json { ["fileId"] = card.ToString() }));
             tree = Attachments(web, pid);
             Assert.Equal(new[] { "reference.txt" }, Children(tree.First(n => (string)n["id"] == "F_" + folder)).Select(c => (string)c["text"]).ToArray());
             Assert.DoesNotContain(tree, n => (string)n["text"] == "letter.txt");
@@ -112,14 +111,14 @@ namespace TorveLia.Tests
             string awards = NewFolder(web, "Awards " + tag, training);
             Assert.Equal("Awards " + tag, Children(Folders(web).First(f => (string)f["id"] == training))[0]["text"]);
 
-            Assert.Equal(awards, Method(web, Folder, "UpdateFolder", new Json { ["folderId"] = awards, ["newFolderName"] = "Honors " + tag, ["parentFolderID"] = "0" }));
+            Assert.Equal(awards, web.Method(Folder, "UpdateFolder", new Json { ["folderId"] = awards, ["newFolderName"] = "Honors " + tag, ["parentFolderID"] = "0" }));
             Assert.Contains(Folders(web), f => (string)f["id"] == awards && (string)f["text"] == "Honors " + tag);
             Assert.Empty(Children(Folders(web).First(f => (string)f["id"] == training)));
 
             Upload(web, "6", training, "syllabus.txt", "Syllabus");
-            var refused = Call(web, Folder, "DeleteFolder", new Json { ["folderId"] = training });
+            var refused = web.Call(Folder, "DeleteFolder", new Json { ["folderId"] = training });
             Assert.Contains("no other folders or a person's attachments", (string)refused["Message"]);
-            Assert.Equal("1", Method(web, Folder, "DeleteFolder", new Json { ["folderId"] = awards }));
+            Assert.Equal("1", web.Method(Folder, "DeleteFolder", new Json { ["folderId"] = awards }));
             Assert.DoesNotContain(Folders(web), f => (string)f["id"] == awards);
             Assert.Contains(Folders(web), f => (string)f["id"] == training);
         }
@@ -129,7 +128,7 @@ namespace TorveLia.Tests
         {
             var web = Web.LoggedIn().Get(Page + "?I=1");
             Assert.Contains("txtToAddress", web.Html);
-            var prepared = (Json)Js.DeserializeObject((string)Method(web, Page, "SetupSingleEmail",
+            var prepared = (Json)Js.DeserializeObject((string)web.Method(Page, "SetupSingleEmail",
                 new Json { ["personIds"] = new[] { "1", "3" }, ["heading"] = "E-mail", ["subject"] = "Pack test", ["body"] = "Bring boots." }));
             Assert.Equal(new[] { "ellen.carter@localhost", "marta.olsen@localhost" }, ((object[])prepared["Persons"]).Select(p => (string)((Json)p)["EmailAddress"]).ToArray());
             string emailId = (string)prepared["EmailID"];
@@ -137,9 +136,9 @@ namespace TorveLia.Tests
             PostFile(web, "EmailAttachments.aspx?EmailID=" + emailId, web.Get("EmailAttachments.aspx?EmailID=" + emailId).Fields(), "upldFile", "route.txt", "Meet at station 4");
 
             string subject = "Pack test " + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Method(web, Page, "SendEmail", new Json { ["toAddresses"] = "ellen.carter@localhost; not an address", ["ccAddresses"] = "marta.olsen@localhost",
+            web.Method(Page, "SendEmail", new Json { ["toAddresses"] = "ellen.carter@localhost; not an address", ["ccAddresses"] = "marta.olsen@localhost",
                 ["bccAddresses"] = "", ["subject"] = subject, ["body"] = "Bring boots.", ["emailId"] = emailId });
-            string message = Mail(subject);
+            string message = Web.Mail(subject);
             Assert.Contains("X-RcptTo: ellen.carter@localhost, marta.olsen@localhost", message);
             Assert.Contains("From: dana.whitfield@localhost", message);
             Assert.Contains("Bring boots.", message);
@@ -166,24 +165,24 @@ namespace TorveLia.Tests
 
         static Json Save(Web web, Json person)
         {
-            return (Json)Js.DeserializeObject((string)Method(web, Page, "UpdatePerson", person));
+            return (Json)Js.DeserializeObject((string)web.Method(Page, "UpdatePerson", person));
         }
 
         static string NewFolder(Web web, string name, string parent)
         {
-            string answer = (string)Method(web, Folder, "UpdateFolder", new Json { ["folderId"] = "j1_1", ["newFolderName"] = name, ["parentFolderID"] = parent });
+            string answer = (string)web.Method(Folder, "UpdateFolder", new Json { ["folderId"] = "j1_1", ["newFolderName"] = name, ["parentFolderID"] = parent });
             Assert.StartsWith("j1_1|", answer);
             return answer.Substring(5);
         }
 
         static List<Json> Folders(Web web)
         {
-            return Children(List((string)Method(web, Folder, "LoadAttachments", new Json()))[0]);
+            return Children(List((string)web.Method(Folder, "LoadAttachments", new Json()))[0]);
         }
 
         static List<Json> Attachments(Web web, string personId)
         {
-            return List((string)Method(web, Page, "LoadAttachments", new Json { ["personId"] = personId }));
+            return List((string)web.Method(Page, "LoadAttachments", new Json { ["personId"] = personId }));
         }
 
         static List<Json> List(string json)
@@ -205,7 +204,7 @@ namespace TorveLia.Tests
             string html = PostFile(web, page, form, "upldFile", fileName, content);
             if (fileName == "") return 0;
             Assert.Contains("reloadParentPage();", html);
-            return Convert.ToInt32(Db("SELECT MAX(PersonFileID) FROM PersonFiles WHERE PersonID = " + personId));
+            return Convert.ToInt32(Web.Scalar("SELECT MAX(PersonFileID) FROM PersonFiles WHERE PersonID = " + personId));
         }
 
         static string PostFile(Web web, string page, Dictionary<string, string> form, string fileField, string fileName, string content)
@@ -219,20 +218,6 @@ namespace TorveLia.Tests
             return web.Client.PostAsync(Web.Root + page, body).Result.Content.ReadAsStringAsync().Result;
         }
 
-        /// <summary>Calls a page method the way ASP.NET AJAX does and returns its "d" value.</summary>
-        static object Method(Web web, string page, string method, Json args)
-        {
-            var answer = Call(web, page, method, args);
-            Assert.True(answer.ContainsKey("d"), string.Join(", ", answer.Values));
-            return answer["d"];
-        }
-
-        static Json Call(Web web, string page, string method, Json args)
-        {
-            return (Json)Js.DeserializeObject(web.PostJson(page + "/" + method, Js.Serialize(args)).Content.ReadAsStringAsync().Result);
-        }
-
-
         static string Label(string html, string id)
         {
             return System.Net.WebUtility.HtmlDecode(Regex.Match(html, "id=\"ctl00_cph_" + id + "\"[^>]*>([^<]*)<").Groups[1].Value);
@@ -240,35 +225,8 @@ namespace TorveLia.Tests
 
         static string Code(string group, string abbrev)
         {
-            return Db("SELECT CodeID FROM CodeReference WHERE CodeGroup = '" + group + "' AND CodeAbbrev = '" + abbrev + "'").ToString();
+            return Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = '" + group + "' AND CodeAbbrev = '" + abbrev + "'").ToString();
         }
 
-        /// <summary>Waits for the catcher to write the message with this subject (the site sends in the background).</summary>
-        static string Mail(string subject)
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "run", ".state"))) dir = dir.Parent;
-            string log = Path.Combine(dir.FullName, "run", ".state", "mail.log");
-            for (int i = 0; i < 60; i++)
-            {
-                if (File.Exists(log))
-                {
-                    var message = File.ReadAllText(log).Split(new[] { "---------- MESSAGE FOLLOWS ----------" }, StringSplitOptions.None)
-                        .FirstOrDefault(m => m.Contains("Subject: " + subject));
-                    if (message != null) return message;
-                }
-                Thread.Sleep(250);
-            }
-            throw new Exception("No message with subject " + subject + " in " + log);
-        }
-
-        static object Db(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
     }
 }

@@ -12,14 +12,6 @@ namespace TorveLia.Tests
     /// </summary>
     public class PostTests
     {
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
 
         static string Alert(Web web)
         {
@@ -49,7 +41,7 @@ namespace TorveLia.Tests
 
         static string Id(string sql)
         {
-            return Scalar(sql).ToString();
+            return Web.Scalar(sql).ToString();
         }
 
         static Dictionary<string, string> Form(params string[] pairs)
@@ -62,13 +54,13 @@ namespace TorveLia.Tests
 
         static long Count(string sql)
         {
-            return System.Convert.ToInt64(Scalar(sql));
+            return System.Convert.ToInt64(Web.Scalar(sql));
         }
 
         [Fact]
         public void Fitness_GroupUpdateOfTwoPersons_ThenAnIndividualEdit()
         {
-            string light = Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'FitnessLevel' AND CodeValue = 'Light'").ToString();
+            string light = Web.Scalar("SELECT CodeID FROM CodeReference WHERE CodeGroup = 'FitnessLevel' AND CodeValue = 'Light'").ToString();
             var web = Web.LoggedIn().Get("wfFitness.aspx");
             Assert.Contains("Carter, Ellen Rose", web.Html);
             string carter = Row(web, "gvFitness", 1), nguyen = Row(web, "gvFitness", 2);
@@ -79,7 +71,7 @@ namespace TorveLia.Tests
             Assert.Null(Alert(web));
             foreach (int id in new[] { 1, 2 })
             {
-                Assert.Equal("A 2 2027-03-01 2028-03-01", Scalar("SELECT CONCAT(f.CodeAbbrev, ' ', d.CertifierID, ' ', DATE(d.EffectiveDate), ' ', DATE(d.ExpirationDate)) FROM PersonDetails d JOIN CodeReference f ON f.CodeID = d.FitnessLevelID WHERE d.PersonID = " + id));
+                Assert.Equal("A 2 2027-03-01 2028-03-01", Web.Scalar("SELECT CONCAT(f.CodeAbbrev, ' ', d.CertifierID, ' ', DATE(d.EffectiveDate), ' ', DATE(d.ExpirationDate)) FROM PersonDetails d JOIN CodeReference f ON f.CodeID = d.FitnessLevelID WHERE d.PersonID = " + id));
                 Assert.Equal(1L, Count("SELECT COUNT(*) FROM Persons WHERE DATE(QualsUpdatedDate) = CURDATE() AND PersonID = " + id));
             }
             Assert.Equal(2L, Count("SELECT COUNT(*) FROM PersonDetails WHERE CertifierID = 2"));
@@ -98,7 +90,7 @@ namespace TorveLia.Tests
             web.Post(Form(olsen + "$ddlFitnessLevel", light, olsen + "$ddlCertifier", "1", olsen + "$txtEffectiveDate", "5/1/2027",
                 olsen + "$txtExpirationDate", "5/1/2028", olsen + "$txtComments", "Retested on the pack test"), olsen + "$lnkUpdate");
             Assert.Null(Alert(web));
-            Assert.Equal("L 1 2027-05-01 2028-05-01 Retested on the pack test", Scalar("SELECT CONCAT(f.CodeAbbrev, ' ', d.CertifierID, ' ', DATE(d.EffectiveDate), ' ', DATE(d.ExpirationDate), ' ', d.FitnessComments) FROM PersonDetails d JOIN CodeReference f ON f.CodeID = d.FitnessLevelID WHERE d.PersonID = 3"));
+            Assert.Equal("L 1 2027-05-01 2028-05-01 Retested on the pack test", Web.Scalar("SELECT CONCAT(f.CodeAbbrev, ' ', d.CertifierID, ' ', DATE(d.EffectiveDate), ' ', DATE(d.ExpirationDate), ' ', d.FitnessComments) FROM PersonDetails d JOIN CodeReference f ON f.CodeID = d.FitnessLevelID WHERE d.PersonID = 3"));
             Assert.Contains("Retested on the pack test", web.Html);
         }
         [Fact]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Net;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -11,14 +10,6 @@ namespace TorveLia.Tests
     /// </summary>
     public class RefCoursesJobsTests
     {
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
 
         // The posted name of the one input or select whose id ends in id (the footer or the edit row).
         static string Name(Web web, string id)
@@ -90,8 +81,8 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string>(), Link(web, "lnkDelete", "ZC-102"));
             Assert.DoesNotContain(">ZC-102<", web.Html);
 
-            Assert.Equal("Test Refresher|1|24|8.00|2026-01-15", Scalar("SELECT CONCAT_WS('|', Title, IsRefresher, RefresherPeriod, Hours, DATE(ActiveDate)) FROM Courses WHERE CourseCode = 'ZC-101'"));
-            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Courses WHERE CourseCode = 'ZC-102'"));
+            Assert.Equal("Test Refresher|1|24|8.00|2026-01-15", Web.Scalar("SELECT CONCAT_WS('|', Title, IsRefresher, RefresherPeriod, Hours, DATE(ActiveDate)) FROM Courses WHERE CourseCode = 'ZC-101'"));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM Courses WHERE CourseCode = 'ZC-102'"));
         }
 
         static void AddEquivalency(Web web, string course, string equivalent)
@@ -124,8 +115,8 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string> { { standard, Option(web, standard, "Agency") } }, Link(web, "lnkUpdate"));
             web.Post(new Dictionary<string, string>(), Link(web, "lnkDelete", "S-190 - WF - Introduction to Wildland Fire Behavior"));
 
-            Assert.Equal("Agency", Scalar("SELECT s.CodeAbbrev FROM CourseEquivalencies e JOIN Courses c ON c.CourseID = e.CourseID JOIN CodeReference s ON s.CodeID = e.StandardLevelID WHERE c.CourseCode = 'S-230'"));
-            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM CourseEquivalencies e JOIN Courses c ON c.CourseID = e.CourseID WHERE c.CourseCode = 'S-190'"));
+            Assert.Equal("Agency", Web.Scalar("SELECT s.CodeAbbrev FROM CourseEquivalencies e JOIN Courses c ON c.CourseID = e.CourseID JOIN CodeReference s ON s.CodeID = e.StandardLevelID WHERE c.CourseCode = 'S-230'"));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM CourseEquivalencies e JOIN Courses c ON c.CourseID = e.CourseID WHERE c.CourseCode = 'S-190'"));
         }
 
         static void AddJob(Web web, string code, string title)
@@ -164,8 +155,8 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string>(), Link(web, "lnkDelete", "ZJ-2"));
             Assert.DoesNotContain(">ZJ-2<", web.Html);
 
-            Assert.Equal("Test Job One|M|3|PLN", Scalar("SELECT CONCAT_WS('|', j.Title, f.CodeAbbrev, j.CertPeriod, a.CodeAbbrev) FROM Jobs j JOIN CodeReference f ON f.CodeID = j.FitnessLevelID JOIN CodeReference a ON a.CodeID = j.FunctionalAreaID WHERE j.JobCode = 'ZJ-1A'"));
-            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Jobs WHERE JobCode IN ('ZJ-1', 'ZJ-2')"));
+            Assert.Equal("Test Job One|M|3|PLN", Web.Scalar("SELECT CONCAT_WS('|', j.Title, f.CodeAbbrev, j.CertPeriod, a.CodeAbbrev) FROM Jobs j JOIN CodeReference f ON f.CodeID = j.FitnessLevelID JOIN CodeReference a ON a.CodeID = j.FunctionalAreaID WHERE j.JobCode = 'ZJ-1A'"));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM Jobs WHERE JobCode IN ('ZJ-1', 'ZJ-2')"));
         }
     }
 }

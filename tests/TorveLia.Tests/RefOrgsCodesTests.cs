@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -14,14 +13,6 @@ namespace TorveLia.Tests
     /// </summary>
     public partial class RefOrgsCodesTests
     {
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
 
         /// <summary>The postback target of the n-th control whose id ends with the given id.</summary>
         static string Target(Web web, string id, int n = 0)
@@ -80,18 +71,18 @@ namespace TorveLia.Tests
             }
             Assert.Contains(">L4A<", web.Html);
             Assert.Contains(">Unit L4B<", web.Html);
-            Assert.Equal(2L, Scalar("SELECT COUNT(*) FROM Orgs WHERE OrgLevel = 4 AND OrgCode = 'OrgLevel4' AND Abbreviation IN ('L4A', 'L4B') AND ContactName = 'Kim Park'"));
+            Assert.Equal(2L, Web.Scalar("SELECT COUNT(*) FROM Orgs WHERE OrgLevel = 4 AND OrgCode = 'OrgLevel4' AND Abbreviation IN ('L4A', 'L4B') AND ContactName = 'Kim Park'"));
 
             web.Post(Values(), Row(web, "L4A") + "$lnkEdit");
             web.Post(Values(), Target(web, "lnkAdd"));
             Assert.Contains("Complete pending operation before starting a new operation.", web.Html);
             web.Post(Values(Input(web, "txtDescription"), "Upper unit"), Target(web, "lnkUpdate"));
             Assert.Contains(">Upper unit<", web.Html);
-            Assert.Equal("Upper unit", Scalar("SELECT Description FROM Orgs WHERE Abbreviation = 'L4A'"));
+            Assert.Equal("Upper unit", Web.Scalar("SELECT Description FROM Orgs WHERE Abbreviation = 'L4A'"));
 
             web.Post(Values(), Row(web, "L4B") + "$lnkDelete");
             Assert.DoesNotContain(">L4B<", web.Html);
-            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Orgs WHERE Abbreviation = 'L4B'"));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM Orgs WHERE Abbreviation = 'L4B'"));
 
             for (int i = 0; i < 60 && JobsSucceeded("UpdatePersonsJob") < runs + 3; i++) System.Threading.Thread.Sleep(500);
             Assert.True(JobsSucceeded("UpdatePersonsJob") >= runs + 3, "each of the three saves runs UpdatePersonsJob");
@@ -115,22 +106,22 @@ namespace TorveLia.Tests
             string row = Row(web, "BOD");
             web.Post(Values(row + "$Default", "optDefault"), row + "$optDefault");
             Assert.Matches("<input[^>]*name=\"" + Regex.Escape(row) + "\\$Default\"[^>]*checked", web.Html);
-            Assert.Equal("ID", Scalar("SELECT o.Abbreviation FROM UserOlas u JOIN Orgs o ON o.OrgID = u.StateNWCGID JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = 'olauser' AND u.IsDefault = 1"));
-            Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM UserOlas u JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = 'olauser' AND u.IsDefault = 1"));
+            Assert.Equal("ID", Web.Scalar("SELECT o.Abbreviation FROM UserOlas u JOIN Orgs o ON o.OrgID = u.StateNWCGID JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = 'olauser' AND u.IsDefault = 1"));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM UserOlas u JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = 'olauser' AND u.IsDefault = 1"));
 
             Assert.Equal("9", Selected(web.Get("Default.aspx"), "ddlNWCGFilter"));
         }
 
         static string OlaOf(string user, string where)
         {
-            return Convert.ToString(Scalar("SELECT COUNT(*) FROM UserOlas u JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = '" + user + "' AND " + where));
+            return Convert.ToString(Web.Scalar("SELECT COUNT(*) FROM UserOlas u JOIN Users s ON s.UserID = u.UserID WHERE s.UserName = '" + user + "' AND " + where));
         }
 
         [Fact]
         public void UserOlas_AddTwoEditOneDeleteOne()
         {
             var web = Web.LoggedIn().Get("wfUserOlas.aspx");
-            string user = Convert.ToString(Scalar("SELECT UserID FROM Users WHERE UserName = 'olaedit'"));
+            string user = Convert.ToString(Web.Scalar("SELECT UserID FROM Users WHERE UserName = 'olaedit'"));
             web.Post(Values("ctl00$cph$ddlUser", user), "ctl00$cph$ddlUser");
             Assert.Contains(">MT<", web.Html);
 
@@ -175,27 +166,27 @@ namespace TorveLia.Tests
             Assert.Contains("Enter a valid Abbreviation!", web.Html);
             web.Post(Values(), Target(web, "lnkCancelInsert"));
             Assert.Contains(">Provider PROVB<", web.Html);
-            Assert.Equal(2L, Scalar("SELECT COUNT(*) FROM CodeReference WHERE CodeGroup = 'Provider' AND CodeAbbrev IN ('PROVA', 'PROVB') AND Comments = 'Local'"));
+            Assert.Equal(2L, Web.Scalar("SELECT COUNT(*) FROM CodeReference WHERE CodeGroup = 'Provider' AND CodeAbbrev IN ('PROVA', 'PROVB') AND Comments = 'Local'"));
 
-            Scalar("INSERT INTO Persons (LastName, FirstName, IsRossPerson) VALUES ('Markross', 'Pat', 1)");
-            Scalar("INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID, ProviderUnitID) "
+            Web.Scalar("INSERT INTO Persons (LastName, FirstName, IsRossPerson) VALUES ('Markross', 'Pat', 1)");
+            Web.Scalar("INSERT INTO PersonDetails (PersonID, StateNWCGID, OrgLevel1ID, OrgLevel2ID, OrgLevel3ID, OrgLevel4ID, OrgLevel5ID, ProviderUnitID) "
                 + "SELECT p.PersonID, 7, 2, 3, 4, 5, 6, c.CodeID FROM Persons p, CodeReference c WHERE p.LastName = 'Markross' AND c.CodeGroup = 'Provider' AND c.CodeAbbrev = 'PROVA'");
             web.Post(Values(), Row(web, "PROVA") + "$lnkEdit");
             web.Post(Values(Input(web, "txtCodeAbbrev"), "PROVZ", Input(web, "txtCodeValue"), "Provider Z"), Target(web, "lnkUpdate"));
             Assert.Contains(">PROVZ<", web.Html);
-            Assert.Equal("Local", Scalar("SELECT Comments FROM CodeReference WHERE CodeGroup = 'Provider' AND CodeAbbrev = 'PROVZ'"));
-            Assert.Equal(true, Scalar("SELECT NeedsRossUpdate FROM Persons WHERE LastName = 'Markross'"));
-            Scalar("DELETE FROM Persons WHERE LastName = 'Markross'");
+            Assert.Equal("Local", Web.Scalar("SELECT Comments FROM CodeReference WHERE CodeGroup = 'Provider' AND CodeAbbrev = 'PROVZ'"));
+            Assert.Equal(true, Web.Scalar("SELECT NeedsRossUpdate FROM Persons WHERE LastName = 'Markross'"));
+            Web.Scalar("DELETE FROM Persons WHERE LastName = 'Markross'");
 
             web.Post(Values(), Row(web, "PROVB") + "$lnkDelete");
             Assert.DoesNotContain(">PROVB<", web.Html);
-            Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM CodeReference WHERE CodeAbbrev = 'PROVB'"));
+            Assert.Equal(0L, Web.Scalar("SELECT COUNT(*) FROM CodeReference WHERE CodeAbbrev = 'PROVB'"));
 
             var groups = Regex.Matches(web.Html, "wfCodeReference\\.aspx\\?CG=(\\w+)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
             Assert.Equal(11, groups.Count);
             foreach (var group in groups.Where(g => g != "Agency"))
             {
-                var abbr = Convert.ToString(Scalar("SELECT MIN(CodeAbbrev) FROM CodeReference WHERE CodeGroup = '" + group + "'"));
+                var abbr = Convert.ToString(Web.Scalar("SELECT MIN(CodeAbbrev) FROM CodeReference WHERE CodeGroup = '" + group + "'"));
                 web.Get("wfCodeReference.aspx?CG=" + group);
                 Assert.EndsWith("/wfCodeReference.aspx", web.Url.AbsolutePath);
                 Assert.Contains(">" + abbr + "<", web.Html);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -12,14 +11,6 @@ namespace TorveLia.Tests
     /// </summary>
     public class RefSyncTests
     {
-        static object Scalar(string sql)
-        {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand(sql, c).ExecuteScalar();
-            }
-        }
 
         static string Grid(string html, string id)
         {
@@ -42,11 +33,11 @@ namespace TorveLia.Tests
             Assert.DoesNotContain("Hours to 10", Grid(web.Html, "GridView1"));
             Assert.Contains("Hours to 10", Grid(web.Html, "GridView3"));
 
-            Assert.Equal(10m, Scalar("SELECT Hours FROM Courses WHERE CourseCode = 'S-190'"));
-            Assert.Equal("A", Scalar("SELECT f.CodeAbbrev FROM Jobs j JOIN CodeReference f ON f.CodeID = j.FitnessLevelID WHERE j.JobCode = 'ENGB'"));
-            Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM Courses WHERE CourseCode = 'S-211'"));
-            Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM JobCurrencies c JOIN Jobs d ON d.JobID = c.MaintainedJobID JOIN Jobs m ON m.JobID = c.MaintainingJobID WHERE d.JobCode = 'ICT5' AND m.JobCode = 'ICT4'"));
-            Assert.Equal(1L, Scalar("SELECT COUNT(*) FROM JobPrereqExperiences e JOIN Jobs j ON j.JobID = e.JobID WHERE j.JobCode = 'STEN'"));
+            Assert.Equal(10m, Web.Scalar("SELECT Hours FROM Courses WHERE CourseCode = 'S-190'"));
+            Assert.Equal("A", Web.Scalar("SELECT f.CodeAbbrev FROM Jobs j JOIN CodeReference f ON f.CodeID = j.FitnessLevelID WHERE j.JobCode = 'ENGB'"));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM Courses WHERE CourseCode = 'S-211'"));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM JobCurrencies c JOIN Jobs d ON d.JobID = c.MaintainedJobID JOIN Jobs m ON m.JobID = c.MaintainingJobID WHERE d.JobCode = 'ICT5' AND m.JobCode = 'ICT4'"));
+            Assert.Equal(1L, Web.Scalar("SELECT COUNT(*) FROM JobPrereqExperiences e JOIN Jobs j ON j.JobID = e.JobID WHERE j.JobCode = 'STEN'"));
         }
 
         [Fact]
@@ -58,13 +49,13 @@ namespace TorveLia.Tests
 
             web.Post(new Dictionary<string, string> { { "ctl00$cph$ddlAction", "Agency" }, { "ctl00$cph$btnRemove", "Remove" } });
             Assert.Contains(extra, Grid(web.Html, "GridView2"));
-            Assert.Equal("National", Scalar("SELECT s.CodeAbbrev FROM Courses c JOIN CodeReference s ON s.CodeID = c.StandardLevelID WHERE c.CourseCode = 'L-180'"));
+            Assert.Equal("National", Web.Scalar("SELECT s.CodeAbbrev FROM Courses c JOIN CodeReference s ON s.CodeID = c.StandardLevelID WHERE c.CourseCode = 'L-180'"));
 
             var row = Regex.Split(Grid(web.Html, "GridView2"), "<tr").First(r => r.Contains(extra));
             var box = Regex.Match(row, "name=\"([^\"]*chkChange)\"").Groups[1].Value;
             web.Post(new Dictionary<string, string> { { box, "on" }, { "ctl00$cph$ddlAction", "Agency" }, { "ctl00$cph$btnRemove", "Remove" } });
             Assert.DoesNotContain(extra, Grid(web.Html, "GridView2"));
-            Assert.Equal("Agency", Scalar("SELECT s.CodeAbbrev FROM Courses c JOIN CodeReference s ON s.CodeID = c.StandardLevelID WHERE c.CourseCode = 'L-180'"));
+            Assert.Equal("Agency", Web.Scalar("SELECT s.CodeAbbrev FROM Courses c JOIN CodeReference s ON s.CodeID = c.StandardLevelID WHERE c.CourseCode = 'L-180'"));
             Assert.Contains("Standard to Agency", Grid(web.Html, "GridView3"));
         }
     }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace TorveLia.Tests
@@ -54,11 +53,7 @@ namespace TorveLia.Tests
 
         static string Lindgren()
         {
-            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
-            {
-                c.Open();
-                return new MySqlCommand("SELECT PersonID FROM Persons WHERE LastName = 'Lindgren'", c).ExecuteScalar().ToString();
-            }
+            return Web.Scalar("SELECT PersonID FROM Persons WHERE LastName = 'Lindgren'").ToString();
         }
     }
 }

@@ -225,7 +225,7 @@ namespace TorveLia.Tests
             string subject = "Roster " + Guid.NewGuid().ToString("N");
             PageMethod(web, "wf53SelectStudents.aspx", "SendEmail", "{\"toAddresses\":\"training@localhost\",\"ccAddresses\":\"\",\"bccAddresses\":\"ellen.carter@localhost\",\"subject\":\"" + subject
                 + "\",\"body\":\"See you on " + date + "\",\"emailId\":\"" + emailId + "\"}");
-            Assert.True(MailArrived(subject), "the roster e-mail reached the SMTP catcher");
+            Web.Mail(subject);
         }
 
         /// <summary>Fills the grid row being added or edited and posts its save link; returns the row's name.</summary>
@@ -274,16 +274,6 @@ namespace TorveLia.Tests
             Assert.True(response.IsSuccessStatusCode, body);
             var d = Regex.Match(body, "^\\{\"d\":\"(.*)\"\\}$", RegexOptions.Singleline);
             return d.Success ? Regex.Unescape(d.Groups[1].Value) : body;
-        }
-
-        static bool MailArrived(string subject)
-        {
-            var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (dir != null && !System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "run", ".state"))) dir = dir.Parent;
-            string log = System.IO.Path.Combine(dir.FullName, "run", ".state", "mail.log");
-            for (int i = 0; i < 40; i++, System.Threading.Thread.Sleep(250))
-                if (System.IO.File.Exists(log) && System.IO.File.ReadAllText(log).Contains("Subject: " + subject)) return true;
-            return false;
         }
 
         static string Alert(Web web)

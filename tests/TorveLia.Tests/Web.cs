@@ -4,6 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using System.Web.Script.Serialization;
+using MySqlConnector;
+using Xunit;
 
 namespace TorveLia.Tests
 {
@@ -99,6 +102,47 @@ namespace TorveLia.Tests
             Url = response.RequestMessage.RequestUri;
             Html = response.Content.ReadAsStringAsync().Result;
             return this;
+        }
+
+        static readonly JavaScriptSerializer Js = new JavaScriptSerializer();
+
+        /// <summary>Calls a page method the way ASP.NET AJAX does and returns the whole answer ({"d": ...} or the error).</summary>
+        public Dictionary<string, object> Call(string page, string method, Dictionary<string, object> args)
+        {
+            return (Dictionary<string, object>)Js.DeserializeObject(PostJson(page + "/" + method, Js.Serialize(args)).Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>Calls a page method the way ASP.NET AJAX does and returns its "d" value.</summary>
+        public object Method(string page, string method, Dictionary<string, object> args)
+        {
+            var answer = Call(page, method, args);
+            Assert.True(answer.ContainsKey("d"), string.Join(", ", answer.Values));
+            return answer["d"];
+        }
+
+        /// <summary>The first value a query of the site's database returns.</summary>
+        public static object Scalar(string sql)
+        {
+            using (var c = new MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["TorveLiaDBConnection"].ConnectionString))
+            {
+                c.Open();
+                return new MySqlCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        /// <summary>Waits for the mail catcher to write the message with this subject (the site sends in the background).</summary>
+        public static string Mail(string subject)
+        {
+            var dir = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "run", ".state"))) dir = dir.Parent;
+            string log = System.IO.Path.Combine(dir.FullName, "run", ".state", "mail.log");
+            for (int i = 0; i < 60; i++, System.Threading.Thread.Sleep(250))
+            {
+                var message = System.IO.File.Exists(log) ? System.IO.File.ReadAllText(log).Split(new[] { "---------- MESSAGE FOLLOWS ----------" }, StringSplitOptions.None)
+                    .FirstOrDefault(m => m.Contains("Subject: " + subject)) : null;
+                if (message != null) return message;
+            }
+            throw new Exception("No message with subject " + subject + " in " + log);
         }
     }
 }
