@@ -203,7 +203,7 @@ namespace TorveLia.Tests
             form["ddlAttachmentFolder"] = folder;
             string html = PostFile(web, page, form, "upldFile", fileName, content);
             if (fileName == "") return 0;
-            Assert.Contains("reloadParentPage();", html);
+            Assert.InRange(html.IndexOf("function reloadParentPage"), 0, html.IndexOf("reloadParentPage();"));
             return Convert.ToInt32(Web.Scalar("SELECT MAX(PersonFileID) FROM PersonFiles WHERE PersonID = " + personId));
         }
 
