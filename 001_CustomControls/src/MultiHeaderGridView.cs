@@ -199,14 +199,14 @@ namespace CustomControls {
 
         [Bindable(true),
         Category("Appearance"),
-        DefaultValue(true),
+        DefaultValue(false),
         Localizable(true)]
         public bool DisplayCertificationsLinks {
             get {
                 var s = (bool?)ViewState["DisplayCertificationsLinks"];
 
                 if (s == null) {
-                    // The getter falls back to false, although the designer default says true, so
+                    // The getter falls back to false, matching the designer default, so
                     // links count as hidden until the property is set.
                     return false;
                 }
@@ -303,20 +303,24 @@ namespace CustomControls {
             // Row 0 of the inner table becomes the new row and the original header moves to row 1.
             // This needs the grid to have rendered its table, because InnerTable is null when
             // there are no child controls.
+            if (InnerTable == null) {
+                return;
+            }
+
             InnerTable.Rows.AddAt(0, row);
 
             // Remove row 2 final cells
             if ((EndColumnRemoveCount != 0) && (EndColumnRemoveCount != int.MinValue)) {
-                // Cells are removed from the end of the original header, now at row 1. The null
-                // check does not stop an out-of-range index once the row has run out of cells.
+                // Cells are removed from the end of the original header, now at row 1. Nothing is
+                // removed when that row is missing or has run out of cells.
                 for (var i = 0; i < EndColumnRemoveCount; i++) {
-                    if (InnerTable.Rows[1].Cells[InnerTable.Rows[1].Cells.Count - 1] != null) {
+                    if (InnerTable.Rows.Count > 1 && InnerTable.Rows[1].Cells.Count > 0 && InnerTable.Rows[1].Cells[InnerTable.Rows[1].Cells.Count - 1] != null) {
                         InnerTable.Rows[1].Cells.RemoveAt(InnerTable.Rows[1].Cells.Count - 1);
                     }
                 }
             }
 
-            if (!DisplayCertificationsLinks) {
+            if (!DisplayCertificationsLinks && InnerTable.Rows[0].Cells.Count > 0) {
                 // This hides the last cell of the new top row, which is either the last
                 // placeholder or the last spanning cell.
                 InnerTable.Rows[0].Cells[InnerTable.Rows[0].Cells.Count - 1].Style.Add("display", "none");
