@@ -55,7 +55,7 @@ namespace TorveLia
         {
             row["FolderName"] = _FolderName;
             row["FolderID"] = _FolderID;
-            row["ParentFolderID"] = _ParentFolderID;
+            row["ParentFolderID"] = _ParentFolderID.HasValue ? (object)_ParentFolderID.Value : DBNull.Value;
         }
 
         public AttachmentFolder()
