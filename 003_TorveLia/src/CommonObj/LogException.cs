@@ -24,10 +24,8 @@ namespace TorveLia.CommonObj
                 // Month and day are not zero-padded, so month 3 and day 5 give "35" followed by
                 // the four-digit year.
                 string strDate = DateTime.Today.Month.ToString() + DateTime.Today.Day.ToString() + DateTime.Today.Year.ToString();
-                string strFolder = req.ApplicationPath + "Logs";
-                // The escaped literal puts two backslash characters between the folder and the
-                // file name.
-                string strFile = strFolder + "\\\\TorveLia" + strDate.Trim() + ".txt";
+                string strFolder = Path.Combine(req.PhysicalApplicationPath, "Logs");
+                string strFile = Path.Combine(strFolder, "TorveLia" + strDate.Trim() + ".txt");
                 // Check for directory, if it doesn't exist, create it
 
                 if (!Directory.Exists(strFolder))
