@@ -40,6 +40,10 @@ namespace TorveLia
                 for (int i = 0; i < Request.Files.Count; i++)
                 {
                     var emailFile = Request.Files[i];
+                    if (String.IsNullOrEmpty(emailFile.FileName) && emailFile.ContentLength == 0)
+                    {
+                        continue;
+                    }
                     EmailService.EmailAttachment attachment = new EmailService.EmailAttachment();
                     attachment.FileName = emailFile.FileName;
                     using (MemoryStream ms = new MemoryStream())

@@ -133,6 +133,7 @@ namespace TorveLia.Tests
             Assert.Equal(new[] { "ellen.carter@localhost", "marta.olsen@localhost" }, ((object[])prepared["Persons"]).Select(p => (string)((Json)p)["EmailAddress"]).ToArray());
             string emailId = (string)prepared["EmailID"];
 
+            PostFile(web, "EmailAttachments.aspx?EmailID=" + emailId, web.Get("EmailAttachments.aspx?EmailID=" + emailId).Fields(), "upldFile", "", "");
             PostFile(web, "EmailAttachments.aspx?EmailID=" + emailId, web.Get("EmailAttachments.aspx?EmailID=" + emailId).Fields(), "upldFile", "route.txt", "Meet at station 4");
 
             string subject = "Pack test " + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -143,6 +144,7 @@ namespace TorveLia.Tests
             Assert.Contains("From: dana.whitfield@localhost", message);
             Assert.Contains("Bring boots.", message);
             Assert.Contains("filename=route.txt", message);
+            Assert.Single(Regex.Matches(message, "content-disposition: attachment", RegexOptions.IgnoreCase));
             Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("Meet at station 4")), message);
             Assert.DoesNotContain("not an address", message);
         }
