@@ -106,7 +106,7 @@ namespace TorveLia
                 if (!string.IsNullOrEmpty(pickupDir))
                 {
                     smtpClient.PickupDirectoryLocation = pickupDir;
-                    smtpClient.DeliveryMethod = SmtpDeliveryMethod.PickupDirectoryFromIis;
+                    smtpClient.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
                 }
                 else
                 {
@@ -203,6 +203,7 @@ namespace TorveLia
                         catch (Exception ex)
                         {
                             // silently catch; missing email address for a recipient will not pause an email
+                            continue;
                         }
 
                         List<EmailAttachment> emailAttachments = new List<EmailAttachment>();
