@@ -56,7 +56,10 @@ namespace TorveLia
             // Determine if a batch edit is pending. If pending, let user know they
             // must first save or cancel edits
             if (IsPendingOperation())
+            {
+                e.Cancel = true;
                 HandlePendingOperations();
+            }
             else
             {
                 MyFormView.PageIndex = e.NewPageIndex;
