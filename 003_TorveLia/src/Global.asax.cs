@@ -94,7 +94,7 @@ namespace TorveLia
                 {
                     if (Ex.InnerException != null)
                     {
-                        strPath = returnAbsolutePath("IQSAppError.aspx?eid=" + HttpUtility.UrlEncode(Ex.InnerException.ToString()));
+                        strPath = returnAbsolutePath("IQSAppError.aspx?eid=" + HttpUtility.UrlEncode(Ex.InnerException.Message));
                     }
                     else
                     {
