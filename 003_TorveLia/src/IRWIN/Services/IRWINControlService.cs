@@ -274,8 +274,8 @@ namespace TorveLia.IRWIN.Services
         {
             try
             {
-                // Null and Guid.Empty both mean "no remote resource". Lookup errors are also
-                // swallowed into null, so callers can't tell "missing" from "failed".
+                // Null and Guid.Empty both mean "no remote resource". Lookup errors are passed
+                // on to the caller, so "failed" is not mistaken for "missing".
                 if (resourceId != null && resourceId != Guid.Empty)
                 {
                     IRWINUpdateResource irwinResource = restService.GetResource((Guid)resourceId);
@@ -284,7 +284,7 @@ namespace TorveLia.IRWIN.Services
             }
             catch
             {
-                return null;
+                throw;
             }
             return null;
         }
