@@ -438,15 +438,17 @@ namespace TorveLia.IRWIN.Services
         /// </summary>
         private IRWINError GetRWINErrorDescription(dynamic responseError)
         {
-            IRWINError iRWINError = JsonConvert.DeserializeObject<IRWINError>(JsonConvert.SerializeObject(responseError));
-            if (responseError.description.GetType() == typeof(string))
+            bool plainDescription = ((Newtonsoft.Json.Linq.JToken)responseError.description).Type == Newtonsoft.Json.Linq.JTokenType.String;
+            // A plain-string description does not fit the description list, so such an error is read without it.
+            IRWINError iRWINError = plainDescription ? new IRWINError { code = responseError.code, message = responseError.message } : JsonConvert.DeserializeObject<IRWINError>(JsonConvert.SerializeObject(responseError));
+            if (plainDescription)
             {
                 IRWINErrorDescription iRWINErrorDescription = new IRWINErrorDescription();
 
                 iRWINErrorDescription.code = responseError.code;
                 iRWINErrorDescription.description = responseError.description;
 
-                iRWINError.description[0] = iRWINErrorDescription;
+                iRWINError.description = new List<IRWINErrorDescription> { iRWINErrorDescription };
             }
             else
             {
@@ -1071,6 +1073,7 @@ namespace TorveLia.IRWIN.Services
             {
                 int logId = repository.InsertLog(currentUserId, default(int?), null, "HangFire Persons", "add", request.Url, request.FormContent, ex.ToString());
                 IRWINAddResponse response = new IRWINAddResponse();
+                response.addResults = new List<IRWINAddResult> { new IRWINAddResult { success = false } };
                 response.addResults[0].LogId = logId;
                 return response;
             }
@@ -1787,7 +1790,7 @@ namespace TorveLia.IRWIN.Services
                 _renames[type][propertyName] = newJsonPropertyName;
             }
 
-            protected Newtonsoft.Json.Serialization.JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
             {
                 var prop = base.CreateProperty(member, memberSerialization);
 
