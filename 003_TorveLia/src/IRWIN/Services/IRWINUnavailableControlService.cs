@@ -224,7 +224,8 @@ namespace TorveLia.IRWIN.Services {
 
 				IRWINUpdateResourceCapability resourceCapability = mappingService.MapTableToIRWINFormat<IRWINUpdateResourceCapability>(row);
 				resourceCapability.IrwinCTID = (Formatter.FormatGuid(new Guid(capabilityTypeId.ToString())));
-				resourceCapability.IrwinRID = Formatter.FormatGuid(new Guid(resourceId.ToString()));
+				if (resourceId != null)
+					resourceCapability.IrwinRID = Formatter.FormatGuid(new Guid(resourceId.ToString()));
 				// A non-empty capability ID means the qual already exists in the registry, so an
 				// update is queued; otherwise an add is queued. Both then throw.
 				capabilityId = new Guid(resourceCapability.IrwinCID);
