@@ -63,7 +63,6 @@ namespace TorveLia
 			LoadMenu();
 
 			// Check if they are logged in
-			if (!Page.IsPostBack)
 			{
 				if (Session["IsAuthenticated"] == null)
 				{
@@ -75,7 +74,10 @@ namespace TorveLia
 					Session.Clear();
 					Response.Redirect(returnApplicationPath("Login.aspx"));
 				}
+			}
 
+			if (!Page.IsPostBack)
+			{
                 if (Session["username"] != null)
                 {
                     IQSLoginName.FormatString = Session["username"].ToString();

@@ -82,6 +82,11 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string>(), "ctl00$btnLogout");
             Assert.EndsWith("/Login.aspx", web.Url.AbsolutePath);
             Assert.EndsWith("/Login.aspx", web.Get("Default.aspx").Url.AbsolutePath);
+
+            // A page posted back after its session has gone goes to the login page too.
+            var stale = Web.LoggedIn();
+            foreach (System.Net.Cookie cookie in stale.Cookies.GetCookies(new Uri(Web.Root))) cookie.Expired = true;
+            Assert.EndsWith("/Login.aspx", stale.Post(new Dictionary<string, string>(), "ctl00$cph$ddlNWCGFilter").Url.AbsolutePath);
         }
 
         [Fact]
