@@ -364,7 +364,7 @@ namespace TorveLia
         }
  
         /// <summary>
-        /// Escapes newlines and double quotes so free-text fields do not break the JSON string;
+        /// Escapes backslashes, line breaks and double quotes so free-text fields do not break the JSON string;
         /// null gives "".
         /// </summary>
         private string JSONizeString(DataRow dr, string fld)
@@ -373,7 +373,7 @@ namespace TorveLia
                 return "";
             else
             {
-                string ret = dr[fld].ToString().Replace("\n", "\\n");
+                string ret = dr[fld].ToString().Replace("\\", "\\\\").Replace("\r", "\\r").Replace("\n", "\\n");
                 return ret.Replace("\"", "\\\"");
             }
         }
