@@ -744,12 +744,14 @@ namespace TorveLia
 				Params.Add(SetParam("@PersonID", DbType.Int32
 					, ParameterDirection.Input, pid));
 				PassData Data = new PassData();
-				Data.UpdateData("CLEARPERSONID", "Instructors", Params);
+				// In rare cases, pending changes from ROSS may block the delete
+				RossRequests Requests = new RossRequests();
+				if (Requests.PendingUpdatesForPerson(pid) == 0
+					|| Requests.PendingUpdateTypeForPerson(pid) != "1")
+				{ Data.UpdateData("CLEARPERSONID", "Instructors", Params); }
 				// proceed to Delete the Person or PersonDetails
 				Params = SetDeleteParameters(pid);
 				Data = new PassData();
-				// In rare cases, pending changes from ROSS may block the delete
-				RossRequests Requests = new RossRequests();
                 // A pending update changes what gets deleted; the code expects at most one pending
                 // update per person, so only one type is read.
                 if (Requests.PendingUpdatesForPerson(pid) > 0)
@@ -759,8 +761,7 @@ namespace TorveLia
 					switch (Requests.PendingUpdateTypeForPerson(pid))
 					{
 						case "1": // Add: the Registration does not exist yet
-							// The delete is refused with code -1, and the instructor references
-							// cleared above stay cleared.
+							// The delete is refused with code -1.
 							_ReturnCode = -1;
 							_ReturnMessage = "This person has a pending ROSS Register update"
                                 + " and cannot be deleted.  Retrieve ROSS Results and then try again.";
