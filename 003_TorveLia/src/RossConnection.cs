@@ -76,8 +76,8 @@ namespace TorveLia
 
         public void MakeInactive()
         {
-            // Skips the call when already inactive. The in-memory IsActive flag is not changed
-            // afterwards, so repeated calls on this object still reach the database.
+            // Skips the call when already inactive. The in-memory IsActive flag is cleared
+            // afterwards, so a later Save on this object keeps the connection inactive.
             if (this.IsActive)
             {
                 PassData pd = new PassData();
@@ -92,6 +92,7 @@ namespace TorveLia
                 myParams.Add(myParam);
 
                 pd.UpdateData("MARKINACTIVE", "ROSSConnections", myParams);
+                this.IsActive = false;
             }
         }
 
@@ -111,6 +112,7 @@ namespace TorveLia
                 myParams.Add(myParam);
 
                 pd.UpdateData("MARKACTIVE", "ROSSConnections", myParams);
+                this.IsActive = true;
             }
         }
 
