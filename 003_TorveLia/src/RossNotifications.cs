@@ -277,7 +277,7 @@ namespace TorveLia
             // An unknown dispatch code creates a new Dispatch code entry, and its ReturnCode is
             // used as the new key. The result is null if creation fails.
             string homeid = _DispatchOrgs.GetKeyForCode(hdcode);
-            if (string.IsNullOrEmpty(homeid))
+            if (string.IsNullOrEmpty(homeid) && !string.IsNullOrEmpty(hdcode))
             {
                 CodeRef myref = new CodeRef();
                 myref.CodeGroup = "Dispatch";
@@ -305,7 +305,7 @@ namespace TorveLia
             // Providers follow the same rule as dispatch: an unknown code is created, and null is
             // returned on failure.
             string provid = _Providers.GetKeyForCode(pcode);
-            if (string.IsNullOrEmpty(provid))
+            if (string.IsNullOrEmpty(provid) && !string.IsNullOrEmpty(pcode))
             {
                 CodeRef myref = new CodeRef();
                 myref.CodeGroup = "Provider";
