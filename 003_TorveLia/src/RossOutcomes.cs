@@ -47,8 +47,8 @@ namespace TorveLia
 
             DataRow[] foundRows;
             foundRows = GetDataTable().Select(filter);
-            // The exact match only wins when it is the sole row for the code; with several rows,
-            // each row is checked in order below.
+            // A sole exact-match row wins at once; with several rows, each row, the exact one
+            // included, is checked in order below.
             if (foundRows.Length == 1 && foundRows[0]["MatchType"].ToString() == "1")
             {
                 // exact ross code match
@@ -68,7 +68,7 @@ namespace TorveLia
 
                         // Contains is case sensitive and a blank MatchString matches every
                         // message, so row order decides ties.
-                        if (dr["MatchType"].ToString() == "2" && msg.Contains(dr["MatchString"].ToString()))
+                        if (dr["MatchType"].ToString() == "1" || (dr["MatchType"].ToString() == "2" && msg.Contains(dr["MatchString"].ToString())))
                         {
                             string id = dr["OutcomeID"].ToString();
                             RossOutcome o = new RossOutcome();
