@@ -329,9 +329,11 @@ namespace TorveLia
                     DataTable pdt = quals.GetDataTable();
                     for (int i = 0; i < pdt.Rows.Count; i++)
                     {
-                        // DateTime.Parse throws on an empty or unparsable ExpirationDate, which
-                        // stops the loop after earlier quals have already been updated.
-                        DateTime expDate = DateTime.Parse(pdt.Rows[i]["ExpirationDate"].ToString()).Date;
+                        // An empty ExpirationDate means the qual does not expire. DateTime.Parse
+                        // throws on an unparsable one, which stops the loop after earlier quals
+                        // have already been updated.
+                        string expText = pdt.Rows[i]["ExpirationDate"].ToString();
+                        DateTime expDate = expText == "" ? DateTime.MaxValue.Date : DateTime.Parse(expText).Date;
                         // A qual keeps ROSS status only if it is a ROSS qual, expires after today
                         // and has an empty NonRoss value. Everything else is marked "N", so a qual
                         // that expires today counts as expired.

@@ -127,8 +127,9 @@ namespace TorveLia
                 // _JobID is concatenated straight into the filter, so it must be a plain number.
                 DataRow[] rows = dt.Select("JobID = " + _JobID);
                 // Only reached when a row exists, since "None" returned above; a qualification is
-                // still current on its expiration day.
-                DateTime expDate = DateTime.Parse(rows[0]["ExpirationDate"].ToString());
+                // still current on its expiration day, and one without an expiration date does not expire.
+                string expText = rows[0]["ExpirationDate"].ToString();
+                DateTime expDate = expText == "" ? DateTime.MaxValue : DateTime.Parse(expText);
                 if (DateTime.Compare(DateTime.Now.Date, expDate) > 0)
                     return (qualStatus + "Expired");
                 return (qualStatus + "Current");
