@@ -32,6 +32,7 @@ namespace TorveLia
         private string _ResolutionCode;
         private string _OutcomeID;
         private string _OutcomeCode;
+        private bool _RequestDeleted;
 
         private DispatchOrgs _DispatchOrgs = new DispatchOrgs();
         private Providers _Providers = new Providers();
@@ -133,6 +134,13 @@ namespace TorveLia
                 //update successful
                 _Status  = "Success";
                 _Description = "Update was completed successfully.";
+
+                RossOutcomes ossouc = new RossOutcomes();
+
+                _OutcomeID = ossouc.IdForOutcome("SUCCESS");
+                // The history row must be written before any Delete, because UpdateRossHistory
+                // keys on _ItemID.
+                UpdateRossHistory(_OutcomeID);
                 // Type "4" has no success action of its own. It only gets the history update and
                 // the request deletion below.
                 switch(_UpdateTypeID)
@@ -160,13 +168,10 @@ namespace TorveLia
                         break;
                 }
 
-                RossOutcomes ossouc = new RossOutcomes();
-
-                _OutcomeID = ossouc.IdForOutcome("SUCCESS");
-                // The history row must be written before Delete, because UpdateRossHistory keys on
-                // _ItemID.
-                UpdateRossHistory(_OutcomeID);
-                Delete(_ItemID);
+                if (!_RequestDeleted)
+                {
+                    Delete(_ItemID);
+                }
             }
             else if(_ResultCode.StartsWith("ex"))
             {
@@ -217,7 +222,7 @@ namespace TorveLia
                     // The flags are reset so the person is sent again, then the failed request is
                     // removed.
                     HandleFailure();
-                    Delete(_ItemID);
+                    if (!_RequestDeleted) Delete(_ItemID);
                 }
                 else if (ossouc.ResolutionCode(_OutcomeID) == "Retrieve")
                 {
@@ -239,7 +244,7 @@ namespace TorveLia
                     {
                         DeletePersonCompletely();
                     }
-                    Delete(_ItemID);
+                    if (!_RequestDeleted) Delete(_ItemID);
                 }
                 else if (ossouc.ResolutionCode(_OutcomeID) == "Qual")
                 {
@@ -346,6 +351,7 @@ namespace TorveLia
         {
             //delete locally first
             Delete(_ItemID);
+            _RequestDeleted = true;
 
             List<Parameter> myParams = new List<Parameter>();
 
