@@ -1921,9 +1921,10 @@ namespace TorveLia
         /// <param name="cs">reference to the service object</param>
         private void SetupService(LORNEVO.ROSSResourceClearinghouseWS.ClearinghouseServiceWM cs)
         {
-            // Each setup clears the response messages but not the response codes, so the two lists
-            // can drift apart in length after a retry or a reused instance.
+            // Each setup clears both the response messages and the response codes, so the two lists
+            // stay aligned after a retry or a reused instance.
             _ResponseMessage.Clear();
+            _ResponseCode.Clear();
 
             // The timeout is 20000 milliseconds, which is 20 seconds per attempt.
             cs.Timeout = 20000;
@@ -1985,6 +1986,7 @@ namespace TorveLia
         private void SetupService(ResourceService resourceService)
         {
             _ResponseMessage.Clear();
+            _ResponseCode.Clear();
 
             resourceService.Timeout = 20000;
             resourceService.Url = connectionController.GetCurrentConnection().Uri;
@@ -2025,6 +2027,7 @@ namespace TorveLia
         private void SetupService(LORNEVO.ROSSResourceOrderWS.ResourceOrderService orderService)
         {
             _ResponseMessage.Clear();
+            _ResponseCode.Clear();
 
             orderService.Timeout = 20000;
             orderService.Url = connectionController.GetCurrentConnection().Uri;
@@ -2065,6 +2068,7 @@ namespace TorveLia
         private void SetupService(LORNEVO.ROSSNotificationsWS.GetNotificationsService notificationService)
         {
             _ResponseMessage.Clear();
+            _ResponseCode.Clear();
 
             notificationService.Timeout = 20000;
             notificationService.Url = connectionController.GetCurrentConnection().Uri;
