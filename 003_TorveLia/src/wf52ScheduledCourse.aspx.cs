@@ -211,16 +211,16 @@ namespace TorveLia {
 
         protected override void FormView1_ItemInserting(object sender, FormViewInsertEventArgs e) {
 
-            try {
-                base.FormView1_ItemInserting(sender, e);
-                // The new course is assumed to land on the last page of the current sort order.
-                this.FormView1.PageIndex = this.FormView1.PageCount - 1;  // To view new item
-                this.RefreshForm();
-                this.SetupFooterRow();
-                this.pnlInstructors.Visible = true;
-            } catch (Exception ) {
-
-            }
+            base.FormView1_ItemInserting(sender, e);
+            // A refused insert leaves the form in Insert mode with its message shown; the course
+            // has no key yet, so the instructor grid is not set up.
+            if (this.FormView1.CurrentMode == FormViewMode.Insert)
+                return;
+            // The new course is assumed to land on the last page of the current sort order.
+            this.FormView1.PageIndex = this.FormView1.PageCount - 1;  // To view new item
+            this.RefreshForm();
+            this.SetupFooterRow();
+            this.pnlInstructors.Visible = true;
         } // FormView1_ItemInserting
 
         protected override void FormView1_ModeChanging(object sender, FormViewModeEventArgs e) {
