@@ -1676,8 +1676,7 @@ namespace TorveLia
             if (System.Web.HttpContext.Current != null && System.Web.HttpContext.Current.Request.UrlReferrer != null)
             {
                 wfSelectStudents page = (wfSelectStudents)System.Web.HttpContext.Current.Handler;
-                string pageUrl = CleanUrl(System.Web.HttpContext.Current.Request.UrlReferrer.LocalPath);
-                if (page.CanView(pageUrl))
+                if (page.CanView(URL))
                 {
                     return BasePage.SetupEmailPopup(toAddress, bccPersonIds, heading, subject, body);
                 }
@@ -1692,20 +1691,13 @@ namespace TorveLia
             }
         }
 
-        private static string CleanUrl(string url)
-        {
-            //put url into format that page security can used
-            return url.Substring(url.ToLower().IndexOf("/wfn/"));
-        }
-
         [System.Web.Services.WebMethod]
         public static void SendEmail(string toAddresses, string ccAddresses, string bccAddresses, string subject, string body, Guid emailId)
         {
             if (System.Web.HttpContext.Current != null && System.Web.HttpContext.Current.Request.UrlReferrer != null)
             {
                 wfSelectStudents page = (wfSelectStudents)System.Web.HttpContext.Current.Handler;
-                string pageUrl = CleanUrl(System.Web.HttpContext.Current.Request.UrlReferrer.LocalPath);
-                if (page.CanView(pageUrl))
+                if (page.CanView(URL))
                 {
                     SendEmailMessage(toAddresses, ccAddresses, bccAddresses, subject, body, emailId);
                 }
