@@ -252,9 +252,8 @@ namespace TorveLia
 
             // This maps IncidentDisplayName to the ID returned by Insert, so records that share a
             // new incident create it only once. A failed insert is also stored, with its
-            // non-positive code. Later records for the same name then get that code as their
-            // IncidentID and go on to the save block below, because only 0 is treated as "no
-            // incident".
+            // non-positive code. Later records for the same name then keep IncidentID 0 and are
+            // reported as not associated with an incident.
             Dictionary<string, int> createdIncidents = new Dictionary<string, int>();
             Jobs jobs = (Jobs)GetCacheList("Jobs");
             DataTable dtJobs = jobs.GetDataTable();
@@ -291,7 +290,11 @@ namespace TorveLia
                                 //create the incident
                                 if (createdIncidents.ContainsKey(exp.IncidentDisplayName))
                                 {
-                                    exp.IncidentID = Convert.ToInt32(createdIncidents[exp.IncidentDisplayName]);
+                                    int createdID = Convert.ToInt32(createdIncidents[exp.IncidentDisplayName]);
+                                    if (createdID > 0)
+                                    {
+                                        exp.IncidentID = createdID;
+                                    }
                                 }
                                 else
                                 {
@@ -317,9 +320,8 @@ namespace TorveLia
                                         exp.Success = false;
                                         exp.Result = incident.ErrorMessage;
                                     }
-                                    // The name is added even after a failed insert, so every later
-                                    // record with the same name reuses that code and the insert is
-                                    // not retried.
+                                    // The name is added even after a failed insert, so later
+                                    // records with the same name do not retry the insert.
                                     createdIncidents.Add(exp.IncidentDisplayName, Convert.ToInt32(incident.ReturnCode));
                                 }
                             }
