@@ -246,7 +246,7 @@ namespace TorveLia
                 {
                     Experience exp = new Experience();
                     exp.ItemID = expid;
-                    exp.UserID = uid;
+                    exp.UserID = page.SessionUserID;
                     exp.PersonID = pid;
                     exp.IncidentID = incid;
                     exp.JobID = jobid.ToString();

@@ -469,7 +469,7 @@ namespace TorveLia
                 {
                     Qualification person = new Qualification();
                     person.ItemID = qualid;
-                    person.UserID = uid;
+                    person.UserID = myPage.SessionUserID;
                     person.PersonID = pid;
                     person.JobID = jobid;
                     person.QualTypeID = qtypid;
@@ -722,7 +722,7 @@ namespace TorveLia
                 {
                     Training person = new Training();
                     person.ItemID = trid;
-                    person.UserID = uid;
+                    person.UserID = myPage.SessionUserID;
                     person.PersonID = pid;
                     person.CourseID = crsid;
                     person.Priority = pry;
@@ -891,7 +891,7 @@ namespace TorveLia
                 {
                     Experience person = new Experience();
                     person.ItemID = expid;
-                    person.UserID = uid;
+                    person.UserID = myPage.SessionUserID;
                     person.PersonID = pid;
                     person.ExperienceTypeID = typid;
                     person.JobID = jobid;
@@ -1066,7 +1066,7 @@ namespace TorveLia
 
                     TargetJob person = new TargetJob();
                     person.ItemID = tgtid;
-                    person.UserID = uid;
+                    person.UserID = myPage.SessionUserID;
                     person.PersonID = pid;
                     person.JobID = jobid;
                     person.TargetCreatedDate = dat;
@@ -1265,7 +1265,7 @@ namespace TorveLia
                 {
                     Training person = new Training();
                     person.ItemID = trid;
-                    person.UserID = uid;
+                    person.UserID = myPage.SessionUserID;
                     person.PersonID = pid;
                     person.CourseID = crsid;
                     person.PlannedDate = plndat;
@@ -1471,7 +1471,7 @@ namespace TorveLia
                 {
                     TaskBook person = new TaskBook();
                     person.ItemID = tbid;
-                    person.UserID = uid;
+                    person.UserID = myPage.SessionUserID;
                     person.PersonID = pid;
                     person.JobID = jobid;
                     person.InitiatedDate = ini;
@@ -1507,7 +1507,7 @@ namespace TorveLia
             {
                 TaskBook person = new TaskBook();
                 person.ItemID = tbid;
-                person.UserID = uid;
+                person.UserID = myPage.SessionUserID;
                 person.PersonID = pid;
                 person.JobID = jobid;
                 person.InitiatedDate = ini;
