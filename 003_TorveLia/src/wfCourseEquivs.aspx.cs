@@ -125,7 +125,13 @@ namespace TorveLia
 
         protected override void SetupFooterRow()
         {
-            // Unlike the other grids, the filter is left as it is before the insert row is set up.
+            // With a filter that matches nothing the grid has no footer, so the filter and search
+            // box are cleared before the insert row is set up.
+            if (GridView1.Rows.Count == 0)
+            {
+                txtSearch.Text = "";
+                FilterExpression = "";
+            }
             base.SetupFooterRow();
             DropDownList ce1 = (DropDownList)GridView1.FooterRow.FindControl("ddlCourse1");
             // Focus goes to the first course list so the pair can be picked at once.

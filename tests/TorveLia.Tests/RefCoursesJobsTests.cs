@@ -99,6 +99,7 @@ namespace TorveLia.Tests
             var web = Web.LoggedIn().Get("wfCourseEquivs.aspx");
             Assert.Contains("S-131 - WF - Firefighter Type 1", web.Html);
 
+            Search(web, "no such course");
             AddEquivalency(web, "S-190", "L-180");
             AddEquivalency(web, "S-230", "S-130");
             AddEquivalency(web, "S-190", "L-180");
