@@ -871,7 +871,7 @@ namespace TorveLia
                 // First modify the necessary
                 foreach (var c in columns)
                 {
-                    if (row[c].ToString().Contains(","))
+                    if (row[c].ToString().Contains(",") || row[c].ToString().Contains("\n") || row[c].ToString().Contains("\r"))
                     {
                         if (row[c].ToString().Contains("\""))
                         {
@@ -910,6 +910,7 @@ namespace TorveLia
             lblArea.Text = "";
             lblType.Text = "";
             lblOutcome.Text = "";
+            lblPayloadJson.Text = "";
             gridIntegrationSentInfo.DataSource = null;
             gridIntegrationSentInfo.DataBind();
         }
@@ -966,6 +967,10 @@ namespace TorveLia
                 {
                     RefreshGridViewBP();
                 }
+            }
+            else
+            {
+                this.GridViewImportExperience.Visible = false;
             }
             this.lblStartDateTimeBP.Text = "<strong>Start Date/Time: </strong>" + HttpUtility.HtmlEncode(track.StartDateTime(Id));
             this.lblEndDateTimeBP.Text = "<strong>End Date/Time: </strong>" + HttpUtility.HtmlEncode(track.EndDateTime(Id));
@@ -1229,7 +1234,7 @@ namespace TorveLia
         }
         /// <summary>
         /// Unbinds only the log detail grid; the import experience grid keeps its data until a new
-        /// selection replaces it.
+        /// selection replaces or hides it.
         /// </summary>
         protected void ClearTrackDetailsBP()
         {
