@@ -225,10 +225,16 @@ namespace TorveLia
                 tableIRWINPreProdSettings.Visible = true;
                 TorveLia.IRWIN.Models.IRWINEnvironment preprodEnvironment = environmentService.GetEnvironment(TorveLia.IRWIN.Models.IRWINEnvironmentCode.PreProduction);
                 hiddenIRWINPreprodEnvironmentID.Value = preprodEnvironment.EnvironmentID.ToString();
-                var preprodCredentials = credentialsService.GetCredentials(preprodEnvironment);
-                // Usernames are stored as bytes and decoded with the platform default encoding, so
-                // saving must use the same encoding to round-trip.
-                txtPreProdIRWINUsername.Text = System.Text.Encoding.Default.GetString(preprodCredentials.Username);
+                try
+                {
+                    var preprodCredentials = credentialsService.GetCredentials(preprodEnvironment);
+                    // Usernames are stored as bytes and decoded with the platform default encoding, so
+                    // saving must use the same encoding to round-trip.
+                    txtPreProdIRWINUsername.Text = System.Text.Encoding.Default.GetString(preprodCredentials.Username);
+                }
+                catch (Exception)
+                {
+                }
             }
             // Clears the cached status first inside checkIRWINConnection, so the label shows a
             // fresh result each time.
