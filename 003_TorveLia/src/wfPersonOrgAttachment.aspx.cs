@@ -85,7 +85,7 @@ namespace TorveLia
                     //the filename
                     if (upldFile.HasFile)
                     {
-                        pf.FileName = upldFile.FileName;
+                        pf.FileName = Path.GetFileName(file.FileName);
                     }
                     else
                     {
