@@ -510,7 +510,7 @@ BEGIN
          CONCAT(IFNULL(i.FirstName, ''), ' ', IFNULL(i.LastName, ''), ' ') AS InstructorName,
          CONCAT(IFNULL(li.FirstName, ''), ' ', IFNULL(li.LastName, ''), ' ') AS LeadInstructorName,
          i.WorkPhone AS InstructorWorkPhone, li.WorkPhone AS LeadInstructorWorkPhone, i.Email AS InstructorEmail,
-         li.Email AS LeadInstructorEmail, i.Fax AS InstructorFax
+         li.Email AS LeadInstructorEmail, i.Fax AS InstructorFax, li.Fax AS LeadInstructorFax
     FROM vRptPersons rp
     JOIN ScheduledCourses sc ON fnInList(fnRptList(ptxtXMLIn, 'ScheduledCourseId'), 'ScheduledCourseId', sc.ScheduledCourseID)
     JOIN vRptCourses c ON c.CourseID = sc.CourseID

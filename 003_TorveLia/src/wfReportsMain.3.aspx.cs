@@ -92,10 +92,10 @@ namespace TorveLia
             {
                 foreach (DataRow dr2 in dtTraining.Rows)
                 {
-                    // The match is a substring test. A training code that appears anywhere inside
-                    // a starred appendix code gets replaced, so short codes can match longer ones.
+                    // A training code is replaced only when it equals the starred appendix code
+                    // without its leading "*".
                     if (dr["CourseCode"].ToString().Contains('*') &&
-                        dr["CourseCode"].ToString().Contains(dr2["CourseCode"].ToString()))
+                        dr["CourseCode"].ToString().Equals("*" + dr2["CourseCode"].ToString()))
                     {
                         dr2["CourseCode"] = dr["CourseCode"];
                     }
@@ -773,7 +773,7 @@ namespace TorveLia
                     dr["InstructorName"] = dr["LeadInstructorName"];
                     dr["InstructorWorkPhone"] = dr["LeadInstructorWorkPhone"];
                     dr["InstructorEmail"] = dr["LeadInstructorEmail"];
-                    dr["InstructorFax"] = dr["InstructorFax"];
+                    dr["InstructorFax"] = dr["LeadInstructorFax"];
                 }
             }
         }
