@@ -150,6 +150,7 @@ namespace TorveLia
             txtRossFirstName.Text = dr["RossFirstName"].ToString();
             txtRossMiddleName.Text = dr["RossMiddleName"].ToString();
             txtRossLastName.Text = dr["RossLastName"].ToString();
+            txtLastExperienceImportDate.Text = "";
             if (dr["IsRossPerson"] != null && dr["IsRossPerson"] != DBNull.Value)
             {
                 cbIsRossPerson.Checked = Convert.ToBoolean(dr["IsRossPerson"].ToString());

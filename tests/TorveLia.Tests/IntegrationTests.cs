@@ -163,12 +163,18 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtPassword", "wrong" }, { "ctl00$cph$btnAuthenticate", "Open" } });
             Assert.DoesNotContain("ctl00$cph$ddlPerson", web.Html);
 
+            Web.Scalar("UPDATE Persons SET LastExperienceImportDate = '2026-07-01' WHERE PersonID = 5");
             web = RossAdmin();
             web.Post(new Dictionary<string, string> { { "ctl00$cph$ddlPerson", "5" } }, "ctl00$cph$ddlPerson");
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtClearinghouseID", "700123" }, { "ctl00$cph$cbNeedsRossUpdate", "on" }, { "ctl00$cph$btnUpdateRossFields", "Save" } });
             Assert.Equal("The Integration information has been successfully updated.", Alert(web));
             Assert.Equal("700123", Web.Scalar("SELECT ClearinghouseID FROM Persons WHERE PersonID = 5"));
             Assert.Equal(1, Convert.ToInt32(Web.Scalar("SELECT NeedsRossUpdate FROM Persons WHERE PersonID = 5")));
+            // A person without an experience import date shows none, not the one shown before.
+            Assert.Contains("value=\"07/01/2026", web.Html);
+            web.Post(new Dictionary<string, string> { { "ctl00$cph$ddlPerson", "4" } }, "ctl00$cph$ddlPerson");
+            Assert.DoesNotContain("07/01/2026", web.Html);
+            Web.Scalar("UPDATE Persons SET LastExperienceImportDate = NULL WHERE PersonID = 5");
 
             // An unreachable ROSS tried first shows on About; deleting it brings the stand-in back.
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtRossUrl", "http://127.0.0.1:8099/ross" }, { "ctl00$cph$ddlSecurityProtocol", "TLS1.2" },
