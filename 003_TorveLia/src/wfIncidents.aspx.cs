@@ -74,6 +74,7 @@ namespace TorveLia
                     // reset sort
                     SortExpression = Session["IncidentSort"].ToString();
                     SortDirection = Session["IncidentDir"].ToString();
+                    FilterExpression = Session["IncidentFilter"] as string;
 
                     // set paging based on session value
                     string sIndex = Session["IncidentIndex"].ToString();

@@ -79,6 +79,7 @@ namespace TorveLia
                     // the sort key is present the others are treated as present too.
                     this.SortExpression = Session["InstructorSort"].ToString();
                     this.SortDirection = Session["InstructorDir"].ToString();
+                    this.FilterExpression = Session["InstructorFilter"] as string;
 
                     String sIndex = Session["InstructorIndex"].ToString();
                     // The saved value is an absolute list index, so it is turned back into a page.

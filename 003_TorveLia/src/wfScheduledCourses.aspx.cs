@@ -118,13 +118,14 @@ namespace TorveLia
                 RemoveAllLists();
                 // Resets the chosen scheduled course each time this page is first opened.
                 Session["ScheduledCourseId"] = "-1";
-                // Returning from a detail page: the saved index, sort and direction bring back the
+                // Returning from a detail page: the saved index, sort, direction and filter bring back the
                 // same page of the grid. The sort and direction keys are read without a null
                 // check, so they must be written together with the index.
                 if (Session["ScheduledCourseIndex"] != null)
                 {
                     SortExpression = Session["ScheduledCourseSort"].ToString();
                     SortDirection = Session["ScheduledCourseDir"].ToString();
+                    FilterExpression = Session["ScheduledCourseFilter"] as string;
                     string s = Session["ScheduledCourseIndex"].ToString();
                     // The saved value is an absolute row index, so integer division gives the
                     // page, e.g. index 37 with page size 10 is page 3. A saved "-1" gives page 0.

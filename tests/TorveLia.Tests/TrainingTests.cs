@@ -108,6 +108,9 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtSearch", "behavior" }, { "ctl00$cph$btnSearch", "Search" } });
             Assert.Contains("S-190", Rows(web));
             Assert.DoesNotContain("S-130", Rows(web));
+            web.Post(new Dictionary<string, string>(), Regex.Match(web.Html, "ctl00\\$cph\\$GridView1\\$ctl\\d+\\$lnkDetails").Value);
+            Assert.EndsWith("/wfn/wf52ScheduleCourse.aspx", web.Url.AbsolutePath);
+            Assert.DoesNotContain("S-130", Rows(web.Get("wfn/wf51ScheduledCourses.aspx")));
 
             web.Post(new Dictionary<string, string> { { "ctl00$cph$txtHideBeforeDate", DateTime.Today.AddDays(45).ToString("M/d/yyyy") } }, "ctl00$cph$txtHideBeforeDate");
             Assert.Contains("S-190", Rows(web));
