@@ -536,6 +536,13 @@ namespace TorveLia.wfn
             lblManagerContactInfo_Right.Text = " ";
             lblIsValid_Right.Text = " ";
             lblIsQuarantined_Right.Text = " ";
+            lblNameFirst_Right.ForeColor = lblFirstName.ForeColor = labelFirstName.ForeColor = System.Drawing.Color.Empty;
+            lblNameLast_Right.ForeColor = lblLastName.ForeColor = labelLastName.ForeColor = System.Drawing.Color.Empty;
+            lblNameMiddle_Right.ForeColor = lblMiddleName.ForeColor = labelMiddleName.ForeColor = System.Drawing.Color.Empty;
+            lblBirthMonthDay_Right.ForeColor = lblBirthMonthDay.ForeColor = labelBirthMonthDay.ForeColor = System.Drawing.Color.Empty;
+            lblHomeDispatchUnit_Right.ForeColor = lblDispatchUnit.ForeColor = labelDispatchUnit.ForeColor = System.Drawing.Color.Empty;
+            lblProviderUnit_Right.ForeColor = lblProviderUnit.ForeColor = labelProviderUnit.ForeColor = System.Drawing.Color.Empty;
+            lblHomeUnit_Right.ForeColor = lblHomeUnit.ForeColor = labelHomeUnit.ForeColor = System.Drawing.Color.Empty;
             btnViewQualEx.Enabled = false;
             lblCapExpInfo.Text = "";
         }
