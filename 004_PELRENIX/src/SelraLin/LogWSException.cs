@@ -30,11 +30,11 @@ namespace SelraLin
                 // The parts are not zero-padded, so the names can collide: 1/11/2020 and 11/1/2020
                 // both give "1112020".
                 string strDate = DateTime.Today.Month.ToString() + DateTime.Today.Day.ToString() + DateTime.Today.Year.ToString();
-                // ApplicationPath is a virtual path such as "/app", so the directory is resolved
-                // against the process's working directory, not the site's physical folder.
-                string sPath = req.ApplicationPath + @"\\Logs";
+                // PhysicalApplicationPath is the site's physical folder, so the log directory is
+                // resolved under it.
+                string sPath = Path.Combine(req.PhysicalApplicationPath, "Logs");
 
-                string __Directory = sPath + @"\\PELRENIX" + strDate.Trim() + ".txt";
+                string __Directory = Path.Combine(sPath, "PELRENIX" + strDate.Trim() + ".txt");
 
                 if (!(Directory.Exists(sPath)))
                 {
