@@ -73,14 +73,14 @@ namespace TorveLia.Tests
             Assert.StartsWith("Success", Call(web, "UpdateExperience", Experience(web, "0", job, Option(popup, "ddlJob3", CRWB), incident, "7/16/2025", "", "", evaluation)));
             web.Post(new Dictionary<string, string> { { "ctl00$cph$btnRefresh3", "Refresh" } });
 
-            string first = Data(Row(web.Html, "gvExperiences", FFT2), "expid"), second = Data(Row(web.Html, "gvExperiences", CRWB), "expid");
+            string first = Data(Row(web.Html, "gvExperiences", "first"), "expid"), second = Data(Row(web.Html, "gvExperiences", CRWB), "expid");
             Assert.StartsWith("Success", Call(web, "UpdateExperience", Experience(web, first, job, Option(popup, "ddlJob3", FFT2), incident, "7/15/2025", "5", "long shift", evaluation)));
             Assert.Equal("Success", Call(web, "DeleteExperience", "expid", second));
 
             web.Get("wfn/wfCertifications.aspx?T=2&I=4");
-            var row = Row(web.Html, "gvExperiences", FFT2);
+            var row = Row(web.Html, "gvExperiences", "long shift");
             Assert.Contains("<td>5</td>", row);
-            Assert.Contains("<td>long shift</td>", row);
+            Assert.Contains(FFT2, row);
             Assert.DoesNotContain(CRWB, Grid(web.Html, "gvExperiences"));
         }
 
