@@ -82,6 +82,11 @@ namespace TorveLia.Tests
             web.Post(new Dictionary<string, string>(), "ctl00$btnLogout");
             Assert.EndsWith("/Login.aspx", web.Url.AbsolutePath);
             Assert.EndsWith("/Login.aspx", web.Get("Default.aspx").Url.AbsolutePath);
+
+            // A page posted back after its session has gone goes to the login page too.
+            var stale = Web.LoggedIn();
+            foreach (System.Net.Cookie cookie in stale.Cookies.GetCookies(new Uri(Web.Root))) cookie.Expired = true;
+            Assert.EndsWith("/Login.aspx", stale.Post(new Dictionary<string, string>(), "ctl00$cph$ddlNWCGFilter").Url.AbsolutePath);
         }
 
         [Fact]
@@ -112,7 +117,7 @@ namespace TorveLia.Tests
             web.Post(form);
             Assert.EndsWith("/IQSAppError.aspx", web.Url.AbsolutePath);
             Assert.Contains("An error has occurred", web.Html);
-            string log = "/Logs/TorveLia" + DateTime.Today.Month + DateTime.Today.Day + DateTime.Today.Year + ".txt";
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "003_TorveLia", "src", "Logs", "TorveLia" + DateTime.Today.Month + DateTime.Today.Day + DateTime.Today.Year + ".txt");
             Assert.True(File.Exists(log) && File.GetLastWriteTime(log) > DateTime.Now.AddMinutes(-1), log);
         }
     }
