@@ -4,7 +4,7 @@ import argparse, json, operator, os, re, secrets, threading, time, uuid
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qsl, urlparse
 
-# The URL layout of the IRWINEnvironments rows in 003_TorveLia/db/09_seed.sql.
+# The URL layout of the IRWINEnvironments rows in TorveLia/db/09_seed.sql.
 TOKEN_PATH = "/arcgis/tokens/generateToken"
 INCIDENT_PATH = "/arcgis/rest/services/Irwin/FeatureServer"
 RESOURCE_PATH = "/arcgis/rest/services/Resource/FeatureServer"

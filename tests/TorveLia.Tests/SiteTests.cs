@@ -117,7 +117,7 @@ namespace TorveLia.Tests
             web.Post(form);
             Assert.EndsWith("/IQSAppError.aspx", web.Url.AbsolutePath);
             Assert.Contains("An error has occurred", web.Html);
-            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "003_TorveLia", "src", "Logs", "TorveLia" + DateTime.Today.Month + DateTime.Today.Day + DateTime.Today.Year + ".txt");
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "TorveLia", "src", "Logs", "TorveLia" + DateTime.Today.Month + DateTime.Today.Day + DateTime.Today.Year + ".txt");
             Assert.True(File.Exists(log) && File.GetLastWriteTime(log) > DateTime.Now.AddMinutes(-1), log);
         }
     }
