@@ -8,7 +8,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Job 14: the person's attachment tree that wfPersonOrg shows with jsTree, with its folder counts,
+    /// The person's attachment tree that wfPersonOrg shows with jsTree, with its folder counts,
     /// and a file dragged out of its folder to the top, through the page methods the tree's script calls.
     /// </summary>
     public class AttachmentTreeTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Job 18: a person's qualifications, training, experience, target positions and task books, kept through the
+    /// A person's qualifications, training, experience, target positions and task books, kept through the
     /// page's popups and the page methods their scripts call.
     /// </summary>
     public class CertificationsTests

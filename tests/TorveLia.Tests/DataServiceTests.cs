@@ -9,7 +9,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Job 61: a procedure parameter that the caller leaves out reaches the procedure as null.
+    /// A procedure parameter that the caller leaves out reaches the procedure as null.
     /// </summary>
     public class DataServiceTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 23 to 25: transfer a person out, export persons' data as CSV files, and the data
+    /// Transfer a person out, export persons' data as CSV files, and the data
     /// clean-up tabs (reverse names, merge duplicates, shift dependencies, archive or reassign).
     /// Each test makes its own organizations and persons so the seed stays as it is.
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 15, 17 and 12 as their pages join them: a folder moved under the parent picked on the folders page,
+    /// Folders, e-mail and the home page's alerts as their pages join them: a folder moved under the parent picked on the folders page,
     /// a scheduled course's instructors e-mailed through its popup, and the home page's refresher-training and
     /// qualification alerts.
     /// </summary>

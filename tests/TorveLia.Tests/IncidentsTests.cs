@@ -7,7 +7,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 26 to 28: incidents, experience posted on an incident to many persons, and the import of
+    /// Incidents, experience posted on an incident to many persons, and the import of
     /// an experience export file with its logs and results report.
     /// </summary>
     public partial class IncidentsTests

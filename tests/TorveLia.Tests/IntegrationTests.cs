@@ -10,7 +10,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 8, 10, 16, 29 and 50 to 54: administration and the IRWIN and ROSS stand-ins. A test that sets up
+    /// Administration and the IRWIN and ROSS stand-ins. A test that sets up
     /// IRWIN takes the credentials away again at its end (a wrong certificate key removes them).
     /// </summary>
     public class IntegrationTests
@@ -64,7 +64,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job08_AboutShowsVersionsCountsAndConnections()
+        public void AboutShowsVersionsCountsAndConnections()
         {
             var web = Web.LoggedIn();
             web.Get("About.aspx");
@@ -81,7 +81,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job10_NationalNewsShowsTheFeed()
+        public void NationalNewsShowsTheFeed()
         {
             var web = Web.LoggedIn();
             web.Get("NationalNews.aspx");
@@ -89,7 +89,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job50_SystemSettingsMailAndIrwinCredentials()
+        public void SystemSettingsMailAndIrwinCredentials()
         {
             var web = Web.LoggedIn();
             web.Get("wfParameters.aspx");
@@ -132,7 +132,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job51_IrwinManagementListsCallsAndRunsAndExportsThem()
+        public void IrwinManagementListsCallsAndRunsAndExportsThem()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -156,7 +156,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job52_SupportConsoleFlagsAndRossConnections()
+        public void SupportConsoleFlagsAndRossConnections()
         {
             var web = Web.LoggedIn();
             web.Get("wfRossAdmin.aspx");
@@ -192,7 +192,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job54_TriggeredIrwinJobWritesItsRunLog()
+        public void TriggeredIrwinJobWritesItsRunLog()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -217,7 +217,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job16_ConflictsOfAQuarantinedPerson()
+        public void ConflictsOfAQuarantinedPerson()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -254,7 +254,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job29_ImportExperienceFromIrwin()
+        public void ImportExperienceFromIrwin()
         {
             var web = Web.LoggedIn();
             web.Get("wfIRWINExperience.aspx");

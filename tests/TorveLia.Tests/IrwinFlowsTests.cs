@@ -14,7 +14,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 13, 18, 29, 51 and 54 with IRWIN set up: what a user saves reaches the IRWIN stand-in, experience comes
+    /// With IRWIN set up: what a user saves reaches the IRWIN stand-in, experience comes
     /// back from it, refusals queue pending requests and background jobs log their runs. Each test takes IRWIN away at its end.
     /// </summary>
     public partial class IrwinFlowsTests
@@ -24,7 +24,7 @@ namespace TorveLia.Tests
         static readonly JavaScriptSerializer Js = new JavaScriptSerializer();
 
         [Fact]
-        public void Job13_SavedPersonIsSentToIrwin()
+        public void SavedPersonIsSentToIrwin()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -49,7 +49,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job18_SavedQualificationIsSentToIrwinAsACapability()
+        public void SavedQualificationIsSentToIrwinAsACapability()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -75,7 +75,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job29_ExperienceHeldInIrwinIsImported()
+        public void ExperienceHeldInIrwinIsImported()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -102,7 +102,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job51_RefusedChangeIsPendingAndItsCallsAreInTheHistory()
+        public void RefusedChangeIsPendingAndItsCallsAreInTheHistory()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);
@@ -135,7 +135,7 @@ namespace TorveLia.Tests
         }
 
         [Fact]
-        public void Job54_TriggeredAddPersonsJobLogsItsRun()
+        public void TriggeredAddPersonsJobLogsItsRun()
         {
             var web = Web.LoggedIn();
             string last = "Batchson" + Tag();

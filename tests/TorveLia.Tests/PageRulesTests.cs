@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TorveLia.Tests
 {
-    /// <summary>Job 7: the default OLA list with more than two OLAs, whose unticked radios a browser does not post.</summary>
+    /// <summary>The default OLA list with more than two OLAs, whose unticked radios a browser does not post.</summary>
     public partial class RefOrgsCodesTests
     {
         [Fact]
@@ -25,7 +25,7 @@ namespace TorveLia.Tests
         }
     }
 
-    /// <summary>Job 27: the popup's evaluation list holds the evaluation types only, so a new row saves with the first.</summary>
+    /// <summary>The popup's evaluation list holds the evaluation types only, so a new row saves with the first.</summary>
     public partial class IncidentsTests
     {
         [Fact]
@@ -46,11 +46,11 @@ namespace TorveLia.Tests
         }
     }
 
-    /// <summary>Job 54: "Add qualifications" sends the qualifications that "Update qualifications" keeps, the integration ones.</summary>
+    /// <summary>"Add qualifications" sends the qualifications that "Update qualifications" keeps, the integration ones.</summary>
     public partial class IrwinFlowsTests
     {
         [Fact]
-        public void Job54_AddQualificationsSendsOnlyIntegrationQualifications()
+        public void AddQualificationsSendsOnlyIntegrationQualifications()
         {
             var web = Web.LoggedIn();
             SetUpIrwin(web);

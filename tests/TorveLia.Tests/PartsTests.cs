@@ -15,7 +15,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 59 to 61: the parts below the site, against the MariaDB that run/test started.
+    /// The parts below the site, against the MariaDB that run/test started.
     /// </summary>
     public class PartsTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 11, 13, 14, 15 and 17: the person record, its attachments and folders, file download and
+    /// The person record, its attachments and folders, file download and
     /// e-mail, driven through the pages and the page methods their scripts call.
     /// </summary>
     public class PersonRecordTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 19 to 22: posting a qualification, target or task book, or training, to many persons; fitness
+    /// Posting a qualification, target or task book, or training, to many persons; fitness
     /// certifications for a group and one by one; deleting persons in bulk.
     /// </summary>
     public class PostTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 35 to 39: the one-grid reference lists, driven as a user drives them (list, search, add
+    /// The one-grid reference lists, driven as a user drives them (list, search, add
     /// two, a refused entry, edit one, delete one), and the page permissions that hide editing.
     /// </summary>
     public class RefAgenciesTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 40 to 42: courses, course equivalencies and jobs, kept as a user keeps them.
+    /// Courses, course equivalencies and jobs, kept as a user keeps them.
     /// </summary>
     public class RefCoursesJobsTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 43, 44 and 47: job currency rules, job prerequisites and QLA job groups, as a manager keeps them.
+    /// Job currency rules, job prerequisites and QLA job groups, as a manager keeps them.
     /// </summary>
     public class RefJobRulesTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 7, 45, 46 and 48: default OLA, organisation names, code tables and users' OLAs, driven as a user drives them.
+    /// Default OLA, organisation names, code tables and users' OLAs, driven as a user drives them.
     /// </summary>
     public partial class RefOrgsCodesTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Job 49: sync the reference tables with the national catalog (stubs/catalog/IqsCatalog.txt).
+    /// Sync the reference tables with the national catalog (stubs/catalog/IqsCatalog.txt).
     /// </summary>
     public class RefSyncTests
     {

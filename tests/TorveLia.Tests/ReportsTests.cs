@@ -7,7 +7,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 55 to 58: the reports launcher, each filter view of wfReportsMain running its report codes,
+    /// The reports launcher, each filter view of wfReportsMain running its report codes,
     /// the report viewer and its PDF (the stand-in writes the report's rows as text).
     /// </summary>
     public class ReportsTests

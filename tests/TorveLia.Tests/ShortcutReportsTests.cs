@@ -6,7 +6,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Job 57: the shortcut reports a page opens straight in the viewer (qualification card, Person Master
+    /// The shortcut reports a page opens straight in the viewer (qualification card, Person Master
     /// Record, course roster), read from the viewer's PDF.
     /// </summary>
     public class ShortcutReportsTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 1 to 6, 9 and 12, driven through the running site as a user drives them.
+    /// Log-in, passwords, the home page, its menu and the error page, driven through the running site as a user drives them.
     /// </summary>
     public class SiteTests
     {

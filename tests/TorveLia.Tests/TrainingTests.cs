@@ -8,7 +8,7 @@ using Xunit;
 namespace TorveLia.Tests
 {
     /// <summary>
-    /// Jobs 30 to 34: instructors, their teaching history, scheduled courses with their calendar
+    /// Instructors, their teaching history, scheduled courses with their calendar
     /// export, scheduling a session with its instructors, and building its roster.
     /// </summary>
     public class TrainingTests
