@@ -135,9 +135,9 @@ namespace TorveLia
                 _Status  = "Success";
                 _Description = "Update was completed successfully.";
 
-                RossOutcomes ossouc = new RossOutcomes();
+                RossOutcomes outcomes = new RossOutcomes();
 
-                _OutcomeID = ossouc.IdForOutcome("SUCCESS");
+                _OutcomeID = outcomes.IdForOutcome("SUCCESS");
                 // The history row must be written before any Delete, because UpdateRossHistory
                 // keys on _ItemID.
                 UpdateRossHistory(_OutcomeID);
@@ -175,15 +175,15 @@ namespace TorveLia
             }
             else if(_ResultCode.StartsWith("ex"))
             {
-                RossOutcomes ossouc = new RossOutcomes();
+                RossOutcomes outcomes = new RossOutcomes();
 
                 // The "_R" suffix keeps exceptions from this retrieve step apart from other
                 // exception outcomes. At least one ResponseMessage entry is expected.
-                _OutcomeID = ossouc.IdForException(_ResultCode + "_R", rs.ResponseMessage[0]);
-                _OutcomeCode = ossouc.OutcomeCode(_OutcomeID);
-                _Status = "Results Not Retrieved: " + ossouc.OutcomeDescription(_OutcomeID);
-                _Description = ossouc.OutcomeDescription(_OutcomeID);
-                _Instructions = ossouc.Instructions(_OutcomeID);
+                _OutcomeID = outcomes.IdForException(_ResultCode + "_R", rs.ResponseMessage[0]);
+                _OutcomeCode = outcomes.OutcomeCode(_OutcomeID);
+                _Status = "Results Not Retrieved: " + outcomes.OutcomeDescription(_OutcomeID);
+                _Description = outcomes.OutcomeDescription(_OutcomeID);
+                _Instructions = outcomes.Instructions(_OutcomeID);
                 _RossError = rs.ResponseMessage[0];
                 // The request row is left in place so the result can be retrieved again later.
                 UpdateRossHistory(_OutcomeID);
@@ -191,17 +191,17 @@ namespace TorveLia
             else
             {
                 //update was not successful - pull outcomeID from message code
-                RossOutcomes ossouc = new RossOutcomes();
+                RossOutcomes outcomes = new RossOutcomes();
 
                 // With no codes returned, the generic NoMessage outcome is used. Otherwise only
                 // the first code picks the outcome.
                 if (rs.ResponseCode.Count == 0)
                 {
-                    _OutcomeID = ossouc.IdForOutcome("NoMessage");
+                    _OutcomeID = outcomes.IdForOutcome("NoMessage");
                 }
                 else
                 {
-                    _OutcomeID = ossouc.IdForRossCode(rs.ResponseCode[0], rs.ResponseMessage[0]);
+                    _OutcomeID = outcomes.IdForRossCode(rs.ResponseCode[0], rs.ResponseMessage[0]);
                 }
                 
                 //update rosstracker
@@ -213,26 +213,26 @@ namespace TorveLia
                     // ResponseCode.
                     _RossError = _RossError + rs.ResponseCode[x] + ": " + rs.ResponseMessage[x] + "   ";
                 }
-                _Instructions = ossouc.Instructions(_OutcomeID);
+                _Instructions = outcomes.Instructions(_OutcomeID);
 
                 //failure codes and actions
-                if (ossouc.ResolutionCode(_OutcomeID) == "Resend")
+                if (outcomes.ResolutionCode(_OutcomeID) == "Resend")
                 {
-                    _Status = "Update failed: " + ossouc.OutcomeDescription(_OutcomeID);
+                    _Status = "Update failed: " + outcomes.OutcomeDescription(_OutcomeID);
                     // The flags are reset so the person is sent again, then the failed request is
                     // removed.
                     HandleFailure();
                     if (!_RequestDeleted) Delete(_ItemID);
                 }
-                else if (ossouc.ResolutionCode(_OutcomeID) == "Retrieve")
+                else if (outcomes.ResolutionCode(_OutcomeID) == "Retrieve")
                 {
                     // Nothing changes locally, and the request stays queued for another retrieve.
-                    _Status = "Result not retrieved: " + ossouc.OutcomeDescription(_OutcomeID);
+                    _Status = "Result not retrieved: " + outcomes.OutcomeDescription(_OutcomeID);
                     
                 }
-                else if (ossouc.ResolutionCode(_OutcomeID) == "Removed")
+                else if (outcomes.ResolutionCode(_OutcomeID) == "Removed")
                 {
-                    _Status = "No action needed: " + ossouc.OutcomeDescription(_OutcomeID);
+                    _Status = "No action needed: " + outcomes.OutcomeDescription(_OutcomeID);
                     // The person is already absent from ROSS. Type "5" keeps the local person with
                     // cleared flags, and every other type deletes the person.
                     if (_UpdateTypeID == "5")
@@ -246,7 +246,7 @@ namespace TorveLia
                     }
                     if (!_RequestDeleted) Delete(_ItemID);
                 }
-                else if (ossouc.ResolutionCode(_OutcomeID) == "Qual")
+                else if (outcomes.ResolutionCode(_OutcomeID) == "Qual")
                 {
                     //get qual from error message
                     string myQualOverload = "";
@@ -276,9 +276,9 @@ namespace TorveLia
                     _StatusID = "2";
                     Update();
                 }
-                else if (ossouc.ResolutionCode(_OutcomeID) == "Duplicate")
+                else if (outcomes.ResolutionCode(_OutcomeID) == "Duplicate")
                 {
-                    _Status = "Unresolved result: " + ossouc.OutcomeDescription(_OutcomeID);
+                    _Status = "Unresolved result: " + outcomes.OutcomeDescription(_OutcomeID);
                     // This strips the helpdesk sentence, including its leading non-breaking space,
                     // because a duplicate is resolved locally.
                     _RossError = _RossError.Replace(" \u00A0Please contact the ROSS Helpdesk.", "");
@@ -288,7 +288,7 @@ namespace TorveLia
                 }
                 else
                 {
-                    _Status = "Error encountered: " + ossouc.OutcomeDescription(_OutcomeID);
+                    _Status = "Error encountered: " + outcomes.OutcomeDescription(_OutcomeID);
                     HandleFailure();
                     _StatusID = "2";
                     Update();

@@ -34,7 +34,7 @@ namespace SelraLin
                 // resolved under it.
                 string sPath = Path.Combine(req.PhysicalApplicationPath, "Logs");
 
-                string __Directory = Path.Combine(sPath, "PELRENIX" + strDate.Trim() + ".txt");
+                string sFile = Path.Combine(sPath, "PELRENIX" + strDate.Trim() + ".txt");
 
                 if (!(Directory.Exists(sPath)))
                 {
@@ -42,11 +42,11 @@ namespace SelraLin
                 }
                 // Opening in Append mode creates the file when it is missing; it is closed at once
                 // so the writer below can open it.
-                FileStream __File = new FileStream(__Directory, FileMode.Append);
+                FileStream __File = new FileStream(sFile, FileMode.Append);
                 __File.Close();
 
 
-                StreamWriter writer = new StreamWriter(__Directory, true);
+                StreamWriter writer = new StreamWriter(sFile, true);
                 writer.WriteLine();
                 writer.WriteLine();
                 writer.WriteLine();

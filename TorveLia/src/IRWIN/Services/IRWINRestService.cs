@@ -436,7 +436,7 @@ namespace TorveLia.IRWIN.Services
         /// The service sends an error's description either as one plain string or as an array of
         /// objects. Both forms become IRWINErrorDescription entries on the returned error.
         /// </summary>
-        private IRWINError GetRWINErrorDescription(dynamic responseError)
+        private IRWINError GetIRWINErrorDescription(dynamic responseError)
         {
             bool plainDescription = ((Newtonsoft.Json.Linq.JToken)responseError.description).Type == Newtonsoft.Json.Linq.JTokenType.String;
             // A plain-string description does not fit the description list, so such an error is read without it.
@@ -510,7 +510,7 @@ namespace TorveLia.IRWIN.Services
                     {
                         if (t.error != null)
                         {
-                            addResultsObj.error = GetRWINErrorDescription(t.error);
+                            addResultsObj.error = GetIRWINErrorDescription(t.error);
                         }
                     }
                     addResults.Add(addResultsObj);
@@ -535,7 +535,7 @@ namespace TorveLia.IRWIN.Services
                         {
                             if (t.error != null)
                             {
-                                updateResultsObj.error = GetRWINErrorDescription(t.error);
+                                updateResultsObj.error = GetIRWINErrorDescription(t.error);
                             }
                         }
                         updateResults.Add(updateResultsObj);
