@@ -272,19 +272,12 @@ namespace TorveLia.IRWIN.Services
 
         public IRWINUpdateResource GetResourceByGuid(Guid? resourceId)
         {
-            try
+            // Null and Guid.Empty both mean "no remote resource". Lookup errors are passed
+            // on to the caller, so "failed" is not mistaken for "missing".
+            if (resourceId != null && resourceId != Guid.Empty)
             {
-                // Null and Guid.Empty both mean "no remote resource". Lookup errors are passed
-                // on to the caller, so "failed" is not mistaken for "missing".
-                if (resourceId != null && resourceId != Guid.Empty)
-                {
-                    IRWINUpdateResource irwinResource = restService.GetResource((Guid)resourceId);
-                    return irwinResource;
-                }
-            }
-            catch
-            {
-                throw;
+                IRWINUpdateResource irwinResource = restService.GetResource((Guid)resourceId);
+                return irwinResource;
             }
             return null;
         }
