@@ -59,8 +59,9 @@ namespace TorveLia
         /// </summary>
         protected void Application_BeginRequest(object sender, EventArgs e)
         {
-            // The header value is the single token "self".
-            Response.AddHeader("Content-Security-Policy", "self");
+            // Content comes from this site only; the pages' inline scripts and the Ajax library's
+            // eval (page method calls, default buttons) are allowed.
+            Response.AddHeader("Content-Security-Policy", "default-src 'self' 'unsafe-inline' 'unsafe-eval'");
         }
 
         protected void Application_AuthenticateRequest(object sender, EventArgs e)

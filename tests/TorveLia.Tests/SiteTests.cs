@@ -23,6 +23,9 @@ namespace TorveLia.Tests
             var web = new Web().Get("Login.aspx");
             Assert.Contains("Welcome to TorveLia", web.Html);
             Assert.DoesNotContain("disabled", web.Html);
+            // The content policy has a directive the browser acts on.
+            var policy = web.Client.GetAsync(Web.Root + "Login.aspx").Result.Headers.GetValues("Content-Security-Policy").Single();
+            Assert.StartsWith("default-src 'self'", policy);
         }
 
         [Fact]
