@@ -139,9 +139,11 @@ namespace TorveLia
                 // wfCodeReference workaround
                 if ((pageUrlWithQueryString.ToUpper().Contains("WFCODEREFERENCE")) && (page.Request.QueryString["R"] != null))
                 {
-                    // Keeps the query string only up to "&R"; if R is the first parameter, IndexOf
-                    // returns -1 and Substring throws.
-                    pageUrlWithQueryString = pageUrlWithQueryString.Substring(0, pageUrlWithQueryString.IndexOf("&R"));
+                    // Keeps the query string only up to "&R"; when R is the first parameter, R alone
+                    // is taken out, so "?R=1&CG=X" is checked as "?CG=X".
+                    int iReturn = pageUrlWithQueryString.IndexOf("&R");
+                    pageUrlWithQueryString = (iReturn >= 0) ? pageUrlWithQueryString.Substring(0, iReturn)
+                        : Regex.Replace(pageUrlWithQueryString, @"\?R=[^&]*&?", "?");
                 }
             }
             

@@ -154,7 +154,9 @@ namespace TorveLia.Tests
         [Fact]
         public void CodeReference_ProvidersAddTwoEditOneDeleteOne_AndEveryMenuCodeTableOpens()
         {
-            var web = Web.LoggedIn().Get("wfCodeReference.aspx?CG=Provider");
+            var web = Web.LoggedIn().Get("wfCodeReference.aspx?R=1&CG=Provider");
+            Assert.Contains("<title>\r\n\tProviders", web.Html);
+            web.Get("wfCodeReference.aspx?CG=Provider");
             Assert.Contains("<title>\r\n\tProviders", web.Html);
             Assert.Contains(">MTNWS<", web.Html);
 
