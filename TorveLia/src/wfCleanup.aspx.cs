@@ -999,13 +999,12 @@ namespace TorveLia
                     btnShift.Enabled = true;
                     pnlPaging2.Visible = true;
                     pnlPageSize2.Visible = true;
-                    // Paging is set up before the DataBind below. The page count it reads
-                    // therefore comes from the state of the grid before this bind.
-                    SetupPaging2();
                 }
             }
             // Bound in every case, so a cleared source empties the grid.
             MyGridView2.DataBind();
+            // Paging is set up after the bind, from the page count of this bind.
+            SetupPaging2();
         }
 
         protected virtual void SetupPaging2()

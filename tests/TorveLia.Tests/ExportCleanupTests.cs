@@ -191,11 +191,14 @@ namespace TorveLia.Tests
         {
             int from = Org(5, "SHIFT-A"), to = Org(5, "SHIFT-B");
             int id = Person("Shiftley", "Sam", 8, 10, 13, 4, 5, from);
+            for (int i = 0; i < 25; i++) Person("Shiftley", "Uma" + i, 8, 10, 13, 4, 5, from);
 
             var web = Web.LoggedIn().Get("wfCleanup.aspx");
             web.Post(new Dictionary<string, string> { { Cph + "ddlDpndCtgry", "OrgLevel5" } }, Cph + "ddlDpndCtgry");
             web.Post(new Dictionary<string, string> { { Cph + "ddlDpndItem", from.ToString() } }, Cph + "ddlDpndItem");
             Assert.Contains("Shiftley, Sam", web.Html);
+            // 26 persons at 25 a page: the pager shows two pages at once.
+            Assert.Matches("lblPages2[^>]*>\\s*of 2<", web.Html);
 
             web.Post(new Dictionary<string, string> { { Cph + "ddlTarget", to.ToString() }, { Cph + "btnShift", "Shift" } });
             Assert.Equal(to, Convert.ToInt32(Web.Scalar("SELECT OrgLevel5ID FROM PersonDetails WHERE PersonID = " + id)));
