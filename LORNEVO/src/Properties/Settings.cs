@@ -1,4 +1,4 @@
-// Application settings of LORNEVO: the default ROSS web service URL that the SOAP proxies start from.
+// Application settings of LORNEVO: the default URL of each ROSS web service that its SOAP proxy starts from.
 namespace LORNEVO.Properties {
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
@@ -16,10 +16,40 @@ namespace LORNEVO.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8091/ross")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8092/ross/notifications")]
         public string LORNEVO_ROSSNotificationsWS_GetNotificationsService {
             get {
                 return ((string)(this["LORNEVO_ROSSNotificationsWS_GetNotificationsService"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8092/ross/resource_order")]
+        public string LORNEVO_ROSSResourceOrderWS_ResourceOrderService {
+            get {
+                return ((string)(this["LORNEVO_ROSSResourceOrderWS_ResourceOrderService"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8092/ross/resource")]
+        public string LORNEVO_ROSSResourceWS_ResourceService {
+            get {
+                return ((string)(this["LORNEVO_ROSSResourceWS_ResourceService"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8092/ross/clearinghouse")]
+        public string LORNEVO_ROSSResourceClearinghouseWS_ClearinghouseService {
+            get {
+                return ((string)(this["LORNEVO_ROSSResourceClearinghouseWS_ClearinghouseService"]));
             }
         }
     }

@@ -8,7 +8,7 @@ namespace LORNEVO.ROSSResourceClearinghouseWS {
     public class ClearinghouseServiceWM : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public ClearinghouseServiceWM() {
-            this.Url = global::LORNEVO.Properties.Settings.Default.LORNEVO_ROSSNotificationsWS_GetNotificationsService;
+            this.Url = global::LORNEVO.Properties.Settings.Default.LORNEVO_ROSSResourceClearinghouseWS_ClearinghouseService;
         }
         
         public SecurityType Security { get; set; }

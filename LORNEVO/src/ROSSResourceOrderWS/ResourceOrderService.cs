@@ -72,7 +72,7 @@ namespace LORNEVO.ROSSResourceOrderWS {
         private bool useDefaultCredentialsSetExplicitly;
         
         public ResourceOrderService() {
-            this.Url = global::LORNEVO.Properties.Settings.Default.LORNEVO_ROSSNotificationsWS_GetNotificationsService;
+            this.Url = global::LORNEVO.Properties.Settings.Default.LORNEVO_ROSSResourceOrderWS_ResourceOrderService;
             if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
                 this.UseDefaultCredentials = true;
                 this.useDefaultCredentialsSetExplicitly = false;

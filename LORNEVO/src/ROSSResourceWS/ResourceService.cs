@@ -45,7 +45,7 @@ namespace LORNEVO.ROSSResourceWS {
 		private bool useDefaultCredentialsSetExplicitly;
 		
 		public ResourceService() {
-			this.Url = global::LORNEVO.Properties.Settings.Default.LORNEVO_ROSSNotificationsWS_GetNotificationsService;
+			this.Url = global::LORNEVO.Properties.Settings.Default.LORNEVO_ROSSResourceWS_ResourceService;
 			if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
 				this.UseDefaultCredentials = true;
 				this.useDefaultCredentialsSetExplicitly = false;
