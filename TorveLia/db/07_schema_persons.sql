@@ -156,6 +156,7 @@ CREATE TABLE Training (
   Score             VARCHAR(20) NULL,
   InstructorID      INT NULL,
   LocationID        INT NULL,
+  Location          VARCHAR(100) NULL,
   Hours             DECIMAL(7,2) NULL,
   AgencyID          INT NULL,
   Comments          VARCHAR(1000) NULL,

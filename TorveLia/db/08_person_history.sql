@@ -104,8 +104,8 @@ END//
 CREATE PROCEDURE Training_Update(IN TrainingID VARCHAR(20), IN UserID VARCHAR(20), IN PersonID VARCHAR(20),
                                  IN CourseID VARCHAR(20), IN ScheduledCourseID VARCHAR(20), IN PlannedDate VARCHAR(40),
                                  IN Priority VARCHAR(20), IN CompletedDate VARCHAR(40), IN Score VARCHAR(20),
-                                 IN InstructorID VARCHAR(20), IN LocationID VARCHAR(20), IN Hours VARCHAR(20),
-                                 IN AgencyID VARCHAR(20), IN Comments VARCHAR(4000),
+                                 IN InstructorID VARCHAR(20), IN LocationID VARCHAR(20), IN Location VARCHAR(100),
+                                 IN Hours VARCHAR(20), IN AgencyID VARCHAR(20), IN Comments VARCHAR(4000),
                                  OUT RetValue INT, OUT RetMessage VARCHAR(4000))
 proc: BEGIN
   DECLARE vID INT DEFAULT IFNULL(fnInt(TrainingID), 0);
@@ -125,9 +125,9 @@ proc: BEGIN
   END IF;
   IF vID = 0 THEN
     INSERT INTO Training (PersonID, CourseID, ScheduledCourseID, PlannedDate, Priority, CompletedDate, Score, InstructorID,
-                          LocationID, Hours, AgencyID, Comments, CreatedBy)
+                          LocationID, Location, Hours, AgencyID, Comments, CreatedBy)
     VALUES (fnInt(PersonID), fnInt(CourseID), fnInt(ScheduledCourseID), fnDate(PlannedDate), fnInt(Priority),
-            fnDate(CompletedDate), NULLIF(Score, ''), fnInt(InstructorID), fnInt(LocationID), NULLIF(TRIM(Hours), ''),
+            fnDate(CompletedDate), NULLIF(Score, ''), fnInt(InstructorID), fnInt(LocationID), NULLIF(Location, ''), NULLIF(TRIM(Hours), ''),
             fnInt(AgencyID), NULLIF(Comments, ''), IFNULL(fnInt(UserID), 0));
     SET RetValue = LAST_INSERT_ID(), RetMessage = '';
   ELSEIF NOT EXISTS (SELECT 1 FROM Training t WHERE t.TrainingID = vID) THEN
@@ -136,7 +136,8 @@ proc: BEGIN
     UPDATE Training t
        SET t.CourseID = fnInt(CourseID), t.ScheduledCourseID = fnInt(ScheduledCourseID), t.PlannedDate = fnDate(PlannedDate),
            t.Priority = fnInt(Priority), t.CompletedDate = fnDate(CompletedDate), t.Score = NULLIF(Score, ''),
-           t.InstructorID = fnInt(InstructorID), t.LocationID = fnInt(LocationID), t.Hours = NULLIF(TRIM(Hours), ''),
+           t.InstructorID = fnInt(InstructorID), t.LocationID = fnInt(LocationID), t.Location = NULLIF(Location, ''),
+           t.Hours = NULLIF(TRIM(Hours), ''),
            t.AgencyID = fnInt(AgencyID), t.Comments = NULLIF(Comments, ''), t.UpdatedDate = NOW(), t.UpdatedBy = fnInt(UserID)
      WHERE t.TrainingID = vID;
     SET RetValue = 1, RetMessage = '';

@@ -165,6 +165,12 @@ namespace TorveLia
                     DbType.String, ParameterDirection.Input, _LocationID));
             }
 
+            if (_Location != null)
+            {
+                paramList.Add(SetParam("@Location",
+                    DbType.String, ParameterDirection.Input, _Location));
+            }
+
             if (_Hours != null)
             {
                 paramList.Add(SetParam("@Hours",
