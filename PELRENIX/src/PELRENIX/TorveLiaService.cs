@@ -346,9 +346,9 @@ namespace PELRENIX
             RetValueParam.Value = 0;
 
             SqlParameter RetMsgParam = new SqlParameter();
-            // No size is set for this VarChar output, so the returned message may come back
-            // truncated or rejected by the provider.
+            // The size matches the procedure's RetMessage, so the message comes back whole.
             RetMsgParam.DbType = DbType.AnsiString;
+            RetMsgParam.Size = 4000;
             RetMsgParam.ParameterName = "@RetMessage";
             RetMsgParam.Direction = ParameterDirection.Output;
             RetMsgParam.Value = string.Empty;
