@@ -69,6 +69,7 @@ namespace TorveLia.IRWIN.Services {
 
 			if (cert != null) {
 				IRWINCredentials credentials = EncryptIRWINCredentials(username, password, cert);
+				cert.Dispose();
 				credentials.CertificateKey = EncryptCertificateKey(certificateKey);
 				// Username and password are RSA-encrypted with the certificate's public key, and
 				// the certificate key with the symmetric key file, so both files are needed to
@@ -89,6 +90,7 @@ namespace TorveLia.IRWIN.Services {
 			var passphrase = encryptionService.DecryptByteArrayToString(encryptedCredentials.CertificateKey);
 			X509Certificate2 cert = LoadCertificate(CERTIFICATE_PATH, encryptedCredentials.DecryptedCertificateKey);
 			IRWINCredentials decryptedCredentials = DecryptIRWINCredentials(encryptedCredentials, cert);
+			cert.Dispose();
 			return decryptedCredentials;
 		}
 
@@ -111,7 +113,7 @@ namespace TorveLia.IRWIN.Services {
 			try {
 				X509Certificate2 cert = new X509Certificate2(path,
 					 password, X509KeyStorageFlags.MachineKeySet |
-					 X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+					 X509KeyStorageFlags.Exportable);
 				
 				 return cert;
 			}
