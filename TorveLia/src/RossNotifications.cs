@@ -230,9 +230,8 @@ namespace TorveLia
             if (pd.ErrorCode != -1)
             {
                 DeleteUnresolvedUpdate(pid);
-                // The success text appears only when the pending-request delete returned 1. A
-                // return of 99 ("Nothing to Delete.") falls through to pd.ErrorMessage.
-                if (_ReturnCode == 1)
+                // As in CompleteRegistration, 99 (no request was pending) still counts as success.
+                if (_ReturnCode != -1)
                 {
                     return "Person no longer marked as ROSS resource";
                 }
